@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum AttackModel
+{
+	Normal,
+	MoveL,
+	MoveR,
+	SB
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public enum FSMActionID
+{
+
+	Patroling,
+	Chasing,
+	Attacking,
+	Gethit,
+	Escape,
+	Dead
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+
+public enum Factions{
+	Not,
+	Blue,
+	Red
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+
+public enum GameStatus{
+	start,
+	redWin,
+	blueWin
+}

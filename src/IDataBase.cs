@@ -1,0 +1,5 @@
+using UnityEngine;
+public interface IDataBase
+{
+    void setTable(string[] strings);
+}

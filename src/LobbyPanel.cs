@@ -1,0 +1,447 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System.Collections.Generic;
+using UnityEngine.Networking;
+
+public class LobbyPanel : MonoBehaviour
+{
+    public static LobbyPanel _instance = null;
+    public Transform playerListContentTransform;
+    public Text nameText;
+    public RoomCell[] redCells;
+    public RoomCell[] blueCells;
+    bool isDesable;
+
+    public int[] redComputers;
+    public int[] blueComputers;
+    public ComputerChoose computerChoose;
+
+    public Text text1;
+    public Text text2;
+
+    public Image redImage;
+    public Sprite redCNNormal;
+    public Sprite redCNClicked;
+    public Sprite redENNormal;
+    public Sprite redENClicked;
+    public Image blueImage;
+    public Sprite blueCNNormal;
+    public Sprite blueCNClicked;
+    public Sprite blueENNormal;
+    public Sprite blueENClicked;
+
+    public Text roomText;
+    public Text room;
+
+    public GameObject addObj;
+    protected List<LobbyMyPlayer> _players = new List<LobbyMyPlayer>();
+
+    private void Start()
+    {
+        if (Util.isChinese())
+        {
+            text1.text = StringCN.networkStr11;
+            text2.text = StringCN.networkStr12;
+            roomText.text = StringCN.networkStr31;
+        }
+        else
+        {
+            text1.text = StringEN.networkStr11;
+            text2.text = StringEN.networkStr12;
+            roomText.text = StringEN.networkStr31;
+        }
+        string s = Network.player.ipAddress;
+        string[] ss = s.Split('.');
+        room.text = ss[3];
+
+        if (LobbyManager.s_Singleton.isHost)
+        {
+            addObj.SetActive(true);
+        }
+        else
+        {
+            addObj.SetActive(false);
+        }
+    }
+
+    public void OnClickBack()
+    {
+        LobbyManager.s_Singleton.OnLobbyBackClick();
+    }
+
+    public void OnEnable()
+    {
+        _instance = this;
+        redComputers = new int[5];
+        blueComputers = new int[5];
+    }
+
+    void Update()
+    {
+        LobbyMyPlayer red = null;
+        LobbyMyPlayer blue = null;
+        for (int i = 0; i < _players.Count; i++)
+        {
+            if (_players[i].isServer)
+            {
+                red = _players[i];
+                break;
+            }
+        }
+
+        for (int i = 0; i < _players.Count; i++)
+        {
+            if (_players[i].isLocalPlayer)
+            {
+                blue = _players[i];
+                break;
+            }
+        }
+
+        if (red != null)
+        {
+            for (int i = 0; i < 5; i++)
+            {
+                redComputers[i] = red.cellType.redCellType[i];
+                blueComputers[i] = red.cellType.blueCellType[i];
+            }
+
+            int a = 0;
+            int b = 0;
+
+            for (int i = 0; i < _players.Count; i++)
+            {
+                if (_players[i].side == 0)
+                {
+                    redComputers[a] = 4;
+                    a++;
+
+                }
+                else
+                {
+                    blueComputers[b] = 4;
+                    b++;
+                }
+            }
+
+
+        }
+
+        if (blue != null)
+        {
+            if (blue.side == 0)
+            {
+                if (Util.isChinese())
+                {
+                    redImage.sprite = redCNClicked;
+                    blueImage.sprite = blueCNNormal;
+                }
+                else
+                {
+                    redImage.sprite = redENClicked;
+                    blueImage.sprite = blueENNormal;
+                }
+            }
+            else
+            {
+                if (Util.isChinese())
+                {
+                    redImage.sprite = redCNNormal;
+                    blueImage.sprite = blueCNClicked;
+                }
+                else
+                {
+                    redImage.sprite = redENNormal;
+                    blueImage.sprite = blueENClicked;
+                }
+            }
+        }
+    }
+
+    public void ResetPanel()
+    {
+        isDesable = false;
+        computerChoose.gameObject.SetActive(false);
+    }
+
+    public void SetName(string name)
+    {
+        nameText.text = name;
+    }
+
+    public void AddPlayer(LobbyMyPlayer player)
+    {
+        if (_players.Contains(player))
+        {
+            return;
+        }
+
+        _players.Add(player);
+    }
+
+    public int GetPlayerCount()
+    {
+        return _players.Count;
+    }
+
+    public void RemovePlayer(LobbyMyPlayer player)
+    {
+        _players.Remove(player);
+        PlayerListModified();
+    }
+
+    public void OnRedClick()
+    {
+        computerChoose.Hide();
+        bool flag = false;
+        for (int i = 0; i < redCells.Length; i++)
+        {
+            if (redCells[i].gameObject.activeSelf)
+            {
+                flag = true;
+                break;
+            }
+        }
+
+        if (!flag)
+        {
+            return;
+        }
+
+        for (int i = 0; i < _players.Count; i++)
+        {
+            if (_players[i].isLocalPlayer)
+            {
+                _players[i].OnSideClick(0);
+                _players[i].CallCmdSyncReady(false);
+                break;
+            }
+        }
+    }
+
+    public void OnBlueClick()
+    {
+        computerChoose.Hide();
+        bool flag = false;
+        for (int i = 0; i < blueCells.Length; i++)
+        {
+            if (blueCells[i].gameObject.activeSelf)
+            {
+                flag = true;
+                break;
+            }
+        }
+
+        if (!flag)
+        {
+            return;
+        }
+
+        for (int i = 0; i < _players.Count; i++)
+        {
+            if (_players[i].isLocalPlayer)
+            {
+                _players[i].OnSideClick(1);
+                _players[i].CallCmdSyncReady(false);
+                break;
+            }
+        }
+    }
+
+    public void PlayerListModified()
+    {
+        if (isDesable)
+        {
+            return;
+        }
+        for (int i = 0; i < 5; i++)
+        {
+            redCells[i].gameObject.SetActive(true);
+            blueCells[i].gameObject.SetActive(true);
+        }
+
+        for (int i = 0; i < _players.Count; i++)
+        {
+            GameObject obj = null;
+            int side = _players[i].side;
+            if (side == 0)
+            {
+                for (int j = 0; j < redCells.Length; j++)
+                {
+                    if (redCells[j].gameObject.activeSelf)
+                    {
+                        obj = redCells[j].gameObject;
+                        break;
+                    }
+                }
+            }
+            else
+            {
+                for (int j = 0; j < blueCells.Length; j++)
+                {
+                    if (blueCells[j].gameObject.activeSelf)
+                    {
+                        obj = blueCells[j].gameObject;
+                        break;
+                    }
+                }
+            }
+
+            _players[i].gameObject.transform.SetParent(obj.transform.parent);
+            _players[i].gameObject.GetComponent<RectTransform>().anchoredPosition = obj.GetComponent<RectTransform>().anchoredPosition;
+            _players[i].gameObject.GetComponent<RectTransform>().localScale = Vector3.one;
+            obj.SetActive(false);
+        }
+
+        RefreshPlayerReady();
+    }
+
+    public void ComputerListModified()
+    {
+        if (isDesable)
+        {
+            return;
+        }
+        int[] redComputers = new int[5];
+        int[] blueComputers = new int[5];
+        redComputers = _players[0].cellType.redCellType;
+        blueComputers = _players[0].cellType.blueCellType;
+        for (int i = 0; i < 5; i++)
+        {
+            if (redCells[i].gameObject.activeSelf)
+            {
+                redCells[i].SetType(redComputers[i]);
+            }
+            if (blueCells[i].gameObject.activeSelf)
+            {
+                blueCells[i].SetType(blueComputers[i]);
+            }
+        }
+    }
+
+    public void OnReadyClick()
+    {
+        for (int i = 0; i < _players.Count; i++)
+        {
+            if (_players[i].isLocalPlayer)
+            {
+                _players[i].OnReadyClicked();
+                break;
+            }
+        }
+    }
+
+    public int GetRedCount()
+    {
+        int count = 0;
+        foreach (var item in _players)
+        {
+            if (item.side == 0)
+            {
+                count++;
+            }
+        }
+        return count;
+    }
+
+    public int GetBlueCount()
+    {
+        int count = 0;
+        foreach (var item in _players)
+        {
+            if (item.side == 1)
+            {
+                count++;
+            }
+        }
+        return count;
+    }
+
+    void OnDisable()
+    {
+        isDesable = true;
+    }
+
+    public void RefreshPlayerName()
+    {
+        foreach (var item in _players)
+        {
+            item.SetName();
+        }
+    }
+
+    public void RefreshPlayerReady()
+    {
+        foreach (var item in _players)
+        {
+            item.OnClientReady(item.isReady);
+        }
+    }
+
+    public void SetComputerCellType(bool isRed, int index, int value)
+    {
+        LobbyMyPlayer red = null;
+        for (int i = 0; i < _players.Count; i++)
+        {
+            if (_players[i].isServer)
+            {
+                red = _players[i];
+                if (isRed)
+                {
+                    _players[i].SetRedCellType(index, value);
+                }
+                else
+                {
+                    _players[i].SetBlueCellType(index, value);
+                }
+
+                break;
+            }
+        }
+    }
+
+    public bool CheckEnter()
+    {
+        LobbyMyPlayer red = null;
+        if (_players.Count == 1)
+        {
+            return true;
+        }
+
+        bool flag = true;
+        for (int i = 0; i < redComputers.Length; i++)
+        {
+            if (redComputers[i] != 3)
+            {
+                flag = false;
+                break;
+            }
+        }
+        bool flag2 = true;
+        for (int i = 0; i < blueComputers.Length; i++)
+        {
+            if (blueComputers[i] != 3)
+            {
+                flag2 = false;
+                break;
+            }
+        }
+
+        if (flag == false && flag2 == false)
+        {
+            return true;
+        }
+
+
+        foreach (var item in _players)
+        {
+            if (item.isServer)
+            {
+                red = item;
+            }
+        }
+
+        red.CallRpcShowInfo();
+        return false;
+    }
+}

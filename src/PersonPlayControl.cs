@@ -1,0 +1,360 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System;
+
+public class PersonPlayControl : MonoBehaviour {
+    private Animation playAnimation;
+    public int myHP = 200;
+    private int bulleQty = 30;
+    private CharacterController cc;
+    public UnityEngine.AI.NavMeshAgent myAgent;
+    public bool isUseCC;
+    
+    private int myScore = 0;
+    private float shootTime = 0.1f;
+    private float t_shoot = 1f;
+    private float runTime = 0;
+    public float mySpeed;
+    public Transform cTransform;
+    public Transform pTransform;
+    public VulcanContorl vulcan;
+    public GameObject effects01;
+    public UIMainControl uiControl;
+    public GameSTAT gameStat = GameSTAT.Underway;
+    private bool isShoot;
+    private GameObject _blView;
+    private List<GameObject> audioObjList;
+    public Footstep footstep;
+
+    // Use this for initialization
+    void Start () {
+        Carcase_Manager.LV = -1;
+        gameStat = GameSTAT.Underway;
+        playAnimation = gameObject.GetComponentInChildren<Animation>();
+        cc = GetComponent<CharacterController>();
+        myAgent = GetComponent<UnityEngine.AI.NavMeshAgent>();
+        BLTest();
+
+        audioObjList = new List<GameObject>();
+
+        uiControl.setBulleQTY(bulleQty);
+        uiControl.setHP(myHP);
+
+        InvokeRepeating("BL_Check", 10f, 5f);//蓝牙定时检测
+    }
+
+    private void shootDealt()
+    {    
+        t_shoot += Time.deltaTime;
+        if (isShoot && t_shoot > shootTime)
+        {
+            uiControl.shoot();
+            bulleQty--;
+            uiControl.setBulleQTY(bulleQty);
+            if(bulleQty < 0)
+            {
+                return;
+            }
+            vulcan.gameObject.SetActive(true);        
+            t_shoot = 0;
+            playAnimation.Play("demo_combat_shoot");
+            RaycastHit hit;
+            Camera c = transform.FindChild("CameraParent").FindChild("Main Camera").GetComponent<Camera>();         
+            if(Physics.Raycast(c.ScreenPointToRay(new Vector3(Screen.width / 2, Screen.height / 2, 0)), out hit, 200))
+            {
+                hitEffects(hit);
+            }
+            else
+            {
+                audioPlay("击中1", 0.4f);
+            }
+            
+        }
+    }
+    public void getHit(int value)
+    {
+        myHP -= value;
+        uiControl.setHP(myHP);
+        audioPlay("受到怪物攻击", 0.8f);
+        uiControl.hitViewShow();
+    }
+    public void plusScore(int value)
+    {
+        myScore += value * Carcase_Manager.LV;
+
+        uiControl.setScore(myScore);
+    }
+
+    void audioPlay(string audioName, float v)
+    {
+        GameObject audioObj = null;
+        foreach (GameObject o in audioObjList)
+        {
+            if(o.GetComponent<AudioSource>().isPlaying == false)
+            {
+                audioObj = o;
+            }
+        }
+        if (audioObj == null)
+        {
+            audioObj = new GameObject("Audio");
+            audioObj.transform.parent = transform;
+            audioObj.AddComponent<AudioSource>();
+            audioObjList.Add(audioObj);
+        }
+        AudioClip clip = Resources.Load<AudioClip>("Auido/" + audioName);
+
+        audioObj.GetComponent<AudioSource>().clip = clip;
+        audioObj.GetComponent<AudioSource>().volume = v;
+        audioObj.GetComponent<AudioSource>().Play();
+    }
+    void hostageDeath()
+    {
+        if (myHP > 0)
+        {
+            gameStat = GameSTAT.TaskFailed;
+        }
+    }
+    void hitEffects(RaycastHit hit)
+    {
+        string effectsName = null;
+        float yy = 0;
+        float zz = 0;
+        if (hit.collider.gameObject.tag.Equals("CARCASE") || hit.collider.gameObject.tag.Equals("CARCASE_Person"))
+        {//打到怪物，播放效果
+            audioPlay("击中1", 0.3f);
+            audioPlay("肉体裂开", 0.4f);
+            effectsName = "Blood7_4SSSSS";
+            zz = cTransform.eulerAngles.y + 90;
+            if (hit.collider.gameObject.tag.Equals("CARCASE"))
+            {
+                hit.collider.gameObject.GetComponent<CarcaseControl>().gethit(10);
+            }
+            else if (!hit.collider.gameObject.GetComponent<HostageCntrol>().isGethit)
+            {
+                hit.collider.gameObject.GetComponent<HostageCntrol>().hostageGethit();
+                Invoke("hostageDeath", 2.5f);
+            }
+
+        }
+        else if (hit.collider.gameObject.tag.Equals("CARCASE1"))
+        {//泥土
+            audioPlay("击中1", 0.5f);
+            effectsName = "DirtImpact";
+            yy = -90;
+        }
+        else if (hit.collider.gameObject.tag.Equals("CARCASE2"))
+        {//砖头墙
+            audioPlay("击中1", 0.5f);
+            audioPlay("击中墙", 0.8f);
+            effectsName = "BrickImpact";
+
+            zz = cTransform.eulerAngles.y - 180;
+        }
+        else if (hit.collider.gameObject.tag.Equals("CARCASE3"))
+        {//木头
+            audioPlay("击中1", 0.5f);
+            effectsName = "WoodImpact";
+     
+            zz = cTransform.eulerAngles.y - 180;
+        }
+        else
+        {
+            audioPlay("击中1", 0.4f);//// 到铁
+            audioPlay("击中铁", 0.35f);
+            effectsName = "MetalImpact";
+      
+            zz = cTransform.eulerAngles.y - 180;
+        }
+        GameObject effects = CarcaseManager.instance.Get(effectsName);
+        effects.transform.position = hit.point;
+        effects.transform.localRotation = Quaternion.Euler(yy, zz, 0);
+        effects.GetComponent<CarcaseEffect>().isEnable = true;
+    }
+
+    void gameStop()
+    {        
+        switch (gameStat)
+        {
+            case GameSTAT.Pause:
+                uiControl.pauseViewShow();
+                break;
+            case GameSTAT.TaskFailed:
+                uiControl.taskFailViewShow();
+                uiControl.setLastScore(myHP <=0 ?1 : 2);
+                break;
+            case GameSTAT.Success:
+                uiControl.taskSuccessViewShow();
+                float tempValue = 0;
+                if (runTime < 600)
+                {
+                    tempValue = (10000 * (1 - runTime / 600)) * Carcase_Manager.LV;
+                }
+                uiControl.setLastScore((int)tempValue + 5000 + Carcase_Manager.LV * 5000);
+                break;
+        }
+    }
+
+    #region 蓝牙
+    void BLTest()
+    {
+        BluetothHelp.instance.shootAction = new Action<bool>((bool isS) => 
+        {
+            t_shoot = 1;
+            isShoot = isS;
+            playAnimation.Play("demo_combat_shoot");
+        });
+        BluetothHelp.instance.antitanActionk = new Action<bool>((bool isS) => 
+        {
+            if (!isS)
+                return;
+            changePerspective();
+        });
+        BluetothHelp.instance.sunandsteelAction = new Action(() => 
+        {
+            
+        });
+        BluetothHelp.instance.forwardAction = new Action<bool>((bool flag) => 
+        {
+            isMove1 = flag;
+        });
+        BluetothHelp.instance.retreatAction = new Action<bool>((bool flag) => 
+        {
+            isMove2 = flag;
+        });
+        BluetothHelp.instance.sunandsteelAction = new Action(() => 
+        {
+            if(Time.timeScale == 1)
+            {
+                bulleQty = 30;
+                uiControl.setBulleQTY(bulleQty);
+                audioPlay("换子弹", 0.5f);
+            }
+        });
+       
+    }
+    #endregion
+    bool isMove1 = false;
+    bool isMove2 = false;
+
+    
+    private float p_Y = 0;
+    static Action ct = null;
+    // Update is called once per frame
+    void Update()
+    {
+
+        
+
+        if (Carcase_Manager.LV == -1)
+        {
+            return;
+        }
+        if (gameStat == GameSTAT.Quit)
+        {
+            CancelInvoke();
+            return;
+        }
+        //测试时用
+        if (Input.GetKeyDown(KeyCode.L))
+        {
+            gameStat = GameSTAT.Success;
+        }
+        if (myHP <= 0)
+        {
+            gameStat = GameSTAT.TaskFailed;
+        }
+        if (gameStat != GameSTAT.Underway)
+        {
+            if (Time.timeScale != 0)
+            {
+                Time.timeScale = 0;
+                gameStop();
+            }
+            return;
+        }
+        runTime += Time.deltaTime;
+        if (Time.timeScale == 0)
+        {
+            Time.timeScale = 1;
+        }
+       
+        pTransform.rotation = cTransform.transform.rotation;
+      
+        if(isMove1 != isMove2)
+        {
+            if (isMove1)
+            {
+                playAnimation.Play("demo_combat_run");
+                Vector3 v = pTransform.forward;
+                if (isUseCC)
+                {
+                    if (myAgent.enabled)
+                    {
+                        myAgent.enabled = false;
+                    }
+                    cc.Move(v * mySpeed);
+                }
+                else
+                {
+                    if (!myAgent.enabled)
+                    {
+                        myAgent.enabled = true;
+                    }
+                    myAgent.Move(v * mySpeed);
+                }
+            }
+            else
+            {
+                playAnimation.Play("demo_combat_run");
+                Vector3 v = -pTransform.forward;
+                if (isUseCC)
+                {
+                    if (myAgent.enabled)
+                    {
+                        myAgent.enabled = false;
+                    }
+                    cc.Move(v * mySpeed);
+                }
+                else
+                {
+                    if (!myAgent.enabled)
+                    {
+                        myAgent.enabled = true;
+                    }
+                    myAgent.Move(v * mySpeed);
+                }
+
+            }
+        }
+
+        if (isMove1 || isMove2)
+        {
+            footstep.isPlay = true;
+        }
+        else
+        {
+            footstep.isPlay = false;
+        }
+        shootDealt();
+    }
+
+    void changePerspective()
+    {
+        float y = transform.rotation.eulerAngles.y + 180;
+        cTransform.GetComponent<RotationControl>().isCarcase = !cTransform.GetComponent<RotationControl>().isCarcase;
+    }
+
+    public void personGameReset()
+    {
+        StopAllCoroutines();
+        CancelInvoke();
+        Carcase_Manager.LV = -1;
+        Carcase_Manager.gameReset();
+    }
+
+    void OnDestroy()
+    {
+        CancelInvoke();
+    }
+}
