@@ -124,7 +124,7 @@ public class Agent : MonoBehaviour {
         mBossIsComing = new Message(MsgType.bossBorn);
         if (enemyType != EnemyType.Firend)
         {//NormalGameControl place
-            if (currentGame == CurrentGame.ObvovikGame)
+            if (currentGame == CurrentGame.InitMonster)
             {  //NormalGame
                 target = BattleManager.instance.Player;
                 navAgent = GetComponent<NavMeshAgent>();
@@ -162,7 +162,7 @@ public class Agent : MonoBehaviour {
         {//Bad guy
             if (isBoss || enemyType == EnemyType.LittleBoss2 || enemyType == EnemyType.Ultralisk || enemyType == EnemyType.Queen)
             {
-                if (currentGame == CurrentGame.ObvovikGame)
+                if (currentGame == CurrentGame.InitMonster)
                 {
                     BossEye();
                 }
@@ -466,7 +466,7 @@ public class Agent : MonoBehaviour {
             HP -= Hurt;
         }
 
-        if (currentGame == CurrentGame.ObvovikGame)
+        if (currentGame == CurrentGame.InitMonster)
         {
             if (isBoss && HP < HPMax * 2 / 3 && !hasTriggerSthFirst)
             {
@@ -492,7 +492,7 @@ public class Agent : MonoBehaviour {
             m.send();
         }
         //Effect
-        if (currentGame == CurrentGame.ObvovikGame && enemyType != EnemyType.Firend)
+        if (currentGame == CurrentGame.InitMonster && enemyType != EnemyType.Firend)
         {
             if (enemyType == EnemyType.Mutalisk || isBoss == true)
             {
@@ -557,7 +557,7 @@ public class Agent : MonoBehaviour {
         {
             return;
         }
-        if (currentGame == CurrentGame.ObvovikGame && audio != null)
+        if (currentGame == CurrentGame.InitMonster && audio != null)
         {
             AudioClip clip = AudioManager.instance.audioDictionary[audioName];
             audio.clip = clip;

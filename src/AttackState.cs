@@ -81,7 +81,7 @@ public class AttackState : BaseState1
                                 target.position.y + UnityEngine.Random.Range(-1f, 1f),
                                 target.position.z + UnityEngine.Random.Range(-1f, 1f));
 
-                                npcControl.CallCmdCreatBullet(pos);
+                                npcControl.CmdCreatBullet(pos);
                                 shootTime = shootRate;
                 }
 
@@ -91,10 +91,10 @@ public class AttackState : BaseState1
             switch (npcControl.npcLV)
             {
                 case 0:
-                    npcControl.CallCmdSetAttModel(AttackModel.SB);
+                    npcControl.CmdSetAttModel(AttackModel.SB);
                     break;
                 case 1:
-                    npcControl.CallCmdSetAttModel(AttackModel.Normal);
+                    npcControl.CmdSetAttModel(AttackModel.Normal);
                     break;
                 case 2:
                     RandomMove(self);
@@ -132,12 +132,12 @@ public class AttackState : BaseState1
             RaycastHit hit;
             if (Physics.Raycast(ray, out hit, 1.5f))
             {
-                npcControl.CallCmdSetAttModel(AttackModel.Normal);
+                npcControl.CmdSetAttModel(AttackModel.Normal);
                 npcControl.TestTxt.text = "AttackModel.Normal";
             }
             else
             {
-                npcControl.CallCmdSetAttModel(AttackModel.MoveR);
+                npcControl.CmdSetAttModel(AttackModel.MoveR);
                 self.GetComponent<CharacterController>().SimpleMove(self.right * 4);
                 npcControl.TestTxt.text = "MoveR";
             }
@@ -150,12 +150,12 @@ public class AttackState : BaseState1
             RaycastHit hit;
             if (Physics.Raycast(pos, forward, out hit, 1.5f))
             {
-                npcControl.CallCmdSetAttModel(AttackModel.Normal);
+                npcControl.CmdSetAttModel(AttackModel.Normal);
                 npcControl.TestTxt.text = "AttackModel.Normal";
             }
             else
             {
-                npcControl.CallCmdSetAttModel(AttackModel.MoveL);
+                npcControl.CmdSetAttModel(AttackModel.MoveL);
                 self.GetComponent<CharacterController>().SimpleMove(-self.right * 4);
                 npcControl.TestTxt.text = "MoveL";
             }

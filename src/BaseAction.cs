@@ -1,20 +1,3 @@
-public enum ActionType
-{
-    attack,
-    move,
-    migration,
-    injured,
-    elecBlock,
-    dead,
-    bossAttack,
-    bossMigration,
-    bossRunAndFireball,
-    friendAttack,
-    fireRain,
-    ultraliskAction,
-    queenAction,
-    runawayAndDie
-}
 public class BaseAction{
 
     public ActionType type = ActionType.attack;

@@ -52,7 +52,7 @@ public class ChasingStat : BaseState1
                         curselfScript.agentFlag = false;
                         curselfScript.npcAgent.enabled = false;
                         curselfScript.npcObs.enabled = true; 
-                        curselfScript.ChangeCurStat(NPCAttackState.Transition.ReachPlayer, target);
+                        curselfScript.ChangeCurStat(Transition.ReachPlayer, target);
                     }
                     else
                     {

@@ -39,7 +39,7 @@ public class DeadSState : BaseState1
              
             if (curselfScript.isServer)
             {
-                curselfScript.CallCmdDeadCount(1);
+                curselfScript.CmdDeadCount(1);
 
                 if (!isReloadState)
                 {

@@ -18,6 +18,11 @@ public enum EnemyType
     Ultralisk,
     Queen,
 	Infestor,
+	EnemyFire,
+	HuoHuoQiu,
+	RedSatan,
+	Eagle,
+	HuoYan,
 
 	Firend = 100,
 }

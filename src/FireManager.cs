@@ -74,7 +74,7 @@ public class FireManager : MonoBehaviour {
                     { 5 ,new ZoneConfig(23,2,new List<int>() { (int)EnemyType.EnemyFire, (int)EnemyType.HuoHuoQiu,(int)EnemyType.RedSatan,(int)EnemyType.Eagle},10,5) },                   
 #endregion
 
-                    { 6 ,new ZoneConfig(9,3,new List<int>() {(int)EnemyType.FinalBoss, (int)EnemyType.HuoYan, },0,5) },
+                    { 6 ,new ZoneConfig(9,3,new List<int>() {(int)EnemyType.YanShiGuaiFinalBoss, (int)EnemyType.HuoYan, },0,5) },
 
         };
 

@@ -328,7 +328,7 @@ public class FruitEffect : MonoBehaviour {
 
 	public void AddCircleEffectNew()
 	{
-		if (FruitController.gameFrom == FruitController.GameFrom.free) {
+		if (FruitController.gameFrom == FruitController.GameFrom.fruit) {
 			if (fruitData.newFruitType == 1) {
 				//特殊水果
 				GameObject item = Instantiate (specialCircle.gameObject);

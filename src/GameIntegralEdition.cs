@@ -116,17 +116,17 @@ public class GameIntegralEdition : MonoBehaviour {
 
 		this.redKillText.text = GameObject.Find("NPCManager").GetComponent<NPCManager>().redWin.ToString();
 		this.blueKillText.text = GameObject.Find("NPCManager").GetComponent<NPCManager>().blueWin.ToString();
-		// Once a round or match end is on screen, a none status only refreshes the win counts
+		// Once a round or match end is on screen, a reload status only refreshes the win counts
 		// above and changes nothing else.
 		if(this.lastStatus == GameDataStatus.smallEnd || this.lastStatus == GameDataStatus.bigEnd) {
-			if(status == GameDataStatus.none) {
+			if(status == GameDataStatus.reload) {
 				return;
 			}
 		}
 		// A click status stops the countdown in Update; this local shadows the field until it is
 		// copied there below.
 		bool isButtonClick = status == GameDataStatus.click;
-		if(status != GameDataStatus.none) {
+		if(status != GameDataStatus.reload) {
 			base.gameObject.SetActive(true);
 		}
 

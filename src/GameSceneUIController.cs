@@ -182,7 +182,7 @@ public class GameSceneUIController : MonoBehaviour {
 		if (localPlayer.isLocalPlayer) {
 			// Sends the revive command with the teammate's health, position, list index and
 			// faction.
-			localPlayer.CallCmdPlayerReload(fastReloadPlayer.npcHP, fastReloadPlayer.transform.position, index, f);
+			localPlayer.CmdPlayerReload(fastReloadPlayer.npcHP, fastReloadPlayer.transform.position, index, f);
 			fastReloadPlayer = null;
 			fastReloadBut.SetActive(false);
 		}
@@ -213,7 +213,7 @@ public class GameSceneUIController : MonoBehaviour {
 	public void OnBackClick()
 	{
 		// Sets the shared game status back to start before leaving for the lobby.
-		GameObject.Find ("NPCManager").GetComponent<NPCManager>().CallCmdGameStatSet (GameStatus.start);
+		GameObject.Find ("NPCManager").GetComponent<NPCManager>().CmdGameStatSet (GameStatus.start);
 		LobbyManager.s_Singleton.OnLobbyBackClick();
 	}
 

@@ -32,7 +32,7 @@ public class GethitState : BaseState1
                     curselfScript.agentFlag = false;
                     curselfScript.npcAgent.enabled = false;
                     curselfScript.npcObs.enabled = false;
-                    curselfScript.ChangeCurStat(NPCAttackState.Transition.HPZero, null);
+                    curselfScript.ChangeCurStat(Transition.HPZero, null);
 
                     return;
                 }
@@ -51,7 +51,7 @@ public class GethitState : BaseState1
                     curselfScript.agentFlag = true;
                 }
 
-                curselfScript.ChangeCurStat(NPCAttackState.Transition.HPWarn, null);
+                curselfScript.ChangeCurStat(Transition.HPWarn, null);
                 return;
             }
 

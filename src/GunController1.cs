@@ -80,7 +80,7 @@ public class GunController1 : MonoBehaviour {
 			}
 		}
 		if (playerGunControl != null) {
-			playerGunControl.CallCmdChangeGun(type);
+			playerGunControl.CmdChangeGun(type);
 		}
 		SetLocalGun (type);
 		GetComponent<Animator>().SetTrigger ("change");
@@ -170,7 +170,7 @@ public class GunController1 : MonoBehaviour {
 		{
 			return;
 		}
-		if(state == gunAnimationState.gunIdle)
+		if(state == gunAnimationState.gunHold)
 		{
 			ani.Play("Idle01");
 		}else if(state == gunAnimationState.gunFire)

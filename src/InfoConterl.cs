@@ -35,7 +35,7 @@ public class InfoConterl : MonoBehaviour {
     void Update () {
 
         hpSlider.value = currentHP * 1.0f / makHP;
-        if (objFaction == Factions.unknow) {
+        if (objFaction == Factions.Not) {
             NPCControl npc = GetComponent<NPCControl>();
             if (npc != null) {
                 objFaction = npc.npcFaction;

@@ -213,7 +213,7 @@ public class LobbyPanel : MonoBehaviour
             if (_players[i].isLocalPlayer)
             {
                 _players[i].OnSideClick(0);
-                _players[i].CallCmdSyncReady(false);
+                _players[i].CmdSyncReady(false);
                 break;
             }
         }
@@ -242,7 +242,7 @@ public class LobbyPanel : MonoBehaviour
             if (_players[i].isLocalPlayer)
             {
                 _players[i].OnSideClick(1);
-                _players[i].CallCmdSyncReady(false);
+                _players[i].CmdSyncReady(false);
                 break;
             }
         }
@@ -441,7 +441,7 @@ public class LobbyPanel : MonoBehaviour
             }
         }
 
-        red.CallRpcShowInfo();
+        red.RpcShowInfo();
         return false;
     }
 }

@@ -33,6 +33,11 @@ public class MonsterManager : BaseManager
                 mList.Add("Ultralisk");//托棱 14
                 mList.Add("Queen");//女王 15
                 mList.Add("Infestor");//16
+                mList.Add("EnemyFire");//17
+                mList.Add("HuoHuoQiu");//18
+                mList.Add("RedSatan");//19
+                mList.Add("Eagle");//20
+                mList.Add("HuoYan");//21
 
                 _instance = new MonsterManager(path, mList);
             }

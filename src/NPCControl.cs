@@ -199,7 +199,7 @@ public class NPCControl : FSMManage
     /// </summary>
     private void SaveOBJ()
     {
-        if (npcFaction == Factions.None)
+        if (npcFaction == Factions.Not)
         {
             return;
         }

@@ -64,7 +64,7 @@ public class NPCManager : NetworkBehaviour {
 	///检测是否游戏结束
 	public void CheckGameOver(Factions faction){
 		//小局游戏结束或者大局游戏结束的判定
-		if (mStatus != GameStatus.Cache) {
+		if (mStatus != GameStatus.start) {
 			return;
 		}
 		if (faction == Factions.Red) {		
@@ -200,13 +200,13 @@ public class NPCManager : NetworkBehaviour {
 			NPCControl ns = pG.GetComponent<NPCControl> ();
 			if (ns != null) {
 				if (isServer) {
-					ns.CallRpcNPCReset();
+					ns.RpcNPCReset();
 				}
 			} else {
 				PlayerConterl p=pG.GetComponent<PlayerConterl> ();
 				if (p != null) {
 					if (isServer) {
-						p.CallRpcPlayerReset();
+						p.RpcPlayerReset();
 					}
 
 				}

@@ -32,7 +32,7 @@ public class StateAttack : BaseState {
     {
         currentTime = 0;
 
-        if (agent.currentGame == CurrentGame.ObvovikGame)
+        if (agent.currentGame == CurrentGame.InitMonster)
         {
             agent.AudioPlay("attack");
         }

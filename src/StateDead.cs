@@ -40,7 +40,7 @@ public class StateDead:BaseState
         agent.hasTriggerSthFirst = false;
         agent.hasTriggerSthSecond = false;
 
-        if (agent.currentGame == CurrentGame.ToTenThousand)
+        if (agent.currentGame == CurrentGame.InitMonster)
         {
             bool isBig = Random.Range(0, 100) < 60 ? true : false;
             if (agent.enemyType == EnemyType.Mutalisk)
@@ -67,7 +67,7 @@ public class StateDead:BaseState
 
         if (agent.enemyType != EnemyType.Firend && agent.enemyType!=EnemyType.Mutalisk)
         {
-            if (agent.currentGame == CurrentGame.ToTenThousand)
+            if (agent.currentGame == CurrentGame.InitMonster)
             {
                 agent.navAgent.speed = 0;
                 agent.AudioPlay("dead", 0.1f);
@@ -79,7 +79,7 @@ public class StateDead:BaseState
             }
         }
 
-        if (agent.isBoss && agent.currentGame == CurrentGame.ToTenThousand)
+        if (agent.isBoss && agent.currentGame == CurrentGame.InitMonster)
         {
             BattleManager.instance.DropHP(agent.transform.position);
             agent.AudioPlay("Boos死亡", 1);
@@ -96,7 +96,7 @@ public class StateDead:BaseState
     {
         if (agent.immediateKill)
         {
-            if (agent.currentGame == CurrentGame.ToTenThousand)
+            if (agent.currentGame == CurrentGame.InitMonster)
             {
                 BattleManager.instance.enemiesAlive--;
                 BattleManager.instance.enemiesList.Remove(agent.gameObject);
@@ -142,7 +142,7 @@ public class StateDead:BaseState
         {
             if (agent.enemyType != EnemyType.Firend)
             {
-                if (agent.currentGame == CurrentGame.ToTenThousand)
+                if (agent.currentGame == CurrentGame.InitMonster)
                 {
                     agent.isDead = true;
 

@@ -12,7 +12,7 @@ public class StateIdle:BaseState
     {
         base.OnActive();
 
-        if (agent.currentGame == CurrentGame.ToTenThousand && agent.enemyType != EnemyType.Firend && agent.enemyType!=EnemyType.Mutalisk)
+        if (agent.currentGame == CurrentGame.InitMonster && agent.enemyType != EnemyType.Firend && agent.enemyType!=EnemyType.Mutalisk)
         {
             if (Random.Range(0,100)<50)
             {

@@ -69,7 +69,7 @@ public class StateInjured:BaseState
 
         if (agent.enemyType != EnemyType.Firend && agent.enemyType!=EnemyType.Mutalisk)
         {
-            if (agent.currentGame == CurrentGame.ToTenThousand)
+            if (agent.currentGame == CurrentGame.InitMonster)
             {
                 agent.anim.CrossFade("idle");
                 agent.navAgent.speed = 0;

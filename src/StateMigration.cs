@@ -45,7 +45,7 @@ public class StateMigration:BaseState
 
     private void GetNewTarget()
     {
-        if (agent.currentGame == CurrentGame.ToTenThousand)
+        if (agent.currentGame == CurrentGame.InitMonster)
         {
             i = Random.Range(0, BattleManager.instance.bossMigrationPoints.Count);
             target = BattleManager.instance.bossMigrationPoints[i].position;

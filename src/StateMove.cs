@@ -51,7 +51,7 @@ public class StateMove:BaseState
 
         if (!agent.positionOK)
         {
-            if (agent.currentGame == CurrentGame.ToTenThousand)
+            if (agent.currentGame == CurrentGame.InitMonster)
             {
                 if (agent.enemyType != EnemyType.Mutalisk)
                 {
