@@ -119,7 +119,8 @@ namespace UnityEngine
             return Invoke(m, target, args);
         }
 
-        internal static object Invoke(MethodInfo m, object target, object[] args)
+        /// <summary>Calls a script's method as the engine does: an exception is logged and the loop goes on.</summary>
+        public static object Invoke(MethodInfo m, object target, object[] args)
         {
             try { return m.Invoke(target, args); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }

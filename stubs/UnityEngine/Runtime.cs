@@ -373,27 +373,33 @@ namespace UnityEngine.Events
     /// Instantiate points at the copy.</summary>
     public abstract class UnityEventBase
     {
-        internal readonly List<KeyValuePair<Object, string>> m_Persistent = new List<KeyValuePair<Object, string>>();
+        class PersistentCall { public Object Target; public string Method; public object[] Args; }
+        readonly List<PersistentCall> m_Persistent = new List<PersistentCall>();
         public void RemoveAllListeners() { Clear(); }
         protected abstract void Clear();
-        /// <summary>Wires the event to a public method of the target, as a scene or prefab does.</summary>
-        public void AddPersistentListener(Object target, string method) { m_Persistent.Add(new KeyValuePair<Object, string>(target, method)); }
+        /// <summary>Wires the event to a public method of the target, as a scene or prefab does:
+        /// the method gets the event's own argument, or the argument given here.</summary>
+        public void AddPersistentListener(Object target, string method, params object[] argument)
+        {
+            m_Persistent.Add(new PersistentCall { Target = target, Method = method, Args = argument });
+        }
         public int GetPersistentEventCount() { return m_Persistent.Count; }
         protected void InvokePersistent(object[] args)
         {
             foreach (var p in m_Persistent.ToList())
             {
-                if (!p.Key) continue;
-                var m = p.Key.GetType().GetMethods().FirstOrDefault(x => x.Name == p.Value && x.GetParameters().Length == args.Length)
-                     ?? p.Key.GetType().GetMethods().FirstOrDefault(x => x.Name == p.Value && x.GetParameters().Length == 0);
-                if (m == null) { Debug.LogError("Missing method " + p.Value + " on " + p.Key.name); continue; }
-                Engine.Invoke(m, p.Key, m.GetParameters().Length == 0 ? null : args);
+                if (!p.Target) continue;
+                object[] a = p.Args.Length > 0 ? p.Args : args;
+                var m = p.Target.GetType().GetMethods().FirstOrDefault(x => x.Name == p.Method && x.GetParameters().Length == a.Length)
+                     ?? p.Target.GetType().GetMethods().FirstOrDefault(x => x.Name == p.Method && x.GetParameters().Length == 0);
+                if (m == null) { Debug.LogError("Missing method " + p.Method + " on " + p.Target.name); continue; }
+                Engine.Invoke(m, p.Target, m.GetParameters().Length == 0 ? null : a);
             }
         }
         internal UnityEventBase CloneRemapped(Func<object, object> remap)
         {
             var e = (UnityEventBase)Activator.CreateInstance(GetType(), true);
-            foreach (var p in m_Persistent) e.m_Persistent.Add(new KeyValuePair<Object, string>((Object)remap(p.Key), p.Value));
+            foreach (var p in m_Persistent) e.m_Persistent.Add(new PersistentCall { Target = (Object)remap(p.Target), Method = p.Method, Args = p.Args });
             return e;
         }
     }

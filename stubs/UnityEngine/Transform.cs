@@ -183,7 +183,8 @@ namespace UnityEngine
         internal override void CopyFrom(Component source, Func<object, object> remap)
         {
             base.CopyFrom(source, remap);
-            var s = (RectTransform)source;
+            var s = source as RectTransform;
+            if (s == null) return;
             sizeDelta = s.sizeDelta; anchorMin = s.anchorMin; anchorMax = s.anchorMax; pivot = s.pivot;
         }
     }
