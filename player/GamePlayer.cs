@@ -105,7 +105,8 @@ namespace PhonePlayer
             return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
         }
 
-        // Turns the main camera, as the phone held that way would: the gyro's attitude and the camera itself.
+        // Turns the main camera, as the phone held that way would. Where a script steers the camera's
+        // rig by the gyro, the gyro's attitude is the one that script maps to the wanted rotation.
         void Look(string[] args)
         {
             Camera cam = Camera.main;
@@ -120,11 +121,24 @@ namespace PhonePlayer
                 Vector3 at = col != null ? col.bounds.center : go.transform.position;
                 target = Quaternion.LookRotation(at - cam.transform.position);
             }
-            Quaternion q = Quaternion.Euler(90, 0, 0) * target;
-            Input.gyro.attitude = new Quaternion(q.x, q.y, -q.z, -q.w);
-            cam.transform.rotation = target;
+            MonoBehaviour rig = cam.GetComponentsInParent<MonoBehaviour>().FirstOrDefault(m => m is RotationControl || m is RotationControl1);
+            if (rig == null) { cam.transform.rotation = target; Engine.RunFrame(); return; }
+            Quaternion rigTarget = target * Quaternion.Inverse(Quaternion.Inverse(rig.transform.rotation) * cam.transform.rotation);
+            rig.transform.rotation = rigTarget;
+            if ((bool)Field(rig, "gyroEnabled"))
+            {
+                bool carcase = rig is RotationControl rc && rc.isCarcase;
+                Quaternion q = Quaternion.Inverse((Quaternion)Field(rig, "cameraBase")) * rigTarget;
+                if (carcase) { q = q * Quaternion.Inverse(Quaternion.Euler(0, 180, 0)); q = new Quaternion(-q.x, q.y, q.z, -q.w); }
+                else q = new Quaternion(q.x, q.y, -q.z, -q.w);
+                Input.gyro.attitude = Quaternion.Inverse((Quaternion)Field(rig, "referanceRotation")) * q;
+            }
             Engine.RunFrame();
-            cam.transform.rotation = target;
+        }
+
+        static object Field(object o, string name)
+        {
+            return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
         }
 
         void Gun(string[] args)
