@@ -261,7 +261,7 @@ namespace UnityEngine
             }
             if (s_LoadOp != null)
             {
-                s_LoadOp.m_Progress = Math.Min(0.9f, s_LoadOp.m_Progress + 0.3f);
+                s_LoadOp.m_Progress = Math.Min(0.9f, s_LoadOp.m_Progress + 0.1f);
                 if (s_LoadOp.m_Progress >= 0.9f && s_LoadOp.allowSceneActivation)
                 {
                     var op = s_LoadOp; s_LoadOp = null;
@@ -557,7 +557,7 @@ namespace UnityEngine
                 return l;
             }
             if (v is Events.UnityEventBase ev) return ev.CloneRemapped(remap);
-            if ((t.IsSerializable || IsEngineType(t)) && !(v is Delegate) && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null && !typeof(IDictionary).IsAssignableFrom(t))
+            if ((t.IsDefined(typeof(SerializableAttribute), false) || IsEngineType(t)) && !(v is Delegate) && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null && !typeof(IDictionary).IsAssignableFrom(t))
             {
                 var copy = Activator.CreateInstance(t, true);
                 CopyFields(v, copy, t, typeof(object), remap);
@@ -574,7 +574,7 @@ namespace UnityEngine
             for (Type x = t; x != null && x != stop; x = x.BaseType)
                 foreach (var f in x.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!IsEngineType(x) && (f.IsInitOnly || f.IsNotSerialized)) continue;
+                    if (!IsEngineType(x) && (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false))) continue;
                     if (!IsEngineType(x) && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     if (typeof(Delegate).IsAssignableFrom(f.FieldType) || typeof(IDictionary).IsAssignableFrom(f.FieldType)) continue;
                     f.SetValue(dst, remap(f.GetValue(src)));
