@@ -56,7 +56,7 @@ public abstract class BaseState1
         {
             npcControl.npcObs.enabled = false;
         }
-        npcControl.npcAgent.speed = npcControl.eSpeed;
+        npcControl.npcAgent.speed = npcControl.pSpeed;
         npcControl.ChangeCurStat(Transition.LostPlayer, null);
     }
 

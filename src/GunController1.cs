@@ -91,7 +91,7 @@ public class GunController1 : MonoBehaviour {
 			GameObject.Find ("Canvas").GetComponent<GameSceneUIController>().crossAnim.ChangeToSmallCross();
 		} else if (type == GunType.blue_machineGun || type == GunType.red_machineGun) {
 			GameObject.Find ("Canvas").GetComponent<GameSceneUIController>().crossAnim.ChangeToBigCross();
-		} else if (type == GunType.blue_sniperRifle) {
+		} else if (type == GunType.blue_sniperRifle || type == GunType.red_sniperRifle) {
 			GameObject.Find ("Canvas").GetComponent<GameSceneUIController>().crossAnim.changeToMaxCross(true);
 		}else {
 			GameObject.Find ("Canvas").GetComponent<GameSceneUIController>().crossAnim.changeToMaxCross(false);

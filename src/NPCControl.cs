@@ -420,7 +420,7 @@ public class NPCControl : FSMManage
         }
         else
         {
-            _audioSource.clip = Resources.Load<AudioClip>("Auido/Netsniper");
+            _audioSource.clip = Resources.Load<AudioClip>("Auido/Net/sniper");
         }
 
         _audioSource.Play();
