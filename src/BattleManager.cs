@@ -130,7 +130,7 @@ public class BattleManager : MonoBehaviour
 					int monsterIndex = 1;
 					for (int index = monsterProbList.Count - 1; index >= 0; index--)
 					{
-						if (value > monsterProbList[keys[index]])
+						if (value >= monsterProbList[keys[index]])
 						{
 							monsterIndex = keys[index];
 							break;
@@ -223,7 +223,7 @@ public class BattleManager : MonoBehaviour
         List<int> keys = new List<int>(currentSC.dorpItem.Keys);
         for (int index = dropList.Count - 1; index >= 0; index--)
         {
-            if (value > dropList[keys[index]])
+            if (value >= dropList[keys[index]])
             {
                 int dropItemIndex = keys[index];
                 GameObject item = DropManager.instance.Get(((DropItemEnum)dropItemIndex).ToString());

@@ -445,7 +445,6 @@ public class GunController : MonoBehaviour
             }
             else if (hasChange)
             {
-                switchGunDelta += Time.deltaTime;
                 if (switchGunDelta > switchGunTime)
                 {
                     switchGunDelta = 0;
@@ -640,14 +639,15 @@ public class GunController : MonoBehaviour
 
     public void ShootPistol()
     {
-        if (currentAmmo > 0)
+        bool hasAmmo = currentAmmo > 0;
+        if (hasAmmo)
         {
             currentAmmo -= 1;
         }
         mShoot["type"] = 1;
         mShoot["currentAmmo"] = currentAmmo;
         mShoot.send();
-        if (currentAmmo > 0)
+        if (hasAmmo)
         {
             PlayAudio();
             gunAnim.Play("Back");
@@ -993,6 +993,7 @@ public class GunController : MonoBehaviour
             currentState = GunState.changeGun;
             change.ChangeGun(true, i - 1);
             switchGunFinish = false;
+            ammoAddFinish = true;
         }
     }
     void OnDestroy()

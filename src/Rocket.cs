@@ -29,6 +29,7 @@ public class Rocket : MonoBehaviour {
 				effect.transform.position=gameObject.transform.position;
 				Effect particleEffect=effect.gameObject.GetComponent<Effect>();
 				particleEffect.isEnable=true;
+				isEnable=false;
 				Invoke("SetActiveFalse",0.5f);
 			}
 		}
@@ -58,6 +59,7 @@ public class Rocket : MonoBehaviour {
 				dropItem.Killed();
 			}
 		}
+		isEnable=false;
 		Invoke("SetActiveFalse2",0.5f);
 	}
 
@@ -72,6 +74,7 @@ public class Rocket : MonoBehaviour {
 		EffectManager.instance.PutInCache (this.gameObject);
 	}
 	void SetActiveFalse2(){
+		survivalTime = 0f;
 		gameObject.SetActive (false);
 		BulletManager.instance.PutInCache (this.gameObject);
 	}

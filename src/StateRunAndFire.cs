@@ -141,7 +141,7 @@ public class StateRunAndFire : BaseState
             {
                 currentState = bossAttackState.prepareAttack;
             }
-            agent.transform.Translate(moveDirToTarget * Time.deltaTime * bossRunSpeed, Space.Self);
+            agent.transform.Translate(moveDirToTarget * Time.deltaTime * bossRunSpeed, Space.World);
         }
 
         if (currentState == bossAttackState.prepareAttack)
@@ -258,11 +258,11 @@ public class StateRunAndFire : BaseState
                     {
                         if (leftOrRight)
                         {
-                            Starget = Quaternion.AngleAxis(55, -Vector3.up) * (BattleManager.instance.Player.transform.position - agent.transform.position);
+                            Starget = agent.transform.position + Quaternion.AngleAxis(55, -Vector3.up) * (BattleManager.instance.Player.transform.position - agent.transform.position);
                         }
                         else
                         {
-                            Starget = Quaternion.AngleAxis(-55, -Vector3.up) * (BattleManager.instance.Player.transform.position - agent.transform.position);
+                            Starget = agent.transform.position + Quaternion.AngleAxis(-55, -Vector3.up) * (BattleManager.instance.Player.transform.position - agent.transform.position);
                         }
                     }
                     agent.transform.LookAt(Starget);

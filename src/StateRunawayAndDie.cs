@@ -28,9 +28,9 @@ public class StateRunawayAndDie : BaseState {
     public override void Update()
     {
         runDelta += Time.deltaTime;
-        agent.transform.LookAt(awayDir);
+        agent.transform.LookAt(agent.transform.position + awayDir);
         agent.anim.Play("run");
-        agent.transform.Translate(awayDir * Time.deltaTime * agent.speed * 2, Space.Self);
+        agent.transform.Translate(awayDir * Time.deltaTime * agent.speed * 2, Space.World);
         if (runDelta > runMax)
         {
             agent.immediateKill = true;

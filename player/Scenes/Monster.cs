@@ -34,6 +34,7 @@ namespace PhonePlayer
                 string name = e;
                 Prefab("Particals/" + name, () => { var go = Obj(name, null, typeof(Effect), typeof(ParticleSystem)); go.GetComponent<Effect>().effectTime = 1f; return go; });
             }
+            Prefab("CarcasePrefabs/Blood7_4SMMMM", () => Obj("Blood7_4SMMMM", null, typeof(ParticleSystem)));
             foreach (DropItemEnum d in new[] { DropItemEnum.HP, DropItemEnum.HPSmall, DropItemEnum.elecGun, DropItemEnum.laserGun1, DropItemEnum.iceGun, DropItemEnum.laserGun2, DropItemEnum.rocketGun, DropItemEnum.rockAmmo })
             {
                 DropItemEnum item = d;
