@@ -42,9 +42,9 @@ public class CarcaseMap : MonoBehaviour {
                     if (L < 50)
                     {
                         Vector3 p = Vector3.zero;
-                        // The X offset is scaled by 4 and the Z offset by 2; an enemy 5 units
-                        // further along both +X and +Z lands at (-20, -10).
-                        p = new Vector3((gunTransfor.transform.position.x - bugObj.transform.position.x) * 2, gunTransfor.transform.position.z - bugObj.transform.position.z, 0) * 2;
+                        // Both offsets are scaled by 2, as the companion's; an enemy 5 units
+                        // further along both +X and +Z lands at (-10, -10).
+                        p = new Vector3(gunTransfor.transform.position.x - bugObj.transform.position.x, gunTransfor.transform.position.z - bugObj.transform.position.z, 0) * 2;
                         bugIcns[qty].GetComponent<RectTransform>().localPosition = p;
                         qty++;
                     }

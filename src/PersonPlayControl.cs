@@ -48,13 +48,13 @@ public class PersonPlayControl : MonoBehaviour {
         t_shoot += Time.deltaTime;
         if (isShoot && t_shoot > shootTime)
         {
-            uiControl.shoot();
-            bulleQty--;
-            uiControl.setBulleQTY(bulleQty);
-            if(bulleQty < 0)
+            if(bulleQty <= 0)
             {
                 return;
             }
+            uiControl.shoot();
+            bulleQty--;
+            uiControl.setBulleQTY(bulleQty);
             vulcan.gameObject.SetActive(true);        
             t_shoot = 0;
             playAnimation.Play("demo_combat_shoot");
@@ -232,6 +232,20 @@ public class PersonPlayControl : MonoBehaviour {
             }
         });
        
+    }
+    void BL_Check()
+    {
+        if (_blView == null && !BluetothHelp._instance.IsCoonect)
+        {
+            _blView = Instantiate(Resources.Load("Prefabs/BL_View_prefab")) as GameObject;
+
+            BluetViewControl blViewControl = _blView.transform.FindChild("BL_View").GetComponent<BluetViewControl>();
+            blViewControl.BL_ViewLoadData();
+
+            blViewControl.connectSucceeAction = (() => {
+                Destroy(_blView);
+            });
+        }
     }
     #endregion
     bool isMove1 = false;

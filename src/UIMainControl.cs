@@ -81,6 +81,7 @@ public class UIMainControl : MonoBehaviour
         }
 
         lastScore = value;
+        if (value <= 2) score -= value;//失败的1、2只选音效, 不计分
         this.audioSurce.Play();
 
     }

@@ -54,10 +54,10 @@ namespace UnityEngine.AI
             return true;
         }
 
-        /// <summary>Moves the agent by the offset, as its own steering does.</summary>
+        /// <summary>Moves the agent by the offset on the ground, as its own steering does.</summary>
         public void Move(Vector3 offset)
         {
-            if (Active) transform.position += offset;
+            if (Active) transform.position += Flat(offset);
         }
 
         void IEngineTick.Tick(float dt)

@@ -49,8 +49,9 @@ namespace UnityEngine
                 if (t2 < tmax) tmax = t2;
                 if (tmin > tmax) return false;
             }
-            float dist = tmin >= 0 ? tmin : 0f;
-            if (tmax < 0 || dist > max) return false;
+            // As in Unity, a ray that starts inside the collider does not hit it.
+            float dist = tmin;
+            if (tmin < 0 || dist > max) return false;
             Vector3 n = Vector3.zero; n[axis] = sign;
             hit = new RaycastHit { point = ray.GetPoint(dist), distance = dist, normal = t.TransformDirection(n).normalized, collider = this };
             return true;
@@ -89,9 +90,9 @@ namespace UnityEngine
         {
             hit = default; IsSphere(out var c, out var r);
             Vector3 m = ray.origin - c; float b = Vector3.Dot(m, ray.direction), cc = Vector3.Dot(m, m) - r * r;
-            if (cc > 0 && b > 0) return false;
+            if (cc <= 0 || b > 0) return false;
             float disc = b * b - cc; if (disc < 0) return false;
-            float t = Mathf.Max(0f, -b - Mathf.Sqrt(disc)); if (t > max) return false;
+            float t = -b - Mathf.Sqrt(disc); if (t > max) return false;
             Vector3 p = ray.GetPoint(t);
             hit = new RaycastHit { point = p, distance = t, normal = (p - c).normalized, collider = this };
             return true;
