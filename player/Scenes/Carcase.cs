@@ -92,7 +92,7 @@ namespace PhonePlayer
                 p.GetComponent<UpdatePointControl>().updateQTY = 2;
                 manager.updatePoints[i] = p;
             }
-            foreach (var at in new[] { new Vector3(60, 1, 12), new Vector3(40, 1, -10) })
+            foreach (var at in new[] { new Vector3(62, 1, 8), new Vector3(20, 1, -25) })
             {
                 var t = Obj("CarcaseTrigger", null, typeof(BoxCollider), typeof(CarcaseTrigger));
                 t.transform.position = at;
