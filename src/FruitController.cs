@@ -92,6 +92,7 @@ public class FruitController : MonoBehaviour
                 siyecaoShowCount = 0;
                 naozhongShowCount = 0;
 				fireLimit = 0;
+				needScore = 0;
 				needLianji = 0;
                 needJizhong = 0;
                 needNiunai = 0;
@@ -1126,7 +1127,7 @@ public class FruitController : MonoBehaviour
                 } else if (random7 < 75) {
                     data.newFruitType = 3;
                     data.score = 0;
-                } else if (random7 < 75) {
+                } else if (random7 < 85) {
                     data.newFruitType = 4;
                     data.score = 0;
                 } else if (random7 < 95) {
@@ -1601,7 +1602,7 @@ public class FruitController : MonoBehaviour
         var minNow = new System.TimeSpan(currentTime.Ticks);
         var tsSub = minPre.Subtract(minNow).Duration();
         Debug.Log("tsSub.Minutes" + tsSub.Seconds);
-        if (tsSub.Seconds >= 3) {
+        if (tsSub.TotalSeconds >= 3) {
             shootInCount = 1;
             fireCount = 1;
             preTime = DateTime.Now;
@@ -1701,12 +1702,12 @@ public class FruitController : MonoBehaviour
         }
         else
         {
-            if (fruit.GetData().newFruitType <= 3)
+            if (fruit.GetData().newBottleType <= 3)
             {
                 fAudio.PlayAddScore();
                 uiController.uiPanel.AddScoreNew(score, false);
             }
-            else if(fruit.GetData().newFruitType == 7)
+            else if(fruit.GetData().newBottleType == 7)
             {
                 fAudio.PlayAddSpecialScore();
                 uiController.uiPanel.AddSpecialScore(score);

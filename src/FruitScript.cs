@@ -169,7 +169,7 @@ public class FruitScript : MonoBehaviour
         {
             if (mData.newFruitType == 0 || mData.newFruitType == 1 || mData.newFruitType == 2 || mData.newFruitType == 3 || mData.newFruitType == 5)
             {
-                effect.PlayJuice();
+                effect.PlayJuiceNew();
             }
             if (mData.newFruitType == 4 || mData.newFruitType >= 6)
             {

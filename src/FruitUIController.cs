@@ -78,9 +78,25 @@ public class FruitUIController : MonoBehaviour
                 break;
             case UIStatus.Gongxiguoguan:
                 guoguanScoreText.text = controller.GetScore().ToString();
-                //十关打完没有下一关
+                //十关打完没有下一关, 游戏结束, 保存得分
                 nextLevelButton.SetActive(controller.GetCurrentLevel() < lastLevel);
+                if (controller.GetCurrentLevel() >= lastLevel)
+                {
+                    SaveScore();
+                }
                 break;
+        }
+    }
+
+    void SaveScore()
+    {
+        if (FruitController.gameFrom == FruitController.GameFrom.fruit)
+        {
+            UserManager.UpdateScore1(controller.GetScore());
+        }
+        else
+        {
+            UserManager.UpdateScore4(controller.GetScore());
         }
     }
 

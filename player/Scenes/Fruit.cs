@@ -41,11 +41,12 @@ namespace PhonePlayer
             var cam = Obj("Main Camera", rig.transform, typeof(Camera), typeof(AudioListener), typeof(CameraEffect));
             cam.tag = "MainCamera";
             var effect = cam.GetComponent<CameraEffect>();
-            effect.iceHitPS = Obj("IceHit", cam.transform, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
-            effect.poisonPS = Obj("Poison", cam.transform, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
-            effect.timePS = Obj("Time", cam.transform, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
-            effect.explorePS = Obj("Explore", cam.transform, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
-            effect.miwu = Obj("Miwu", cam.transform, typeof(ParticleSystem)).Inactive().GetComponent<ParticleSystem>();
+            effect.iceHitPS = ScreenEffect("IceHit", cam.transform);
+            effect.poisonPS = ScreenEffect("Poison", cam.transform);
+            effect.timePS = ScreenEffect("Time", cam.transform);
+            effect.explorePS = ScreenEffect("Explore", cam.transform);
+            effect.miwu = ScreenEffect("Miwu", cam.transform);
+            effect.miwu.gameObject.SetActive(false);
 
             // The phone camera's picture behind the game.
             var ar = Obj("ARCamera", null, typeof(Camera), typeof(AR_Control)).GetComponent<AR_Control>();
@@ -116,6 +117,13 @@ namespace PhonePlayer
             controller.fireController = fire;
         }
 
+        static ParticleSystem ScreenEffect(string name, Transform camera)
+        {
+            var ps = Obj(name, camera, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+            ps.playOnAwake = false;
+            return ps;
+        }
+
         static FruitUIController FruitUI(FruitController controller)
         {
             Transform canvas = Canvas();
@@ -184,7 +192,9 @@ namespace PhonePlayer
 
             ui.guoguanPanel = Image(root, "GuoguanPanel").gameObject.Inactive();
             ui.guoguanScoreText = Text(ui.guoguanPanel.transform, "Score");
-            ui.nextLevelButton = Button(ui.guoguanPanel.transform, "NextLevelButton", controller, "NextLevel").gameObject;
+            var next = Button(ui.guoguanPanel.transform, "NextLevelButton", controller, "NextLevel");
+            next.onClick.AddPersistentListener(ui.guoguanPanel, "SetActive", false);
+            ui.nextLevelButton = next.gameObject;
             Button(ui.guoguanPanel.transform, "GuoguanHomeButton", controller, "Back");
 
             ui.crose = UI("Crose", root, typeof(Image), typeof(Animator), typeof(FruitCrose)).GetComponent<FruitCrose>();
