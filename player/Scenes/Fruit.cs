@@ -25,8 +25,6 @@ namespace PhonePlayer
             Prefab("Fruit/Prefabs/BulletHole", () => Obj("BulletHole", null, typeof(MeshRenderer)));
         }
 
-        static GameObject Asset(string path) { return Resources.Load<GameObject>(path); }
-
         static GameObject[] Assets(string folder, string[] names, int from, int count)
         {
             var r = new GameObject[count];

@@ -21,8 +21,6 @@ namespace PhonePlayer
             Prefab("Network/Effect", () => Obj("Effect", null, typeof(NetworkIdentity), typeof(ParticleSystem)));
         }
 
-        static GameObject Asset(string path) { return Resources.Load<GameObject>(path); }
-
         // ---- the home page's lobby -------------------------------------------------------------
         static partial void HomeLobby(Transform canvas)
         {

@@ -41,6 +41,9 @@ namespace PhonePlayer
 
         static void Prefab(string path, Func<GameObject> build) { Resources.Prefabs[path] = build; }
 
+        /// <summary>A registered prefab, for a scene or prefab that holds it in a field.</summary>
+        static GameObject Asset(string path) { return Resources.Load<GameObject>(path); }
+
         // A game whose scene has no stand-in yet: a camera and a canvas, enough to load and go back.
         static void EmptyGame()
         {
