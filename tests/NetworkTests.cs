@@ -14,7 +14,7 @@ namespace Tests
 {
     public class NetworkTests : PlayerTest
     {
-        public NetworkTests() { Environment.SetEnvironmentVariable("GAME_IP", "192.168.1.23"); }
+        public NetworkTests() { Environment.SetEnvironmentVariable("GAME_IP", "127.0.0.23"); }
 
         void ConnectGun() { Run("click BluetoothButton", "gun appear odev-1", "wait 3", "click Device0", "wait 1", "click BL_View/Back"); }
         void CreateRoom(params string[] before) { Run("click NetworkButton", "click ChoosePanel/Create"); Run(before); Run("click CreateRoomPanel/OK", "wait 1"); }
@@ -62,7 +62,7 @@ namespace Tests
             Assert.Null(GameObject.Find("RoomPanel/Room0"));
 
             Run("call InputField.set_text 7", "click RoomPanel/Enter", "wait 1");
-            Assert.Contains("192.168.1.7", Take());
+            Assert.Contains("127.0.0.7", Take());
             Assert.Equal("Failed to join the room", Find<Text>("Toast").text);
             Assert.NotNull(GameObject.Find("RoomPanel"));
 
