@@ -63,6 +63,7 @@ public class FiregameBullet : MonoBehaviour
       Agent agent = other.gameObject.GetComponent<Agent>();
       if (FireFireNum == 3)//火球术
       {
+        agent.Hurt = hurt;
         if (agent.enemyType == EnemyType.YanShiGuaiFinalBoss && agent.finalBossDefense)
         {
             agent.RemoveFinalBossDefense();

@@ -106,6 +106,7 @@ public class ViewFireMain : MonoBehaviour
         UGUIEventListener.Get(ReallyBack.transform.FindChild("Return").gameObject).onClick = delegate(GameObject g)
         {
             Time.timeScale = 1;
+            FireAudioManager.instance.UnPauseBackGround();
             ReallyBack.SetActive(false);
             Pause.SetActive(false);
             pauseBtn.gameObject.SetActive(true);
@@ -152,7 +153,7 @@ public class ViewFireMain : MonoBehaviour
         if (m.msgType == MsgType.Hurt)
         {
             FireGun.HP -= (int)m["attack"];
-            if (FireGun.HP < 0)
+            if (FireGun.HP <= 0)
             {
                 hpText.text = "0";
                 mFiredead.send();
@@ -482,8 +483,6 @@ public class ViewFireMain : MonoBehaviour
             Time.timeScale = 1;
             return;
         }
-        FireGun.Score = 0;
-        FireGun.HP = FireGun.HPMax = 2000;
         ScorePanel.SetActive(true);
         GameOver.SetActive(false);
         Pause.SetActive(false);

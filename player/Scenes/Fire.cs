@@ -13,6 +13,7 @@ namespace PhonePlayer
         static partial void RegisterFire()
         {
             Scene("final", FireScene);
+            Resources.Assets["SKY"] = () => new Material((Shader)null);
             foreach (var t in new[] { EnemyType.EnemyFire, EnemyType.HuoHuoQiu, EnemyType.RedSatan, EnemyType.Eagle, EnemyType.HuoYan, EnemyType.YanShiGuai, EnemyType.YanShiGuaiFinalBoss })
             {
                 EnemyType type = t;

@@ -242,6 +242,8 @@ namespace UnityEngine
     public static class Resources
     {
         public static readonly Dictionary<string, Func<GameObject>> Prefabs = new Dictionary<string, Func<GameObject>>();
+        /// <summary>Art loaded without a type (Resources.Load(path)): the placeholder of the asset's own type.</summary>
+        public static readonly Dictionary<string, Func<Object>> Assets = new Dictionary<string, Func<Object>>();
         static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
         public static string Folder = Path.Combine(AppContext.BaseDirectory, "Resources");
         static readonly Type[] s_ArtTypes = { typeof(Sprite), typeof(AudioClip), typeof(Material), typeof(Texture2D), typeof(Texture), typeof(AnimationClip), typeof(Font), typeof(RuntimeAnimatorController), typeof(Shader), typeof(Mesh) };
@@ -260,6 +262,7 @@ namespace UnityEngine
         {
             if ((type == typeof(Object) || type == typeof(GameObject)) && Prefabs.TryGetValue(path, out var build))
                 return Engine.BuildAsset(build);
+            if (type == typeof(Object) && Assets.TryGetValue(path, out var make)) return make();
             if (type == typeof(Object) || type == typeof(TextAsset))
             {
                 string dir = Path.GetDirectoryName(Path.Combine(Folder, path));
