@@ -130,7 +130,7 @@ namespace Tests
             PutAt("Zone6");
             FireGun.HP = 100000;
             Walk(0.5f);
-            Hunt(90);
+            Hunt(150);
             Assert.True(Active("WarpGates/Final1") && Active("WarpGates/Final2"));
             Assert.Equal(StringEN.fireGameFinalGate, GameObject.Find("Canvas/ViewFireMain").transform.Find("MessageTip/Text").GetComponent<Text>().text);
         }

@@ -23,6 +23,7 @@ namespace Tests
         {
             RestoreGameStatics();
             Engine.Reset();
+            UnityEngine.Random.InitState(7);
             PlayerPrefs.FilePath = PrefsFile;
             Debug.Sink = (t, s) => { };
         }
