@@ -42,17 +42,10 @@ namespace PhonePlayer
             });
         }
 
-        // A monster as Agent and FSM need it: animation, sound, a body collider the bullets hit.
+        // A monster as Agent and FSM need it, built as the monster waves build theirs.
         static GameObject FireMonster(EnemyType type)
         {
-            var go = Obj(type.ToString(), null, typeof(Animation), typeof(AudioSource), typeof(NavMeshAgent), typeof(BoxCollider), typeof(Agent), typeof(FSM));
-            go.GetComponent<BoxCollider>().size = new Vector3(2, 3, 2);
-            go.GetComponent<BoxCollider>().center = new Vector3(0, 1.5f, 0);
-            var agent = go.GetComponent<Agent>();
-            agent.enemyType = type;
-            agent.currentGame = CurrentGame.Fire;
-            agent.matParent = new GameObject[0];
-            agent.matResources = new Material[0];
+            var go = MonsterPrefab(type, CurrentGame.Fire, new Vector3(2, 3, 2));
             if (type == EnemyType.YanShiGuaiFinalBoss) Obj("HolyDefenseRot", go.transform);
             return go;
         }
