@@ -20,7 +20,7 @@ namespace PhonePlayer
                 Prefab("ArtPrefab/" + type, () => FireMonster(type));
             }
             foreach (var name in new[] { "FireFire", "FireFire4", "FireFire5" })
-                Prefab("Particals/" + name, () => FireBullet(name));
+                Prefab("Particals/" + name, () => WaveShot(name, 0.3f, typeof(FiregameBullet)));
             Prefab("Particals/BossFireBall2", () => EnemyBullet("BossFireBall2"));
             Prefab("Particals/poisonBall", () => EnemyBullet("poisonBall"));
             foreach (var name in new[] { "FireStorm", "IceExplo", "EleExplo", "FireExplo", "BossPrepare", "LightningSeq", "Ice2" })
@@ -47,15 +47,6 @@ namespace PhonePlayer
         {
             var go = MonsterPrefab(type, CurrentGame.Fire, new Vector3(2, 3, 2));
             if (type == EnemyType.YanShiGuaiFinalBoss) Obj("HolyDefenseRot", go.transform);
-            return go;
-        }
-
-        static GameObject FireBullet(string name)
-        {
-            var go = Obj(name, null, typeof(SphereCollider), typeof(Rigidbody), typeof(FiregameBullet));
-            go.GetComponent<SphereCollider>().isTrigger = true;
-            go.GetComponent<SphereCollider>().radius = 0.3f;
-            go.GetComponent<Rigidbody>().isKinematic = true;
             return go;
         }
 
