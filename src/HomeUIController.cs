@@ -49,6 +49,7 @@ public class HomeUIController : MonoBehaviour
 
     public void OpenBluetooth()
     {
-        Instantiate(Resources.Load("Prefabs/BL_View_prefab"));
+        GameObject _blView = Instantiate(Resources.Load("Prefabs/BL_View_prefab")) as GameObject;
+        _blView.transform.FindChild("BL_View").GetComponent<BluetViewControl>().BL_ViewLoadData();
     }
 }
