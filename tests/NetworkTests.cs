@@ -55,6 +55,14 @@ namespace Tests
         }
 
         [Fact]
+        public void CreateRoomTakesThePickedRoundsAndLevel()
+        {
+            CreateRoom("click CreateRoomPanel/Round2", "click CreateRoomPanel/Level1");
+            Assert.Equal(5, LobbyManager.s_Singleton.jushu);
+            Assert.Contains("captain", Find<Text>("BlueCells/Cell0/Name").text);
+        }
+
+        [Fact]
         public void LobbySearchFindsNoRoomJoiningByNumberFailsAndBackGoesHome()
         {
             Run("click NetworkButton", "click ChoosePanel/Search", "wait 1");

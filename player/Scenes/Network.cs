@@ -87,9 +87,11 @@ namespace PhonePlayer
         {
             var toggles = new Toggle[n];
             texts = new Text[n];
+            var group = UI(name + "Group", parent, typeof(ToggleGroup)).GetComponent<ToggleGroup>();
             for (int i = 0; i < n; i++)
             {
                 toggles[i] = UI(name + i, parent, typeof(Toggle)).GetComponent<Toggle>();
+                toggles[i].group = group;
                 toggles[i].isOn = i == 0;
                 texts[i] = Text(toggles[i].transform, "Label");
             }
