@@ -93,7 +93,8 @@ namespace PhonePlayer
             MethodInfo m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
             if (m == null) { m_Out.WriteLine("no method " + target + " with " + args.Length + " arguments"); return; }
             object[] values = m.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
-            Engine.Invoke(m, c, values);
+            object result = Engine.Invoke(m, c, values);
+            if (result != null) m_Out.WriteLine(target + ": " + result);
             Engine.RunFrame();
         }
 

@@ -95,6 +95,11 @@ public class PlayerConterl : NetworkBehaviour
         {
             Reload();
         };
+        BluetothHelp.instance.buttonStateAction = (bool antitan, bool sunandsteel) =>
+        {
+            //按住白色按钮开狙击镜, 只有蓝方的狙击枪
+            cameRotation.FindChild("Main Camera").GetComponent<TelecopicView>().IsZoom = sunandsteel && currentShowGun != null && currentShowGun.type == GunType.blue_sniperRifle;
+        };
         BluetothHelp.instance.antitanActionk = (bool isDown) =>
         {
             //按下时换枪
@@ -472,6 +477,7 @@ public class PlayerConterl : NetworkBehaviour
         }
         BluetothHelp.instance.shootAction = null;
         BluetothHelp.instance.sunandsteelAction = null;
+        BluetothHelp.instance.buttonStateAction = null;
         BluetothHelp.instance.antitanActionk = null;
         BluetothHelp.instance.forwardAction = null;
         BluetothHelp.instance.retreatAction = null;

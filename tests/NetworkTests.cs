@@ -147,6 +147,19 @@ namespace Tests
         }
 
         [Fact]
+        public void HoldingWhiteWithTheBlueSniperOpensTheScope()
+        {
+            ConnectGun();
+            CreateRoom();
+            Run("click LobbyPanel/Blue", "wait 0.2");
+            StartBattle();
+            Run("gun red", "gun white down");
+            Assert.Equal(20f, Camera.main.fieldOfView);
+            Run("gun white up");
+            Assert.Equal(60f, Camera.main.fieldOfView);
+        }
+
+        [Fact]
         public void BattlePlayerIsHitDiesWatchesAndTakesOverALivingBot()
         {
             CreateRoom();
