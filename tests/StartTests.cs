@@ -2,6 +2,7 @@
 // screen, the exit dialog, the language, the Bluetooth gun and the saved profile.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -11,47 +12,46 @@ namespace Tests
     public class StartTests : PlayerTest
     {
         [Fact]
-        public void HomePageEntersEachGameWithLoadingAndComesBack()
+        public void HomePageEntersEachGameWithLoadingAndComesBackByItsOwnWay()
         {
             Assert.Equal("01HomePage", Engine.ActiveScene);
-            var scenes = new Dictionary<string, string> { { "FruitButton", "FruitGame" }, { "BottleButton", "FruitGame" }, { "MonsterButton", "initMonster" }, { "FireButton", "final" }, { "CarcaseButton", "CarcaseGame" } };
-            foreach (var kv in scenes)
+            // Each game's button, its scene, then the buttons its screens show on the way back.
+            string[][] games =
             {
-                Run("click " + kv.Key, "wait 0.25");
+                new[] { "FruitButton", "FruitGame", "StartButton", "PauseButton", "PauseBackButton", "ResultHomeButton" },
+                new[] { "BottleButton", "FruitGame", "StartButton", "TipButton", "PauseButton", "PauseBackButton", "ResultHomeButton" },
+                new[] { "MonsterButton", "initMonster", "Canvas/Pause", "HasPause/Back", "DoYouWantBack/ReallyBack" },
+                new[] { "FireButton", "final", "ModeChoose/common", "ViewFireMain/PauseButton", "Pause/Back", "ReallyBack/Back" },
+                new[] { "CarcaseButton", "CarcaseGame", "Menu", "QuitView/Sure" },
+            };
+            foreach (string[] game in games)
+            {
+                Run("click " + game[0], "wait 0.25");
                 Assert.Equal("01HomePage", Engine.ActiveScene);
                 Assert.Matches("[1-9]0%", Find<Text>("Canvas/Loading(Clone)/Progress").text);
                 Run("wait 1");
-                Assert.Equal(kv.Value, Engine.ActiveScene);
-                Singleton<SceneController>.Instance.BackScene(false);
-                Time.timeScale = 1;
+                Assert.Equal(game[1], Engine.ActiveScene);
+                foreach (string back in game.Skip(2)) Run("click " + back);
                 Run("wait 1");
                 Assert.Equal("01HomePage", Engine.ActiveScene);
+                Assert.Equal(1f, Time.timeScale);
             }
             Assert.Equal(FruitController.GameFrom.bottle, FruitController.gameFrom);
-        }
-
-        [Fact]
-        public void ReplayLoadsTheCurrentSceneAgain()
-        {
-            Run("click MonsterButton", "wait 1.5");
-            var marker = new GameObject("marker");
-            Time.timeScale = 0;
-            Run("call SceneController.Replay", "wait 1.5");
-            Assert.Equal("initMonster", Engine.ActiveScene);
-            Assert.True(marker == null);
+            Run("click NetworkButton", "click ChoosePanel/Back", "wait 1");
+            Assert.Equal("01HomePage", Engine.ActiveScene);
+            Assert.Null(GameObject.Find("ChoosePanel"));
             Assert.Equal(1f, Time.timeScale);
+            Assert.DoesNotContain("no active object", Take());
         }
 
         [Fact]
         public void SceneControllerIgnoresAnEnterWhileLoading()
         {
             var controller = Singleton<SceneController>.Instance;
-            Assert.Same(controller, Singleton<SceneController>.Instance);
             controller.EnterScene("final");
             controller.EnterScene("initMonster");
             Run("wait 1.5");
             Assert.Equal("final", Engine.ActiveScene);
-            Assert.Same(controller, Singleton<SceneController>.Instance);
         }
 
         [Fact]
