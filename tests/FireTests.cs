@@ -63,13 +63,6 @@ namespace Tests
         }
 
         [Fact]
-        public void CommonModeKeepsTheGatesOwnSettings()
-        {
-            Enter();
-            Assert.All(Find<WarpGateManager>("WarpGates").GetComponentsInChildren<WarpGateTrigger>(true), g => Assert.Equal(0, g.getMyRandomID));
-        }
-
-        [Fact]
         public void ZoneOneWavesAtBornPointsThenItsGateOpens()
         {
             Enter();

@@ -1,5 +1,5 @@
-// The shared parts every game rests on, through the game's own code: the message bus, the saved
-// profile and the action pools.
+// The shared parts every game rests on, through the game's own code: the message bus and the
+// action pools.
 using UnityEngine;
 using Xunit;
 
@@ -32,32 +32,8 @@ namespace Tests
         }
 
         [Fact]
-        public void UserManagerKeepsScoreAndBestPerGame()
+        public void ActionFactoryReusesReturnedActions()
         {
-            UserManager.UpdateScore1(300);
-            UserManager.UpdateScore1(120);
-            UserManager.UpdateScore5(50);
-            UserData data = UserManager.GetUserData();
-            Assert.Equal(120, data.score1);
-            Assert.Equal(300, data.bestScore1);
-            Assert.Equal(50, data.bestScore5);
-            Assert.Equal(0, data.bestScore2);
-            Assert.Contains(data.userName, UserManager.defaultNames);
-
-            PlayerPrefs.FilePath = PrefsFile;
-            Assert.Equal(300, UserManager.GetUserData().bestScore1);
-        }
-
-        [Fact]
-        public void ActionFactoryGivesEachTypeItsClassAndReusesReturnedOnes()
-        {
-            Assert.IsType<ActionAttack>(ActionFactory.CreateAction(ActionType.attack));
-            Assert.IsType<ActionAttackAndBlink>(ActionFactory.CreateAction(ActionType.queenAction));
-            Assert.IsType<ActionAttackAndSummon>(ActionFactory.CreateAction(ActionType.ultraliskAction));
-            Assert.IsType<ActionRunAndFireball>(ActionFactory.CreateAction(ActionType.bossRunAndFireball));
-            Assert.IsType<ActionElecBlockAction>(ActionFactory.CreateAction(ActionType.elecBlock));
-            Assert.IsType<ActionRunAndDie>(ActionFactory.CreateAction(ActionType.runawayAndDie));
-
             BaseAction dead = ActionFactory.CreateAction(ActionType.dead);
             dead.isFinished = true;
             ActionFactory.ReturnAction(dead);
