@@ -472,9 +472,10 @@ namespace Tests
             {
                 Enter("FruitButton");
                 var ar = Object.FindObjectOfType<AR_Control>();
+                Run("call AR_Control.CamDeviceStop");
                 Assert.False(ar.showObj.activeSelf);
                 Assert.Null(ar.showObj.GetComponent<Renderer>().material.mainTexture);
-                Run("call AR_Control.CamDeviceStop");
+                Assert.DoesNotContain("Exception", Take());
             }
             finally { Environment.SetEnvironmentVariable(setting, null); }
         }
