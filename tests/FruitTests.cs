@@ -2,6 +2,7 @@
 // the phone at what is thrown and pulling the gun's trigger.
 using System;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -87,12 +88,14 @@ namespace Tests
             Assert.Equal("60", Shown("UIPanel/Time"));
             Assert.True(Active("StartImage"));
             Run("wait 4");
-            Assert.True(GameObject.Find("Fruits").transform.childCount > 0);
             Assert.InRange(int.Parse(Shown("UIPanel/Time")), 55, 57);
 
-            Hit(0, 10);
-            Assert.Equal("10", Shown("UIPanel/Score"));
-            Assert.Equal("+10", Shown("UIPanel/ScoreTip/Text"));
+            FruitScript thrown = GameObject.Find("Fruits").GetComponentsInChildren<FruitScript>().Last();
+            int score = thrown.GetData().score;
+            ShootAt(thrown);
+            Assert.True(thrown == null || thrown.hasBeenShoot);
+            Assert.Equal(score.ToString(), Shown("UIPanel/Score"));
+            Assert.Equal("+" + score, Shown("UIPanel/ScoreTip/Text"));
             Assert.Equal("7/∞", Shown("Zidanjia/Text"));
         }
 
