@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.AI;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
@@ -12,14 +11,11 @@ namespace Tests
     public class CarcaseTests : PlayerTest
     {
         PersonPlayControl Person { get { return Find<PersonPlayControl>("MyFirstPerson"); } }
-        static string Text(string path) { return Find<Text>(path).text; }
-        static bool Active(string path) { return GameObject.Find(path) != null; }
-        static object Field(object o, string name) { return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o); }
 
         // From the home page (with the gun connected there, or not), into the game at a level, facing the way out.
         void Enter(int level, bool gun = true)
         {
-            if (gun) Run("click BluetoothButton", "gun appear odev-1", "wait 3", "click Device0", "wait 1");
+            if (gun) ConnectGun();
             Run("click CarcaseButton", "wait 3", "click Level" + level, "wait 1", "look 0 180 0");
         }
 
@@ -108,7 +104,7 @@ namespace Tests
             Assert.Equal(GameSTAT.Success, Person.gameStat);
             Assert.Equal(0f, Time.timeScale);
             Assert.Equal("       500", Text("SuccessView/backImage/TopScore"));
-            float runTime = (float)Field(Person, "runTime");
+            float runTime = Field<float>(Person, "runTime");
             int expected = (int)(10000 * (1 - runTime / 600) * 1) + 5000 + 5000;
             Assert.Equal(expected.ToString(), Text("SuccessView/Score"));
             Assert.Equal(expected, UserManager.GetUserData().score3);
@@ -286,11 +282,11 @@ namespace Tests
             var cross = Find<Animator>("UIMain/Crosshair");
             Run("look 0 0 0", "wait 1", "gun trigger down", "wait 5");
             Assert.Equal("0", Text("UIMain/Bullets"));
-            Assert.Equal(0, (int)Field(Person, "bulleQty"));
+            Assert.Equal(0, Field<int>(Person, "bulleQty"));
             cross.ResetTrigger("Fire");
             Run("wait 0.5");
             Assert.False(cross.GetBool("Fire"));
-            Assert.Equal(0, (int)Field(Person, "bulleQty"));
+            Assert.Equal(0, Field<int>(Person, "bulleQty"));
             Run("gun trigger up", "click Pause", "gun white");
             Assert.Equal("0", Text("UIMain/Bullets"));
             Run("click PauseView/Continue", "wait 0.2", "gun white");

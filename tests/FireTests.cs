@@ -14,7 +14,7 @@ namespace Tests
 
         void Enter(string mode = "common", bool gun = true)
         {
-            if (gun) Run("click BluetoothButton", "gun appear odev-1", "wait 3", "click Device0", "wait 1");
+            if (gun) ConnectGun();
             Run("click FireButton", "wait 3");
             if (mode != null) Run("click ModeChoose/" + mode, "wait 1", "look 0 0 0", "wait 0.5");
         }
@@ -43,9 +43,6 @@ namespace Tests
 
         // Puts the player at a zone's entry, as a warp gate does.
         static void PutAt(string zone) { GameObject.Find("Capsule").transform.position = GameObject.Find(zone + "/In").transform.position; }
-
-        static string Text(string path) { return Find<Text>(path).text; }
-        static bool Active(string path) { return GameObject.Find(path) != null; }
 
         [Fact]
         public void ModeChoiceWaitsPausedAndHardGivesGatesRandomIds()

@@ -19,7 +19,7 @@ namespace Tests
 
         void Enter(string button, bool gun = true)
         {
-            if (gun) Run("click BluetoothButton", "gun appear odev-1", "wait 3", "click Device0", "wait 1");
+            if (gun) ConnectGun();
             Run("click " + button, "wait 3");
         }
 
@@ -29,14 +29,6 @@ namespace Tests
             Run("click StartButton");
             while (GameObject.Find("TipPanel") != null) Run("click TipButton");
         }
-
-        static string Shown(string path)
-        {
-            GameObject go = GameObject.Find(path);
-            return go != null ? go.GetComponent<Text>().text : null;
-        }
-
-        static bool Active(string path) { return GameObject.Find(path) != null; }
 
         static FruitScript Throw(int type, int score = 0)
         {
@@ -70,8 +62,7 @@ namespace Tests
         // The level's clock all but run out.
         static void EndClock()
         {
-            var f = typeof(FruitController).GetField("time", BindingFlags.Instance | BindingFlags.NonPublic);
-            Set("timePassed", (float)f.GetValue(Game) - 0.2f);
+            Set("timePassed", Field<float>(Game, "time") - 0.2f);
         }
 
         static UserData Saved() { return UserManager.GetUserData(); }
@@ -81,22 +72,22 @@ namespace Tests
         {
             Enter("FruitButton");
             Assert.Equal("FruitGame", Engine.ActiveScene);
-            Assert.Equal("Level 1", Shown("LevelUI/Level"));
-            Assert.Equal("200", Shown("LevelUI/Target"));
+            Assert.Equal("Level 1", Text("LevelUI/Level"));
+            Assert.Equal("200", Text("LevelUI/Target"));
             Assert.False(Active("UIPanel"));
             StartLevel();
-            Assert.Equal("60", Shown("UIPanel/Time"));
+            Assert.Equal("60", Text("UIPanel/Time"));
             Assert.True(Active("StartImage"));
             Run("wait 4");
-            Assert.InRange(int.Parse(Shown("UIPanel/Time")), 55, 57);
+            Assert.InRange(int.Parse(Text("UIPanel/Time")), 55, 57);
 
             FruitScript thrown = GameObject.Find("Fruits").GetComponentsInChildren<FruitScript>().Last();
             int score = thrown.GetData().score;
             ShootAt(thrown);
             Assert.True(thrown == null || thrown.hasBeenShoot);
-            Assert.Equal(score.ToString(), Shown("UIPanel/Score"));
-            Assert.Equal("+" + score, Shown("UIPanel/ScoreTip/Text"));
-            Assert.Equal("7/∞", Shown("Zidanjia/Text"));
+            Assert.Equal(score.ToString(), Text("UIPanel/Score"));
+            Assert.Equal("+" + score, Text("UIPanel/ScoreTip/Text"));
+            Assert.Equal("7/∞", Text("Zidanjia/Text"));
         }
 
         [Fact]
@@ -107,13 +98,13 @@ namespace Tests
             Hit(0, 10);
             Hit(0, 10);
             Hit(1, 30);
-            Assert.Equal("2 Combo", Shown("UIPanel/Combo/Text"));
-            Assert.Equal("70", Shown("UIPanel/Score"));
+            Assert.Equal("2 Combo", Text("UIPanel/Combo/Text"));
+            Assert.Equal("70", Text("UIPanel/Score"));
             Miss();
             Hit(0, 10);
-            Assert.Equal("80", Shown("UIPanel/Score"));
+            Assert.Equal("80", Text("UIPanel/Score"));
             Hit(0, 10);
-            Assert.Equal("1 Combo", Shown("UIPanel/Combo/Text"));
+            Assert.Equal("1 Combo", Text("UIPanel/Combo/Text"));
         }
 
         [Fact]
@@ -127,8 +118,8 @@ namespace Tests
                 Hit(0, 10);
             }
             // 10 + 10 x 20, +100 at the 12th hit, which counts as the 2nd of a new run.
-            Assert.Equal("330", Shown("UIPanel/Score"));
-            Assert.Equal("1 Combo", Shown("UIPanel/Combo/Text"));
+            Assert.Equal("330", Text("UIPanel/Score"));
+            Assert.Equal("1 Combo", Text("UIPanel/Combo/Text"));
         }
 
         [Fact]
@@ -139,16 +130,16 @@ namespace Tests
             Hit(6);
             Assert.True(Active("IceImage"));
             Assert.True(Camera.main.GetComponent<CameraEffect>().iceHitPS.isPlaying);
-            string frozenAt = Shown("UIPanel/Time");
+            string frozenAt = Text("UIPanel/Time");
             Run("wait 3");
-            Assert.Equal(frozenAt, Shown("UIPanel/Time"));
+            Assert.Equal(frozenAt, Text("UIPanel/Time"));
             Run("wait 2.5");
             Assert.False(Active("IceImage"));
 
             Hit(7);
             Assert.True(Active("DoubleImage"));
             Hit(0, 10);
-            Assert.Equal("40", Shown("UIPanel/Score"));
+            Assert.Equal("40", Text("UIPanel/Score"));
             Run("wait 5");
             Assert.False(Active("DoubleImage"));
         }
@@ -159,14 +150,14 @@ namespace Tests
             Enter("FruitButton");
             StartLevel();
             Hit(8);
-            Assert.Equal("3", Shown("UIPanel/Hudun/Count"));
+            Assert.Equal("3", Text("UIPanel/Hudun/Count"));
             Hit(4);
-            Assert.Equal("2", Shown("UIPanel/Hudun/Count"));
+            Assert.Equal("2", Text("UIPanel/Hudun/Count"));
             Assert.False(Camera.main.GetComponent<CameraEffect>().explorePS.isPlaying);
 
             Hit(4);
             Hit(4);
-            Assert.Equal("0", Shown("UIPanel/Hudun/Count"));
+            Assert.Equal("0", Text("UIPanel/Hudun/Count"));
             FruitScript other = Throw(0, 10);
             Hit(4);
             Assert.True(Camera.main.GetComponent<CameraEffect>().explorePS.isPlaying);
@@ -184,15 +175,15 @@ namespace Tests
             Run("gun red");
             Assert.True(fog.activeSelf);
             Hit(9);
-            Assert.Equal("1", Shown("UIPanel/Jieduji/Count"));
+            Assert.Equal("1", Text("UIPanel/Jieduji/Count"));
             Run("gun red");
             Assert.False(fog.activeSelf);
-            Assert.Equal("0", Shown("UIPanel/Jieduji/Count"));
+            Assert.Equal("0", Text("UIPanel/Jieduji/Count"));
 
-            int before = int.Parse(Shown("UIPanel/Time"));
+            int before = int.Parse(Text("UIPanel/Time"));
             Hit(11);
-            Assert.Equal("+10s", Shown("UIPanel/TimeTip/Text"));
-            Assert.InRange(int.Parse(Shown("UIPanel/Time")), before + 9, before + 10);
+            Assert.Equal("+10s", Text("UIPanel/TimeTip/Text"));
+            Assert.InRange(int.Parse(Text("UIPanel/Time")), before + 9, before + 10);
         }
 
         [Fact]
@@ -203,7 +194,7 @@ namespace Tests
             Hit(2, 100);
             FruitScript rotten = Throw(5, -100);
             ShootAt(rotten);
-            Assert.Equal("0", Shown("UIPanel/Score"));
+            Assert.Equal("0", Text("UIPanel/Score"));
             Assert.NotNull(rotten.transform.Find("Effect(Clone)/Juice12(Clone)"));
             Hit(5, -100);
             Assert.Equal(0, Game.GetScore());
@@ -217,10 +208,10 @@ namespace Tests
             StartLevel();
             Hit(1, 30);
             Run("wait 61");
-            Assert.Equal("0", Shown("UIPanel/Time"));
+            Assert.Equal("0", Text("UIPanel/Time"));
             Assert.True(Active("ResultPanel"));
-            Assert.Equal("30", Shown("ResultPanel/Score"));
-            Assert.Equal("500", Shown("ResultPanel/Best"));
+            Assert.Equal("30", Text("ResultPanel/Score"));
+            Assert.Equal("500", Text("ResultPanel/Best"));
             Assert.Equal(30, Saved().score1);
             Assert.Equal(500, Saved().bestScore1);
         }
@@ -235,15 +226,15 @@ namespace Tests
             EndClock();
             Run("wait 0.5");
             Assert.True(Active("GuoguanPanel"));
-            Assert.Equal("210", Shown("GuoguanPanel/Score"));
+            Assert.Equal("210", Text("GuoguanPanel/Score"));
             Assert.Equal(0, Saved().score1);
             Run("click NextLevelButton");
             Assert.False(Active("GuoguanPanel"));
-            Assert.Equal("Level 2", Shown("LevelUI/Level"));
-            Assert.Equal("510", Shown("LevelUI/Target"));
+            Assert.Equal("Level 2", Text("LevelUI/Level"));
+            Assert.Equal("510", Text("LevelUI/Target"));
             StartLevel();
-            Assert.Equal("210", Shown("UIPanel/Score"));
-            Assert.Equal("0", Shown("UIPanel/Hudun/Count"));
+            Assert.Equal("210", Text("UIPanel/Score"));
+            Assert.Equal("0", Text("UIPanel/Hudun/Count"));
         }
 
         [Fact]
@@ -254,11 +245,11 @@ namespace Tests
             for (int level = 0; level < 10; level++)
             {
                 if (level > 0) Run("call FruitController.NextLevel");
-                Assert.Equal("Level " + (level + 1), Shown("LevelUI/Level"));
-                Assert.Equal(targets[level].ToString(), Shown("LevelUI/Target"));
+                Assert.Equal("Level " + (level + 1), Text("LevelUI/Level"));
+                Assert.Equal(targets[level].ToString(), Text("LevelUI/Target"));
             }
             StartLevel();
-            Assert.Equal("30", Shown("UIPanel/Time"));
+            Assert.Equal("30", Text("UIPanel/Time"));
             for (int i = 0; i < 17; i++)
             {
                 if (i % 7 == 6) Run("gun white");
@@ -290,14 +281,14 @@ namespace Tests
             Enter("FruitButton");
             Run("call FruitController.NextLevel", "call FruitController.NextLevel", "call FruitController.NextLevel", "click StartButton");
             Assert.Equal("jiedu", Find<Image>("TipPanel/Image").sprite.name);
-            Assert.Equal("Next", Shown("TipPanel/TipButton/Text"));
+            Assert.Equal("Next", Text("TipPanel/TipButton/Text"));
             Run("click TipButton");
             Assert.Equal("gongnengjian2", Find<Image>("TipPanel/Image").sprite.name);
-            Assert.Equal("Start", Shown("TipPanel/TipButton/Text"));
+            Assert.Equal("Start", Text("TipPanel/TipButton/Text"));
             Assert.False(Active("UIPanel"));
             Run("click TipButton");
             Assert.True(Active("UIPanel"));
-            Assert.Equal("40", Shown("UIPanel/Time"));
+            Assert.Equal("40", Text("UIPanel/Time"));
         }
 
         [Fact]
@@ -305,19 +296,19 @@ namespace Tests
         {
             Enter("BottleButton");
             Run("call FruitController.NextLevel", "call FruitController.NextLevel", "call FruitController.NextLevel");
-            Assert.Equal("Score:2600\n\nComplete 5 times of double hit.", Shown("LevelUI/Target"));
-            Assert.Equal("Required Score 2600", Shown("Tongguan"));
+            Assert.Equal("Score:2600\n\nComplete 5 times of double hit.", Text("LevelUI/Target"));
+            Assert.Equal("Required Score 2600", Text("Tongguan"));
             Run("call FruitController.NextLevel");
-            Assert.Equal("Hit 5 milk bottles\n\nComplete 5 times of double hit.", Shown("LevelUI/Target"));
+            Assert.Equal("Hit 5 milk bottles\n\nComplete 5 times of double hit.", Text("LevelUI/Target"));
             Assert.True(Active("LevelUI/Niunai"));
-            Assert.Equal("Required Score 0", Shown("Tongguan"));
+            Assert.Equal("Required Score 0", Text("Tongguan"));
             StartLevel();
-            Assert.Equal("8/8", Shown("UIPanel/Zidan/Text"));
-            Assert.Equal("Milk bottles:0/5", Shown("UIPanel/Diaopai0/Text"));
-            Assert.Equal("Complete 5 times of double hit.", Shown("UIPanel/Diaopai1/Text"));
+            Assert.Equal("8/8", Text("UIPanel/Zidan/Text"));
+            Assert.Equal("Milk bottles:0/5", Text("UIPanel/Diaopai0/Text"));
+            Assert.Equal("Complete 5 times of double hit.", Text("UIPanel/Diaopai1/Text"));
             Assert.False(Active("UIPanel/Diaopai2"));
             for (int i = 0; i < 5; i++) Hit(3, 100);
-            Assert.Equal("Milk bottles:5/5", Shown("UIPanel/Diaopai0/Text"));
+            Assert.Equal("Milk bottles:5/5", Text("UIPanel/Diaopai0/Text"));
             Assert.True(Active("UIPanel/Diaopai0/Gou"));
             Assert.False(Active("UIPanel/Diaopai1/Gou"));
             Hit(3, 100);
@@ -330,23 +321,23 @@ namespace Tests
             Enter("BottleButton");
             Run("call FruitController.NextLevel", "call FruitController.NextLevel");
             StartLevel();
-            Assert.Equal("8/16", Shown("UIPanel/Zidan/Text"));
+            Assert.Equal("8/16", Text("UIPanel/Zidan/Text"));
             Assert.False(Active("Zidanjia"));
             for (int i = 0; i < 9; i++) Miss();
-            Assert.Equal("0/16", Shown("UIPanel/Zidan/Text"));
+            Assert.Equal("0/16", Text("UIPanel/Zidan/Text"));
             Run("gun white");
-            Assert.Equal("8/8", Shown("UIPanel/Zidan/Text"));
+            Assert.Equal("8/8", Text("UIPanel/Zidan/Text"));
             Hit(1, 100);
             Run("gun white");
-            Assert.Equal("8/7", Shown("UIPanel/Zidan/Text"));
+            Assert.Equal("8/7", Text("UIPanel/Zidan/Text"));
             for (int i = 0; i < 8; i++) Miss();
             Run("gun white");
-            Assert.Equal("7/0", Shown("UIPanel/Zidan/Text"));
+            Assert.Equal("7/0", Text("UIPanel/Zidan/Text"));
             for (int i = 0; i < 6; i++) Miss();
             Assert.False(Active("ResultPanel"));
             Miss();
             Run("wait 0.3");
-            Assert.Equal("0/0", Shown("UIPanel/Zidan/Text"));
+            Assert.Equal("0/0", Text("UIPanel/Zidan/Text"));
             Assert.True(Active("ResultPanel"));
             Assert.Equal(100, Saved().score4);
             Assert.Equal(0, Saved().score1);
@@ -359,17 +350,17 @@ namespace Tests
             Run("click StartButton");
             Assert.Equal("bottle_meiqiguan", Find<Image>("TipPanel/Image").sprite.name);
             Run("click TipButton");
-            Assert.Equal("8/∞", Shown("Zidanjia/Text"));
+            Assert.Equal("8/∞", Text("Zidanjia/Text"));
             Hit(0, 100);
             Hit(5);
             Assert.True(Active("StopShootingImage"));
             Run("gun trigger");
-            Assert.Equal("6/∞", Shown("Zidanjia/Text"));
+            Assert.Equal("6/∞", Text("Zidanjia/Text"));
             Run("wait 5");
             Assert.False(Active("StopShootingImage"));
             Hit(4);
             Assert.True(Active("ResultPanel"));
-            Assert.Equal("100", Shown("ResultPanel/Score"));
+            Assert.Equal("100", Text("ResultPanel/Score"));
             Assert.Equal(100, Saved().score4);
         }
 
@@ -378,14 +369,14 @@ namespace Tests
         {
             Enter("BottleButton");
             StartLevel();
-            int before = int.Parse(Shown("UIPanel/Time"));
+            int before = int.Parse(Text("UIPanel/Time"));
             Hit(6, 100);
-            Assert.Equal("+5s", Shown("UIPanel/TimeTip/Text"));
-            Assert.InRange(int.Parse(Shown("UIPanel/Time")), before + 4, before + 5);
+            Assert.Equal("+5s", Text("UIPanel/TimeTip/Text"));
+            Assert.InRange(int.Parse(Text("UIPanel/Time")), before + 4, before + 5);
             Hit(7, 500);
             Assert.True(Active("DoubleImage"));
             Hit(0, 100);
-            Assert.Equal("220", Shown("UIPanel/Score"));
+            Assert.Equal("220", Text("UIPanel/Score"));
         }
 
         [Fact]
@@ -399,7 +390,7 @@ namespace Tests
                 Hit(0, 100);
             }
             Hit(7, 500);
-            Assert.Equal("+100", Shown("UIPanel/SpecialScoreTip/Text"));
+            Assert.Equal("+100", Text("UIPanel/SpecialScoreTip/Text"));
             Assert.True(Active("DoubleImage"));
         }
 
@@ -418,13 +409,13 @@ namespace Tests
 
             Run("click PauseButton", "click PauseBackButton");
             Assert.True(Active("ResultPanel"));
-            Assert.Equal("30", Shown("ResultPanel/Score"));
+            Assert.Equal("30", Text("ResultPanel/Score"));
             Assert.Equal(30, Saved().bestScore1);
             Run("click ReplayButton", "wait 3");
             Assert.Equal(1f, Time.timeScale);
-            Assert.Equal("Level 1", Shown("LevelUI/Level"));
+            Assert.Equal("Level 1", Text("LevelUI/Level"));
             StartLevel();
-            Assert.Equal("0", Shown("UIPanel/Score"));
+            Assert.Equal("0", Text("UIPanel/Score"));
 
             Run("click PauseButton", "click PauseBackButton", "click ResultHomeButton", "wait 3");
             Assert.Equal("01HomePage", Engine.ActiveScene);

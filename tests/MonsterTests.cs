@@ -2,9 +2,7 @@
 // rounds from the stage table, the gun and its pickups, the monsters' FSM and the bosses, the HUD's
 // pause, back, retry and death panel; then the rules these rest on.
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
@@ -16,7 +14,7 @@ namespace Tests
         // Enters from the home page once the first round has read its row; the rounds go on only when asked.
         void Enter(bool gun = false, bool rounds = false)
         {
-            if (gun) Run("click BluetoothButton", "gun appear odev-1", "wait 3", "click Device0", "wait 1");
+            if (gun) ConnectGun();
             Run("click MonsterButton");
             WaitFor(() => Battle != null && Field<StageConfig>(Battle, "currentSC") != null, 6);
             Assert.Equal("initMonster", Engine.ActiveScene);
@@ -32,13 +30,7 @@ namespace Tests
 
         static string State(GameObject monster)
         {
-            object s = typeof(FSM).GetField("currentState", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(monster.GetComponent<FSM>());
-            return s.GetType().Name;
-        }
-
-        static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+            return Field<object>(monster.GetComponent<FSM>(), "currentState").GetType().Name;
         }
 
         // A monster of that type placed as BattleManager places its own.
@@ -62,7 +54,7 @@ namespace Tests
 
         static GunController Gun { get { return Find<GunController>("LightningBallGUN"); } }
         static string CurrentGun { get { return Field<object>(Gun, "currentGun").ToString(); } }
-        static string HudText(string path) { return Find<Text>("Canvas/" + path).text; }
+        static string HudText(string path) { return Text("Canvas/" + path); }
 
         [Fact]
         public void RoundsSpawnAtBornPointsChaseAttackAndTheBossRoundEnds()

@@ -14,9 +14,10 @@ namespace Tests
 {
     public class NetworkTests : PlayerTest
     {
+        readonly string m_GameIp = Environment.GetEnvironmentVariable("GAME_IP");
         public NetworkTests() { Environment.SetEnvironmentVariable("GAME_IP", "127.0.0.23"); }
+        public override void Dispose() { Environment.SetEnvironmentVariable("GAME_IP", m_GameIp); base.Dispose(); }
 
-        void ConnectGun() { Run("click BluetoothButton", "gun appear odev-1", "wait 3", "click Device0", "wait 1", "click BL_View/Back"); }
         void CreateRoom(params string[] before) { Run("click NetworkButton", "click ChoosePanel/Create"); Run(before); Run("click CreateRoomPanel/OK", "wait 1"); }
         void Slot(string side, int cell, int choice) { Run("click " + side + "Cells/Cell" + cell, "click ComputerChoose/Choice" + choice); }
         void Close(string side, params int[] cells) { foreach (int c in cells) Slot(side, c, 3); }
@@ -105,6 +106,7 @@ namespace Tests
         public void BattlePlayerSwitchesToTheSniperShootsABotReloadsAndWinsTheGame()
         {
             ConnectGun();
+            Run("click BL_View/Back");
             CreateRoom();
             Close("Red", 1, 2, 3, 4);
             Close("Blue", 1, 2, 3, 4);

@@ -102,7 +102,7 @@ namespace Tests
         [Fact]
         public void GunPacketsReachTheGameOnceEach()
         {
-            Run("click BluetoothButton", "gun appear odev-1", "wait 1", "click BL_View/List/Device0", "wait 1");
+            ConnectGun();
             var seen = new List<string>();
             var help = BluetothHelp.instance;
             help.shootAction = b => { if (b) seen.Add("shoot"); };

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Reflection;
 using PhonePlayer;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -28,7 +29,7 @@ namespace Tests
             Debug.Sink = (t, s) => { };
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             Engine.Reset();
             if (File.Exists(PrefsFile)) File.Delete(PrefsFile);
@@ -78,5 +79,12 @@ namespace Tests
             GameObject go = GameObject.Find(path);
             return go != null ? go.GetComponent<T>() : null;
         }
+
+        protected static string Text(string path) { return Find<Text>(path).text; }
+        protected static bool Active(string path) { return GameObject.Find(path) != null; }
+        protected static T Field<T>(object o, string name) { return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o); }
+
+        /// <summary>From the home page's Bluetooth view, a gun comes into range and is connected.</summary>
+        protected void ConnectGun() { Run("click BluetoothButton", "gun appear odev-1", "wait 3", "click Device0", "wait 1"); }
     }
 }
