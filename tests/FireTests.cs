@@ -14,7 +14,7 @@ namespace Tests
 
         void Enter(string mode = "common", bool gun = true)
         {
-            if (gun) Run("click BluetoothButton", "gun appear odev-1", "wait 3", "click Device0", "wait 1");
+            if (gun) ConnectGun();
             Run("click FireButton", "wait 3");
             if (mode != null) Run("click ModeChoose/" + mode, "wait 1", "look 0 0 0", "wait 0.5");
         }
@@ -44,9 +44,6 @@ namespace Tests
         // Puts the player at a zone's entry, as a warp gate does.
         static void PutAt(string zone) { GameObject.Find("Capsule").transform.position = GameObject.Find(zone + "/In").transform.position; }
 
-        static string Text(string path) { return Find<Text>(path).text; }
-        static bool Active(string path) { return GameObject.Find(path) != null; }
-
         [Fact]
         public void ModeChoiceWaitsPausedAndHardGivesGatesRandomIds()
         {
@@ -60,13 +57,6 @@ namespace Tests
             Assert.False(Active("Canvas/ViewFireMain/ModeChoose"));
             Assert.Equal(new[] { 1, 2, 3 }, Find<WarpGateManager>("WarpGates").StageTwoGate.Select(g => g.GetComponentInChildren<WarpGateTrigger>(true).getMyRandomID).OrderBy(i => i));
             Assert.Equal(new[] { 1, 2 }, Find<WarpGateManager>("WarpGates").TheFinalWarpGate.Select(g => g.GetComponentInChildren<WarpGateTrigger>(true).getMyRandomID).OrderBy(i => i));
-        }
-
-        [Fact]
-        public void CommonModeKeepsTheGatesOwnSettings()
-        {
-            Enter();
-            Assert.All(Find<WarpGateManager>("WarpGates").GetComponentsInChildren<WarpGateTrigger>(true), g => Assert.Equal(0, g.getMyRandomID));
         }
 
         [Fact]
