@@ -12,16 +12,14 @@ namespace UnityEngine
     public struct NetworkPlayer
     {
         readonly string m_Ip;
-        readonly int m_Port;
-        internal NetworkPlayer(string ip, int port) { m_Ip = ip; m_Port = port; }
+        internal NetworkPlayer(string ip) { m_Ip = ip; }
         public string ipAddress { get { return m_Ip; } }
-        public int port { get { return m_Port; } }
         public override string ToString() { return m_Ip; }
     }
 
     public static class Network
     {
-        public static NetworkPlayer player { get { return new NetworkPlayer(LocalAddress(), Networking.NetworkServer.listenPort); } }
+        public static NetworkPlayer player { get { return new NetworkPlayer(LocalAddress()); } }
 
         internal static string LocalAddress()
         {

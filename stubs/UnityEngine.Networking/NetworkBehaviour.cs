@@ -11,24 +11,13 @@ namespace UnityEngine.Networking
 {
     public sealed class NetworkIdentity : MonoBehaviour
     {
-        [SerializeField] internal bool m_ServerOnly;
-        [SerializeField] internal bool m_LocalPlayerAuthority;
         internal NetworkInstanceId m_NetId;
         internal bool m_IsLocalPlayer;
         internal bool m_IsSceneObject;
         internal short m_PlayerControllerId = -1;
         internal NetworkConnection m_ConnectionToClient;
-
-        public NetworkInstanceId netId { get { return m_NetId; } }
-        public bool isServer { get { return NetworkServer.active; } }
-        public bool isClient { get { return NetworkClient.active; } }
         public bool isLocalPlayer { get { return m_IsLocalPlayer; } }
-        public bool hasAuthority { get { return m_IsLocalPlayer || (NetworkServer.active && !m_LocalPlayerAuthority); } }
-        public bool serverOnly { get { return m_ServerOnly; } set { m_ServerOnly = value; } }
-        public bool localPlayerAuthority { get { return m_LocalPlayerAuthority; } set { m_LocalPlayerAuthority = value; } }
         public short playerControllerId { get { return m_PlayerControllerId; } }
-        public NetworkConnection connectionToClient { get { return m_ConnectionToClient; } }
-        public NetworkConnection connectionToServer { get { return NetworkClient.active ? NetworkServer.s_LocalConnection : null; } }
 
         internal override void OnAttached() { NetworkLoop.Ensure(); }
 
@@ -52,21 +41,10 @@ namespace UnityEngine.Networking
         }
 
         public bool isServer { get { return NetworkServer.active; } }
-        public bool isClient { get { return NetworkClient.active; } }
         public bool isLocalPlayer { get { return identity != null && identity.isLocalPlayer; } }
-        public bool hasAuthority { get { return identity != null && identity.hasAuthority; } }
-        public bool localPlayerAuthority { get { return identity != null && identity.localPlayerAuthority; } }
-        public NetworkInstanceId netId { get { return identity != null ? identity.netId : NetworkInstanceId.Zero; } }
-        public short playerControllerId { get { return identity != null ? identity.playerControllerId : (short)-1; } }
-        public NetworkConnection connectionToClient { get { return identity != null ? identity.connectionToClient : null; } }
-        public NetworkConnection connectionToServer { get { return identity != null ? identity.connectionToServer : null; } }
 
-        public virtual void OnStartServer() { }
         public virtual void OnStartClient() { }
-        public virtual void OnStartLocalPlayer() { }
         public virtual void OnStartAuthority() { }
-        public virtual void OnStopAuthority() { }
-        public virtual void OnNetworkDestroy() { }
 
         internal override void OnAttached() { NetworkLoop.Ensure(); }
 

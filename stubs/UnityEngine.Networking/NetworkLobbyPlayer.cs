@@ -5,7 +5,6 @@ namespace UnityEngine.Networking
 {
     public class NetworkLobbyPlayer : NetworkBehaviour
     {
-        public bool ShowLobbyGUI = true;
         internal byte m_Slot;
         internal bool m_ReadyToBegin;
 
@@ -28,7 +27,6 @@ namespace UnityEngine.Networking
                 m_ReadyToBegin = false;
                 OnClientEnterLobby();
             }
-            else Debug.LogError("LobbyPlayer could not find a NetworkLobbyManager. The LobbyPlayer requires a NetworkLobbyManager object to function. Make sure that there is one in the scene.");
         }
 
         public void SendReadyToBeginMessage()
@@ -36,13 +34,7 @@ namespace UnityEngine.Networking
             if (Lobby != null) Lobby.ServerReadyToBegin(this, true);
         }
 
-        public void SendNotReadyToBeginMessage()
-        {
-            if (Lobby != null) Lobby.ServerReadyToBegin(this, false);
-        }
-
         public virtual void OnClientEnterLobby() { }
-        public virtual void OnClientExitLobby() { }
         public virtual void OnClientReady(bool readyState) { }
     }
 }

@@ -5,7 +5,6 @@
 // usual OnServerSceneChanged / OnClientSceneChanged / OnServerReady callbacks follow. StartClient
 // to another phone fails on the next frame (OnClientError with Timeout, then OnClientDisconnect).
 using System;
-using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine.Networking
@@ -18,38 +17,9 @@ namespace UnityEngine.Networking
 
         public string networkAddress = "localhost";
         public int networkPort = 7777;
-        public bool dontDestroyOnLoad = true;
-        public bool runInBackground = true;
-        public GameObject playerPrefab;
         public bool autoCreatePlayer = true;
-        public int maxConnections = 4;
-        public List<GameObject> spawnPrefabs = new List<GameObject>();
         [NonSerialized] public NetworkClient client;
         [NonSerialized] public bool isNetworkActive;
-
-        public int numPlayers
-        {
-            get { return NetworkServer.connections.Sum(c => c.playerControllers.Count(p => p.IsValid)); }
-        }
-
-        void Awake() { InitializeSingleton(); }
-
-        void InitializeSingleton()
-        {
-            if (singleton != null && singleton == this) return;
-            if (dontDestroyOnLoad)
-            {
-                if (singleton != null)
-                {
-                    Debug.Log("Multiple NetworkManagers detected in the scene. Only one NetworkManager can exist at a time. The duplicate NetworkManager will not be used.");
-                    Destroy(gameObject);
-                    return;
-                }
-                singleton = this;
-                DontDestroyOnLoad(gameObject);
-            }
-            else singleton = this;
-        }
 
         void TakeSingleton() { if (singleton == null) singleton = this; }
 
@@ -57,7 +27,7 @@ namespace UnityEngine.Networking
         public bool StartServer()
         {
             TakeSingleton();
-            if (!NetworkServer.Listen(networkPort)) return false;
+            NetworkServer.Listen();
             isNetworkActive = true;
             networkSceneName = Engine.ActiveScene;
             OnStartServer();
@@ -69,7 +39,6 @@ namespace UnityEngine.Networking
         public virtual NetworkClient StartHost()
         {
             TakeSingleton();
-            OnStartHost();
             if (!StartServer()) return null;
             client = ClientScene.ConnectLocalServer();
             Hook(client);
@@ -100,7 +69,6 @@ namespace UnityEngine.Networking
 
         public void StopHost()
         {
-            OnStopHost();
             StopServer();
             StopClient();
         }
@@ -108,7 +76,6 @@ namespace UnityEngine.Networking
         public void StopServer()
         {
             if (!NetworkServer.active) return;
-            OnStopServer();
             NetworkServer.Shutdown();
             networkSceneName = "";
             isNetworkActive = false;
@@ -137,14 +104,11 @@ namespace UnityEngine.Networking
 
         public bool IsClientConnected() { return client != null && client.isConnected; }
 
-        public Transform GetStartPosition() { return null; }
-
         // ---- scenes ------------------------------------------------------------------------
         /// <summary>Loads the scene on the server (and so on the host's client); callbacks follow when it is loaded.</summary>
         public virtual void ServerChangeScene(string newSceneName)
         {
-            if (string.IsNullOrEmpty(newSceneName)) { Debug.LogError("ServerChangeScene empty scene name"); return; }
-            NetworkServer.SetAllClientsNotReady();
+            ClientScene.ready = false;
             networkSceneName = newSceneName;
             s_PendingScene = newSceneName;
             Engine.LoadScene(newSceneName);
@@ -169,24 +133,9 @@ namespace UnityEngine.Networking
 
         // ---- server callbacks --------------------------------------------------------------
         public virtual void OnServerConnect(NetworkConnection conn) { }
-        public virtual void OnServerDisconnect(NetworkConnection conn) { NetworkServer.DestroyPlayersForConnection(conn); }
-        public virtual void OnServerReady(NetworkConnection conn) { NetworkServer.SetClientReady(conn); }
+        public virtual void OnServerReady(NetworkConnection conn) { }
 
-        public virtual void OnServerAddPlayer(NetworkConnection conn, short playerControllerId)
-        {
-            if (playerPrefab == null) { Debug.LogError("The PlayerPrefab is empty on the NetworkManager. Please setup a PlayerPrefab object."); return; }
-            if (playerPrefab.GetComponent<NetworkIdentity>() == null) { Debug.LogError("The PlayerPrefab does not have a NetworkIdentity. Please add a NetworkIdentity to the player prefab."); return; }
-            var start = GetStartPosition();
-            var player = start != null ? Instantiate(playerPrefab, start.position, start.rotation) : Instantiate(playerPrefab, Vector3.zero, Quaternion.identity);
-            NetworkServer.AddPlayerForConnection(conn, player, playerControllerId);
-        }
-
-        public virtual void OnServerRemovePlayer(NetworkConnection conn, PlayerController player)
-        {
-            if (player.gameObject != null) NetworkServer.Destroy(player.gameObject);
-        }
-
-        public virtual void OnServerError(NetworkConnection conn, int errorCode) { }
+        public virtual void OnServerAddPlayer(NetworkConnection conn, short playerControllerId) { }
         public virtual void OnServerSceneChanged(string sceneName) { }
 
         // ---- client callbacks --------------------------------------------------------------
@@ -198,7 +147,6 @@ namespace UnityEngine.Networking
 
         public virtual void OnClientDisconnect(NetworkConnection conn) { StopClient(); }
         public virtual void OnClientError(NetworkConnection conn, int errorCode) { }
-        public virtual void OnClientNotReady(NetworkConnection conn) { }
 
         public virtual void OnClientSceneChanged(NetworkConnection conn)
         {
@@ -207,11 +155,8 @@ namespace UnityEngine.Networking
         }
 
         // ---- start and stop callbacks ------------------------------------------------------
-        public virtual void OnStartHost() { }
         public virtual void OnStartServer() { }
         public virtual void OnStartClient(NetworkClient client) { }
-        public virtual void OnStopServer() { }
         public virtual void OnStopClient() { }
-        public virtual void OnStopHost() { }
     }
 }

@@ -23,15 +23,8 @@ namespace UnityEngine.Networking
     public class NetworkConnection
     {
         readonly List<PlayerController> m_PlayerControllers = new List<PlayerController>();
-        public int hostId = -1;
-        public int connectionId = -1;
-        public bool isReady;
-        public string address = "";
-        public NetworkError lastError { get; internal set; }
         public bool isConnected { get; internal set; }
         public List<PlayerController> playerControllers { get { return m_PlayerControllers; } }
-        public void Disconnect() { isConnected = false; }
-        public override string ToString() { return "hostId: " + hostId + " connectionId: " + connectionId + " isReady: " + isReady; }
     }
 
     public static class NetworkServer
@@ -42,24 +35,19 @@ namespace UnityEngine.Networking
         internal static NetworkConnection s_LocalConnection;
 
         public static bool active { get; private set; }
-        public static bool localClientActive { get { return s_LocalConnection != null; } }
-        public static int listenPort { get; private set; }
         public static ReadOnlyCollection<NetworkConnection> connections { get { return s_Connections.AsReadOnly(); } }
-        public static Dictionary<NetworkInstanceId, NetworkIdentity> objects { get { return s_Spawned; } }
 
-        public static bool Listen(int serverPort)
+        public static void Listen()
         {
             NetworkLoop.Ensure();
             active = true;
-            listenPort = serverPort;
-            return true;
         }
 
         internal static NetworkConnection AddLocalConnection()
         {
             if (s_LocalConnection == null)
             {
-                s_LocalConnection = new NetworkConnection { hostId = -1, connectionId = 0, address = "localClient", isConnected = true };
+                s_LocalConnection = new NetworkConnection { isConnected = true };
                 s_Connections.Add(s_LocalConnection);
             }
             return s_LocalConnection;
@@ -71,7 +59,6 @@ namespace UnityEngine.Networking
             foreach (var id in s_Spawned.Values.ToList())
             {
                 if (id == null) continue;
-                foreach (var nb in id.Behaviours()) NetworkLoop.Safe(nb.OnNetworkDestroy);
                 if (id.m_IsSceneObject) { id.m_NetId = NetworkInstanceId.Zero; id.m_IsLocalPlayer = false; }
                 else Object.Destroy(id.gameObject);
             }
@@ -81,7 +68,7 @@ namespace UnityEngine.Networking
         internal static void Clear()
         {
             s_Spawned.Clear(); s_Connections.Clear();
-            s_LocalConnection = null; active = false; listenPort = 0;
+            s_LocalConnection = null; active = false;
         }
 
         static NetworkIdentity IdentityOf(GameObject obj)
@@ -92,8 +79,7 @@ namespace UnityEngine.Networking
         /// <summary>Registers the object with the server (gives it a netId) and activates it.</summary>
         public static void Spawn(GameObject obj)
         {
-            if (obj == null) { Debug.LogError("SpawnObject for null object"); return; }
-            if (!active) { Debug.LogError("SpawnObject for " + obj.name + ", NetworkServer is not active. Cannot spawn objects without an active server."); return; }
+            if (obj == null || !active) return;
             SpawnIdentity(IdentityOf(obj));
         }
 
@@ -106,9 +92,7 @@ namespace UnityEngine.Networking
             var behaviours = id.Behaviours();
             foreach (var nb in behaviours) nb.RecordSyncVars();
             if (id.m_IsLocalPlayer) foreach (var nb in behaviours) NetworkLoop.Safe(nb.OnStartAuthority);
-            foreach (var nb in behaviours) NetworkLoop.Safe(nb.OnStartServer);
             foreach (var nb in behaviours) NetworkLoop.Safe(nb.OnStartClient);
-            if (id.m_IsLocalPlayer) foreach (var nb in behaviours) NetworkLoop.Safe(nb.OnStartLocalPlayer);
         }
 
         static bool IsSpawned(NetworkIdentity id) { return !id.m_NetId.IsEmpty() && s_Spawned.ContainsKey(id.m_NetId); }
@@ -141,26 +125,14 @@ namespace UnityEngine.Networking
             var id = obj.GetComponent<NetworkIdentity>();
             if (id != null)
             {
-                if (IsSpawned(id)) foreach (var nb in id.Behaviours()) NetworkLoop.Safe(nb.OnNetworkDestroy);
                 UnSpawn(obj);
                 if (id.m_ConnectionToClient != null) id.m_ConnectionToClient.playerControllers.RemoveAll(p => p.gameObject == (object)obj);
             }
             Object.Destroy(obj);
         }
 
-        public static GameObject FindLocalObject(NetworkInstanceId netId)
-        {
-            return s_Spawned.TryGetValue(netId, out var id) && id != null ? id.gameObject : null;
-        }
-
         public static bool AddPlayerForConnection(NetworkConnection conn, GameObject player, short playerControllerId)
         {
-            if (conn == null || player == null) { Debug.LogError("AddPlayer: no connection or no player object"); return false; }
-            if (conn.playerControllers.Any(p => p.IsValid && p.playerControllerId == playerControllerId))
-            {
-                Debug.LogError("AddPlayer: playerControllerId of " + playerControllerId + " already in use.");
-                return false;
-            }
             var id = IdentityOf(player);
             SetPlayer(conn, id, playerControllerId);
             SpawnIdentity(id);
@@ -169,26 +141,17 @@ namespace UnityEngine.Networking
 
         public static bool ReplacePlayerForConnection(NetworkConnection conn, GameObject player, short playerControllerId)
         {
-            if (conn == null || player == null) { Debug.LogError("ReplacePlayer: no connection or no player object"); return false; }
             var id = IdentityOf(player);
             foreach (var old in conn.playerControllers.Where(p => p.playerControllerId == playerControllerId).ToList())
             {
                 conn.playerControllers.Remove(old);
                 var oldId = old.unetView;
-                if (oldId != null && oldId != id && oldId.m_IsLocalPlayer)
-                {
-                    oldId.m_IsLocalPlayer = false;
-                    foreach (var nb in oldId.Behaviours()) NetworkLoop.Safe(nb.OnStopAuthority);
-                }
+                if (oldId != null && oldId != id) oldId.m_IsLocalPlayer = false;
             }
             bool wasLocal = id.m_IsLocalPlayer;
             SetPlayer(conn, id, playerControllerId);
             if (!IsSpawned(id)) SpawnIdentity(id);
-            else if (!wasLocal)
-            {
-                foreach (var nb in id.Behaviours()) NetworkLoop.Safe(nb.OnStartAuthority);
-                foreach (var nb in id.Behaviours()) NetworkLoop.Safe(nb.OnStartLocalPlayer);
-            }
+            else if (!wasLocal) foreach (var nb in id.Behaviours()) NetworkLoop.Safe(nb.OnStartAuthority);
             return true;
         }
 
@@ -198,20 +161,6 @@ namespace UnityEngine.Networking
             id.m_ConnectionToClient = conn;
             id.m_IsLocalPlayer = conn == s_LocalConnection;
             conn.playerControllers.Add(new PlayerController(id.gameObject, playerControllerId) { unetView = id });
-        }
-
-        public static void DestroyPlayersForConnection(NetworkConnection conn)
-        {
-            foreach (var p in conn.playerControllers.ToList()) if (p.gameObject != null) Destroy(p.gameObject);
-            conn.playerControllers.Clear();
-        }
-
-        public static void SetClientReady(NetworkConnection conn) { if (conn != null) conn.isReady = true; }
-
-        public static void SetAllClientsNotReady()
-        {
-            foreach (var c in s_Connections) c.isReady = false;
-            ClientScene.ready = false;
         }
 
         internal static void ForgetDestroyed()
@@ -232,15 +181,13 @@ namespace UnityEngine.Networking
         public static List<NetworkClient> allClients { get { return s_Clients; } }
         public NetworkConnection connection { get; private set; }
         public bool isConnected { get { return connection != null && connection.isConnected; } }
-        public string serverIp { get; private set; } = "";
-        public int serverPort { get; private set; }
 
         public NetworkClient() { NetworkLoop.Ensure(); }
 
         /// <summary>The host's own client: connected at once, on the server's local connection.</summary>
         internal static NetworkClient ConnectLocal()
         {
-            var c = new NetworkClient { serverIp = "localServer", connection = NetworkServer.AddLocalConnection() };
+            var c = new NetworkClient { connection = NetworkServer.AddLocalConnection() };
             s_Clients.Add(c);
             return c;
         }
@@ -248,16 +195,14 @@ namespace UnityEngine.Networking
         /// <summary>Connects to a server. Only this process's own running host answers; anything else fails next frame.</summary>
         public void Connect(string serverIp, int serverPort)
         {
-            this.serverIp = serverIp; this.serverPort = serverPort;
             if (!s_Clients.Contains(this)) s_Clients.Add(this);
             bool local = NetworkServer.active && Network.IsOwnAddress(serverIp);
-            connection = local ? NetworkServer.AddLocalConnection() : new NetworkConnection { hostId = 0, connectionId = 1, address = serverIp };
+            connection = local ? NetworkServer.AddLocalConnection() : new NetworkConnection();
             NetworkLoop.NextFrame(() =>
             {
                 if (m_Shutdown) return;
                 if (local) { m_OnConnect?.Invoke(connection); return; }
                 Debug.Log("Client connection to " + serverIp + ":" + serverPort + " failed: no host answered (timeout)");
-                connection.lastError = NetworkError.Timeout;
                 connection.isConnected = false;
                 m_OnError?.Invoke(connection, (int)NetworkError.Timeout);
                 if (!m_Shutdown) m_OnDisconnect?.Invoke(connection);
@@ -273,11 +218,6 @@ namespace UnityEngine.Networking
         {
             m_Shutdown = true;
             s_Clients.Remove(this);
-        }
-
-        public static void ShutdownAll()
-        {
-            foreach (var c in s_Clients.ToList()) c.Shutdown();
         }
     }
 
@@ -296,7 +236,6 @@ namespace UnityEngine.Networking
             if (conn == null) return false;
             ready = true; readyConnection = conn;
             if (NetworkServer.active && NetworkManager.singleton != null) NetworkManager.singleton.OnServerReady(conn);
-            else conn.isReady = true;
             return true;
         }
 
