@@ -41,13 +41,6 @@ public static class BluetoothGun
         d.Name = name;
     }
 
-    /// <summary>The device goes out of range, dropping its link if connected.</summary>
-    public static void Remove(string address)
-    {
-        Disconnect(address);
-        s_Devices.RemoveAll(d => d.Address == address);
-    }
-
     /// <summary>The next connection to this device fails.</summary>
     public static void FailNext(string address)
     {

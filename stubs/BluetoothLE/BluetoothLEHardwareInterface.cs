@@ -26,11 +26,11 @@ public class BluetoothLEHardwareInterface
 
     /// <summary>Reports each device in range once (by address and name) until StopScan.</summary>
     public static void ScanForPeripheralsWithServices(string[] serviceUUIDs, Action<string, string> action,
-        Action<string, string, int, byte[]> actionAdvertisingInfo = null, bool rssiOnly = false, bool clearPeripheralList = true)
+        Action<string, string, int, byte[]> actionAdvertisingInfo = null, bool rssiOnly = false)
     {
         if (s_Script == null) return;
         s_Script.DiscoveredPeripheralAction = action;
-        if (clearPeripheralList) s_Script.DiscoveredDeviceList.Clear();
+        s_Script.DiscoveredDeviceList.Clear();
         BluetoothGun.Scanning = true;
     }
 

@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace UnityEngine.AI
 {
-    public enum NavMeshPathStatus { PathComplete, PathPartial, PathInvalid }
+    public enum NavMeshPathStatus { PathComplete, PathInvalid }
 
     public sealed class NavMeshPath
     {

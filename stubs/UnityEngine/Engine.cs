@@ -289,7 +289,6 @@ namespace UnityEngine
             if (index < 0) { Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings."); return; }
             foreach (var go in SceneObjects().Where(g => g.m_Transform.m_Parent == null && !g.m_DontDestroy)) DestroyNow(go);
             ActiveScene = name;
-            Time.OnLevelLoaded();
             s_Pending = new List<GameObject>();
             try { Scenes[index].Value(); }
             catch (Exception e) { Debug.LogException(e); }
@@ -298,7 +297,7 @@ namespace UnityEngine
                 if (!go.m_Destroyed && go.activeInHierarchy)
                     foreach (var c in go.m_Components.ToList())
                         if (c is MonoBehaviour mb && !mb.m_Destroyed && mb.gameObject.activeInHierarchy) Activate(mb);
-            SceneManagement.SceneManager.RaiseLoaded(name, index);
+            SceneManagement.SceneManager.RaiseLoaded(name);
             foreach (var go in SceneObjects().Where(g => g.m_DontDestroy && g.activeInHierarchy))
                 foreach (var c in go.m_Components.ToList())
                     if (c is MonoBehaviour mb && mb.m_Enabled) Call(mb, "OnLevelWasLoaded", index);
@@ -333,19 +332,15 @@ namespace UnityEngine
             return r;
         }
 
-        internal static void SendMessage(GameObject go, string method, object value, bool hasValue, SendMessageOptions options)
+        internal static void SendMessage(GameObject go, string method, object value)
         {
-            bool found = false;
             foreach (var c in go.m_Components.ToList())
             {
                 if (!(c is MonoBehaviour mb) || mb.m_Destroyed) continue;
                 var m = FindMethod(c.GetType(), method);
                 if (m == null) continue;
-                found = true;
                 Invoke(m, c, m.GetParameters().Length == 0 ? null : new[] { value });
             }
-            if (!found && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + method + " has no receiver!");
         }
 
         // ---- coroutines ------------------------------------------------------------------
@@ -419,10 +414,6 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
             s_Invokes.RemoveAll(i => i.Owner == (object)owner && (method == null || i.Method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return s_Invokes.Any(i => i.Owner == (object)owner && (method == null || i.Method == method));
         }
         static void ProcessInvokes()
         {

@@ -7,29 +7,19 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
-    public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
-    [Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
-    [Flags] public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
-    public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
-    public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
-
-    public class PhysicMaterial : Object { }
+    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1 }
+    [Flags] public enum CollisionFlags { None = 0, Below = 4 }
+    [Flags] public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeAll = 126 }
 
     public abstract class Collider : Component
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
-        public PhysicMaterial material { get; set; }
-        public PhysicMaterial sharedMaterial { get; set; }
         public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
         internal abstract Bounds WorldBounds();
         internal virtual bool IsSphere(out Vector3 center, out float radius) { center = default; radius = 0; return false; }
         internal abstract bool RaycastLocal(Ray ray, float max, out RaycastHit hit);
         public Bounds bounds { get { return WorldBounds(); } }
-        public Vector3 ClosestPoint(Vector3 p) { return WorldBounds().ClosestPoint(p); }
-        public Vector3 ClosestPointOnBounds(Vector3 p) { return WorldBounds().ClosestPoint(p); }
-        public bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) { return RaycastLocal(ray, maxDistance, out hit); }
 
         // A box in the collider's local space, hit by a ray through the inverse transform.
         protected bool RaycastBox(Vector3 center, Vector3 size, Ray ray, float max, out RaycastHit hit)
@@ -99,37 +89,12 @@ namespace UnityEngine
         }
     }
 
-    public class CapsuleCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
-        public float height { get; set; } = 2f;
-        public int direction { get; set; } = 1;
-        internal Vector3 BoxSize() { var s = Vector3.one * 2f * radius; s[direction] = Mathf.Max(height, 2f * radius); return s; }
-        internal override Bounds WorldBounds() { return BoxBounds(center, BoxSize()); }
-        internal override bool RaycastLocal(Ray ray, float max, out RaycastHit hit) { return RaycastBox(center, BoxSize(), ray, max, out hit); }
-    }
-
-    public class MeshCollider : Collider
-    {
-        public bool convex { get; set; }
-        public Mesh sharedMesh { get; set; }
-        internal override Bounds WorldBounds() { return BoxBounds(Vector3.zero, Vector3.one); }
-        internal override bool RaycastLocal(Ray ray, float max, out RaycastHit hit) { return RaycastBox(Vector3.zero, Vector3.one, ray, max, out hit); }
-    }
-
     public class CharacterController : Collider
     {
         public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2f;
-        public float slopeLimit { get; set; } = 45f;
-        public float stepOffset { get; set; } = 0.3f;
-        public float skinWidth { get; set; } = 0.08f;
-        public bool detectCollisions { get; set; } = true;
         public bool isGrounded { get; private set; }
-        public Vector3 velocity { get; private set; }
-        public CollisionFlags collisionFlags { get; private set; }
         bool m_HasFloor; float m_FloorY;
         Vector3 BoxSize() { return new Vector3(2f * radius, Mathf.Max(height, 2f * radius), 2f * radius); }
         internal override Bounds WorldBounds() { return BoxBounds(center, BoxSize()); }
@@ -144,8 +109,6 @@ namespace UnityEngine
             if (p.y <= m_FloorY) { p.y = m_FloorY; f |= CollisionFlags.Below; }
             t.position = p;
             isGrounded = (f & CollisionFlags.Below) != 0;
-            velocity = Time.deltaTime > 0 ? motion / Time.deltaTime : Vector3.zero;
-            collisionFlags = f;
             return f;
         }
         public bool SimpleMove(Vector3 speed)
@@ -163,16 +126,9 @@ namespace UnityEngine
         public bool isKinematic { get; set; }
         public float mass { get; set; } = 1f;
         public float drag { get; set; }
-        public float angularDrag { get; set; } = 0.05f;
         public bool freezeRotation { get; set; }
-        public bool detectCollisions { get; set; } = true;
         public RigidbodyConstraints constraints { get; set; }
-        public RigidbodyInterpolation interpolation { get; set; }
-        public CollisionDetectionMode collisionDetectionMode { get; set; }
-        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-        public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
         public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }
-        public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z), ForceMode.Force); }
         public void AddForce(Vector3 f, ForceMode mode)
         {
             if (isKinematic) return;
@@ -184,20 +140,6 @@ namespace UnityEngine
                 default: velocity += f; break;
             }
         }
-        public void AddRelativeForce(Vector3 f, ForceMode mode = ForceMode.Force) { AddForce(transform.TransformDirection(f), mode); }
-        public void AddTorque(Vector3 t, ForceMode mode = ForceMode.Force) { if (!isKinematic) angularVelocity += mode == ForceMode.Impulse || mode == ForceMode.VelocityChange ? t / (mode == ForceMode.Impulse ? mass : 1f) : t * Time.fixedDeltaTime / mass; }
-        public void AddExplosionForce(float force, Vector3 pos, float radius, float upwards = 0f, ForceMode mode = ForceMode.Force)
-        {
-            Vector3 d = transform.position - pos; float dist = d.magnitude;
-            if (radius > 0 && dist > radius) return;
-            float k = radius > 0 ? 1f - dist / radius : 1f;
-            AddForce(((dist > 0 ? d / dist : Vector3.up) + Vector3.up * upwards).normalized * force * k, mode);
-        }
-        public void MovePosition(Vector3 p) { transform.position = p; }
-        public void MoveRotation(Quaternion r) { transform.rotation = r; }
-        public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-        public void WakeUp() { }
-        public bool IsSleeping() { return velocity == Vector3.zero; }
         internal void Integrate(float dt)
         {
             if (isKinematic) return;
@@ -218,25 +160,13 @@ namespace UnityEngine
         public Vector3 point, normal;
         public float distance;
         public Collider collider;
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
         public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
-        public Vector2 textureCoord { get { return Vector2.zero; } }
-    }
-
-    public struct ContactPoint
-    {
-        public Vector3 point, normal;
-        public Collider thisCollider, otherCollider;
     }
 
     public class Collision
     {
         public Collider collider { get; internal set; }
         public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
-        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
-        public Vector3 relativeVelocity { get; internal set; }
-        public ContactPoint[] contacts { get; internal set; }
     }
 
     public static class Physics
@@ -244,49 +174,34 @@ namespace UnityEngine
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
         public const int DefaultRaycastLayers = ~(1 << 2);
         public const int AllLayers = -1;
-        public const int IgnoreRaycastLayer = 1 << 2;
-        public static bool queriesHitTriggers = true;
-        static readonly HashSet<long> s_IgnoredLayers = new HashSet<long>();
         static Dictionary<long, bool> s_Contacts = new Dictionary<long, bool>();
         static readonly Dictionary<long, KeyValuePair<Collider, Collider>> s_Pairs = new Dictionary<long, KeyValuePair<Collider, Collider>>();
 
-        public static void IgnoreLayerCollision(int a, int b, bool ignore = true)
-        {
-            long k = Math.Min(a, b) * 64L + Math.Max(a, b);
-            if (ignore) s_IgnoredLayers.Add(k); else s_IgnoredLayers.Remove(k);
-        }
-        public static void IgnoreCollision(Collider a, Collider b, bool ignore = true) { }
-
-        static IEnumerable<Collider> Live(int mask, QueryTriggerInteraction q)
+        static IEnumerable<Collider> Live(int mask)
         {
             foreach (var c in Object.FindObjectsOfType(typeof(Collider)).Cast<Collider>())
-                if (c.enabled && (mask & (1 << c.gameObject.layer)) != 0 && !(c.isTrigger && (q == QueryTriggerInteraction.Ignore || (q == QueryTriggerInteraction.UseGlobal && !queriesHitTriggers))))
+                if (c.enabled && (mask & (1 << c.gameObject.layer)) != 0)
                     yield return c;
         }
 
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance)
         {
             var r = new List<RaycastHit>();
-            foreach (var c in Live(layerMask, q))
+            foreach (var c in Live(DefaultRaycastLayers))
                 if (c.RaycastLocal(ray, maxDistance, out var h)) r.Add(h);
             return r.OrderBy(h => h.distance).ToArray();
         }
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 dir, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) { return RaycastAll(new Ray(origin, dir), maxDistance, layerMask); }
-        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = Mathf.Infinity)
         {
-            var all = RaycastAll(ray, maxDistance, layerMask, q);
+            var all = RaycastAll(ray, maxDistance);
             hit = all.Length > 0 ? all[0] : default;
             return all.Length > 0;
         }
-        public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) { return Raycast(ray, out _, maxDistance, layerMask); }
-        public static bool Raycast(Vector3 origin, Vector3 dir, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal) { return Raycast(new Ray(origin, dir), out hit, maxDistance, layerMask, q); }
-        public static bool Raycast(Vector3 origin, Vector3 dir, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) { return Raycast(new Ray(origin, dir), out _, maxDistance, layerMask); }
-        public static bool Linecast(Vector3 a, Vector3 b, int layerMask = DefaultRaycastLayers) { return Raycast(a, b - a, (b - a).magnitude, layerMask); }
-        public static bool Linecast(Vector3 a, Vector3 b, out RaycastHit hit, int layerMask = DefaultRaycastLayers) { return Raycast(a, b - a, out hit, (b - a).magnitude, layerMask); }
+        public static bool Raycast(Vector3 origin, Vector3 dir, out RaycastHit hit, float maxDistance = Mathf.Infinity) { return Raycast(new Ray(origin, dir), out hit, maxDistance); }
 
-        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
+        public static Collider[] OverlapSphere(Vector3 position, float radius)
         {
-            return Live(layerMask, q).Where(c => c.IsSphere(out var cc, out var r) ? (cc - position).magnitude <= r + radius : (c.WorldBounds().ClosestPoint(position) - position).magnitude <= radius).ToArray();
+            return Live(AllLayers).Where(c => c.IsSphere(out var cc, out var r) ? (cc - position).magnitude <= r + radius : (c.WorldBounds().ClosestPoint(position) - position).magnitude <= radius).ToArray();
         }
 
         static bool Overlap(Collider a, Collider b)
@@ -309,12 +224,8 @@ namespace UnityEngine
             {
                 if (go == null || !go.activeInHierarchy) continue;
                 object arg = other;
-                if (!trigger)
-                {
-                    Vector3 p = other.WorldBounds().ClosestPoint(self.transform.position);
-                    arg = new Collision { collider = other, relativeVelocity = (self.attachedRigidbody != null ? self.attachedRigidbody.velocity : Vector3.zero) - (other.attachedRigidbody != null ? other.attachedRigidbody.velocity : Vector3.zero), contacts = new[] { new ContactPoint { point = p, normal = (self.transform.position - p).normalized, thisCollider = self, otherCollider = other } } };
-                }
-                Engine.SendMessage(go, (trigger ? "OnTrigger" : "OnCollision") + kind, arg, true, SendMessageOptions.DontRequireReceiver);
+                if (!trigger) arg = new Collision { collider = other };
+                Engine.SendMessage(go, (trigger ? "OnTrigger" : "OnCollision") + kind, arg);
             }
         }
 
@@ -333,8 +244,6 @@ namespace UnityEngine
                     Collider a = cols[i], b = cols[j];
                     if (i == j || (Moving(b) && j < i)) continue;
                     if (a.attachedRigidbody != null && a.attachedRigidbody == b.attachedRigidbody) continue;
-                    int la = a.gameObject.layer, lb = b.gameObject.layer;
-                    if (s_IgnoredLayers.Contains(Math.Min(la, lb) * 64L + Math.Max(la, lb))) continue;
                     if (!Overlap(a, b)) continue;
                     long key = Math.Min(a.m_InstanceID, b.m_InstanceID) * 100000000L + Math.Max(a.m_InstanceID, b.m_InstanceID);
                     if (now.ContainsKey(key)) continue;
