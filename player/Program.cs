@@ -6,7 +6,7 @@ namespace PhonePlayer
 {
     public static class Program
     {
-        public static int Main(string[] args)
+        public static int Main()
         {
             var player = new GamePlayer(Console.Out);
             player.Start();

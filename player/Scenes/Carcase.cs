@@ -1,3 +1,4 @@
+// Stand-in, built in code, for a scene and its prefabs.
 // The carcase game: the player with its camera rig, the hostage, the safe area, the spawn points and
 // triggers, the minimap and the HUD with its views; the enemies, climb-in objects and effects.
 using UnityEngine;

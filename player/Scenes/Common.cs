@@ -1,3 +1,4 @@
+// Stand-in, built in code, for a scene and its prefabs.
 // The home page and the prefabs every game shares: the loading panel, the exit dialog and the
 // Bluetooth view.
 using UnityEngine;
@@ -20,11 +21,11 @@ namespace PhonePlayer
             Button(home.transform, "CarcaseButton", home, "EnterCarcase");
             Button(home.transform, "NetworkButton", home, "EnterNetwork");
             Button(home.transform, "BluetoothButton", home, "OpenBluetooth");
-            HomeLobby(canvas);
+            HomeLobby();
         }
 
         // The network game's lobby: the "LobbyManager" object and its panels, kept with DontDestroyOnLoad.
-        static partial void HomeLobby(Transform canvas);
+        static partial void HomeLobby();
 
         static GameObject Loading()
         {

@@ -1,3 +1,4 @@
+// Stand-in, built in code, for a scene and its prefabs.
 // The fire game ("final"): FireManager and its six zones along +Z (zone 6, the other world, off to
 // the side at x 200), the warp gates, the player "Capsule" with its camera and FireGun, the
 // ViewFireMain HUD; and the prefabs it loads: the fire monsters, fire bullets, effects, the HP drop.

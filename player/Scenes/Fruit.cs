@@ -1,3 +1,4 @@
+// Stand-in, built in code, for a scene and its prefabs.
 // The fruit and bottle scene "FruitGame": the camera steered by the gyro with the gun's bullet, the
 // spawner with its six launch points, the kill zone, the wall, the camera backdrop, the game's
 // controllers and FruitUIController's panels; and the fruit, bottle and effect prefabs.
@@ -25,10 +26,10 @@ namespace PhonePlayer
             Prefab("Fruit/Prefabs/BulletHole", () => Obj("BulletHole", null, typeof(MeshRenderer)));
         }
 
-        static GameObject[] Assets(string folder, string[] names, int from, int count)
+        static GameObject[] Assets(string folder, string[] names, int count)
         {
             var r = new GameObject[count];
-            for (int i = 0; i < count; i++) r[i] = Asset(folder + names[from + i]);
+            for (int i = 0; i < count; i++) r[i] = Asset(folder + names[i]);
             return r;
         }
 
@@ -89,9 +90,9 @@ namespace PhonePlayer
             enter.enterPositionRight = Obj("Right", enter.transform).At(4, -2, 9).transform;
             enter.enterPositionRight1 = Obj("Right1", enter.transform).At(4, -2, 11).transform;
             enter.enterPositionRight2 = Obj("Right2", enter.transform).At(4, -2, 13).transform;
-            enter.newFruitNormals = Assets("Fruit/", s_FruitNormals, 0, 7);
-            enter.newFruitSpecials = Assets("Fruit/", s_FruitSpecials, 0, 3);
-            enter.newFruitXiyou = Assets("Fruit/", s_FruitOthers, 0, 1);
+            enter.newFruitNormals = Assets("Fruit/", s_FruitNormals, 7);
+            enter.newFruitSpecials = Assets("Fruit/", s_FruitSpecials, 3);
+            enter.newFruitXiyou = Assets("Fruit/", s_FruitOthers, 1);
             enter.newFruitPoisonCoconut = Asset("Fruit/PoisonCoconut");
             enter.newFruitZhadan = Asset("Fruit/Bomb");
             enter.newFruitLanBoluo = Asset("Fruit/BadPineapple");
@@ -100,7 +101,7 @@ namespace PhonePlayer
             enter.newFruitJieduji = Asset("Fruit/Antidote");
             enter.newFruitSiyecao = Asset("Fruit/Clover");
             enter.newFruitTime = Asset("Fruit/Clock");
-            enter.newBottleNormals = Assets("Fruit/Bottle/", s_Bottles, 0, 4);
+            enter.newBottleNormals = Assets("Fruit/Bottle/", s_Bottles, 4);
             enter.newBottleZhadan = Asset("Fruit/Bottle/GasCan");
             enter.newBottleDuyaoping = Asset("Fruit/Bottle/PoisonBottle");
             enter.newBottleShizhong = Asset("Fruit/Bottle/ClockBottle");

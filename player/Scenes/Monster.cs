@@ -1,3 +1,4 @@
+// Stand-in, built in code, for a scene and its prefabs.
 // The monster-wave game (initMonster): the field with its born, boss-migration and accident points,
 // the camera with the gun and the air strike, the HUD, and the prefabs its pools load (monsters,
 // the drone, shots, effects and pickups).

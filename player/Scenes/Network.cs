@@ -1,3 +1,4 @@
+// Stand-in, built in code, for a scene and its prefabs.
 // The network game: the lobby's panels in the home page (the "LobbyManager" object, kept with
 // DontDestroyOnLoad), the battle scene "NetworkBattle", and the prefabs of the lobby player, the
 // battle's player, the bot, the bullet and its effects.
@@ -22,7 +23,7 @@ namespace PhonePlayer
         }
 
         // ---- the home page's lobby -------------------------------------------------------------
-        static partial void HomeLobby(Transform canvas)
+        static partial void HomeLobby()
         {
             var root = Obj("LobbyManager", null, typeof(LobbyUIController), typeof(NetworkDiscovery), typeof(LobbyManager));
             var ui = root.GetComponent<LobbyUIController>();

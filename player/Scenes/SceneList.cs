@@ -13,7 +13,6 @@ namespace PhonePlayer
             Engine.Scenes.Clear();
             Resources.Prefabs.Clear();
             Scene("01HomePage", HomePage);
-            foreach (var game in new[] { "FruitGame", "initMonster", "final", "CarcaseGame", "NetworkBattle" }) Scene(game, EmptyGame);
             Prefab("Prefabs/Loading", Loading);
             Prefab("Prefabs/ExitGamePanel", ExitGamePanel);
             Prefab("Prefabs/BL_View_prefab", BluetoothView);
@@ -31,24 +30,12 @@ namespace PhonePlayer
         static partial void RegisterCarcase();
         static partial void RegisterNetwork();
 
-        /// <summary>Adds a scene to the build, or gives a scene already named its stand-in.</summary>
-        static void Scene(string name, Action build)
-        {
-            int i = Engine.Scenes.FindIndex(s => s.Key == name);
-            var entry = new KeyValuePair<string, Action>(name, build);
-            if (i >= 0) Engine.Scenes[i] = entry; else Engine.Scenes.Add(entry);
-        }
+        /// <summary>Adds a scene to the build.</summary>
+        static void Scene(string name, Action build) { Engine.Scenes.Add(new KeyValuePair<string, Action>(name, build)); }
 
         static void Prefab(string path, Func<GameObject> build) { Resources.Prefabs[path] = build; }
 
         /// <summary>A registered prefab, for a scene or prefab that holds it in a field.</summary>
         static GameObject Asset(string path) { return Resources.Load<GameObject>(path); }
-
-        // A game whose scene has no stand-in yet: a camera and a canvas, enough to load and go back.
-        static void EmptyGame()
-        {
-            Build.Obj("Main Camera", null, typeof(Camera), typeof(AudioListener)).tag = "MainCamera";
-            Build.Canvas();
-        }
     }
 }
