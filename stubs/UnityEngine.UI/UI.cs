@@ -116,10 +116,26 @@ namespace UnityEngine.UI
         public virtual void OnPointerClick(PointerEventData e) { if (IsActive() && IsInteractable()) onClick.Invoke(); }
     }
 
+    public class ToggleGroup : UIBehaviour
+    {
+        internal readonly System.Collections.Generic.List<Toggle> m_Toggles = new System.Collections.Generic.List<Toggle>();
+    }
+
     public class Toggle : Selectable, IPointerClickHandler
     {
-        public bool isOn { get; set; }
-        public virtual void OnPointerClick(PointerEventData e) { if (IsActive() && IsInteractable()) isOn = !isOn; }
+        ToggleGroup m_Group; bool m_IsOn;
+        public ToggleGroup group
+        {
+            get { return m_Group; }
+            set { m_Group?.m_Toggles.Remove(this); m_Group = value; value?.m_Toggles.Add(this); }
+        }
+        // Turning one toggle of a group on turns the others off; a tap does not turn a grouped toggle off.
+        public bool isOn
+        {
+            get { return m_IsOn; }
+            set { m_IsOn = value; if (value && m_Group != null) foreach (var t in m_Group.m_Toggles) if (t != this) t.m_IsOn = false; }
+        }
+        public virtual void OnPointerClick(PointerEventData e) { if (IsActive() && IsInteractable()) isOn = m_Group != null || !isOn; }
     }
 
     public class Slider : Selectable
