@@ -29,7 +29,7 @@ public class FruitUIController : MonoBehaviour
     public Text scoreText;
     public Text bestTitleText;
     public Text bestText;
-    //过关面板: 下一关 -> NextLevel, 返回 -> Back
+    //过关面板: 下一关 -> NextLevel, 返回 -> PauseBack
     public GameObject guoguanPanel;
     public Text guoguanScoreText;
     public GameObject nextLevelButton;
@@ -78,25 +78,9 @@ public class FruitUIController : MonoBehaviour
                 break;
             case UIStatus.Gongxiguoguan:
                 guoguanScoreText.text = controller.GetScore().ToString();
-                //十关打完没有下一关, 游戏结束, 保存得分
+                //十关打完没有下一关
                 nextLevelButton.SetActive(controller.GetCurrentLevel() < lastLevel);
-                if (controller.GetCurrentLevel() >= lastLevel)
-                {
-                    SaveScore();
-                }
                 break;
-        }
-    }
-
-    void SaveScore()
-    {
-        if (FruitController.gameFrom == FruitController.GameFrom.fruit)
-        {
-            UserManager.UpdateScore1(controller.GetScore());
-        }
-        else
-        {
-            UserManager.UpdateScore4(controller.GetScore());
         }
     }
 

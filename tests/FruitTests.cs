@@ -267,7 +267,9 @@ namespace Tests
             Assert.True(Active("GuoguanPanel"));
             Assert.False(Active("NextLevelButton"));
             Assert.True(Game.GetScore() >= 1800);
+            Run("click GuoguanHomeButton");
             Assert.Equal(Game.GetScore(), Saved().bestScore1);
+            Assert.Equal(Game.GetScore().ToString(), Shown("ResultPanel/Best"));
         }
 
         [Fact]

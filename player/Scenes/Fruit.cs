@@ -193,7 +193,7 @@ namespace PhonePlayer
             var next = Button(ui.guoguanPanel.transform, "NextLevelButton", controller, "NextLevel");
             next.onClick.AddPersistentListener(ui.guoguanPanel, "SetActive", false);
             ui.nextLevelButton = next.gameObject;
-            Button(ui.guoguanPanel.transform, "GuoguanHomeButton", controller, "Back");
+            Button(ui.guoguanPanel.transform, "GuoguanHomeButton", controller, "PauseBack");
 
             ui.crose = UI("Crose", root, typeof(Image), typeof(Animator), typeof(FruitCrose)).GetComponent<FruitCrose>();
             ui.doubleImage = Image(root, "DoubleImage").gameObject.Inactive();
