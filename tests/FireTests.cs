@@ -128,7 +128,6 @@ namespace Tests
         {
             Enter();
             PutAt("Zone6");
-            FireGun.HP = 100000;
             Walk(0.5f);
             Hunt(150);
             Assert.True(Active("WarpGates/Final1") && Active("WarpGates/Final2"));
