@@ -22,8 +22,7 @@ namespace PhonePlayer
             foreach (var name in new[] { "FireFire", "FireFire4", "FireFire5" })
                 Prefab("Particals/" + name, () => WaveShot(name, 0.3f, typeof(FiregameBullet)));
             Prefab("Particals/BossFireBall2", () => EnemyBullet("BossFireBall2"));
-            Prefab("Particals/poisonBall", () => EnemyBullet("poisonBall"));
-            foreach (var name in new[] { "FireStorm", "IceExplo", "EleExplo", "FireExplo", "BossPrepare", "LightningSeq", "Ice2" })
+            foreach (var name in new[] { "FireStorm", "IceExplo", "EleExplo", "FireExplo", "BossPrepare" })
                 Prefab("Particals/" + name, () => FireEffect(name, 1f));
             Prefab("Particals/Break_Lava", () =>
             {

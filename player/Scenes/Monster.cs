@@ -28,8 +28,7 @@ namespace PhonePlayer
             Prefab("Particals/LaserProjectile", () => WaveShot("LaserProjectile", 2f, typeof(ShortLaser)));
             Prefab("Particals/LaserProjectile2", () => WaveShot("LaserProjectile2", 2f, typeof(ShortLaser)));
             Prefab("Particals/BossFireBall", () => WaveShot("BossFireBall", 1f, typeof(BossFireBall)));
-            Prefab("Particals/poisonBall", () => WaveShot("poisonBall", 0.5f, typeof(LittleBullet)));
-            foreach (string e in new[] { "Blood_My", "Blood_Ex", "Impact_Fire", "WFX_ExplosiveSmokeBig", "BossFlame", "BossDiLie", "LightningSeq", "LightningDust", "SeekerHit", "LaserImpulse", "Ice2", "Ice3" })
+            foreach (string e in new[] { "Blood_My", "Blood_Ex", "Impact_Fire", "WFX_ExplosiveSmokeBig", "BossFlame", "BossDiLie", "LightningDust", "SeekerHit", "LaserImpulse", "Ice3" })
             {
                 string name = e;
                 Prefab("Particals/" + name, () => { var go = Obj(name, null, typeof(Effect), typeof(ParticleSystem)); go.GetComponent<Effect>().effectTime = 1f; return go; });

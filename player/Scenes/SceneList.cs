@@ -17,6 +17,9 @@ namespace PhonePlayer
             Prefab("Prefabs/Loading", Loading);
             Prefab("Prefabs/ExitGamePanel", ExitGamePanel);
             Prefab("Prefabs/BL_View_prefab", BluetoothView);
+            // What the monster waves and the fire game both load: the pooled poison ball and two effects.
+            Prefab("Particals/poisonBall", () => WaveShot("poisonBall", 0.5f, typeof(LittleBullet)));
+            foreach (var name in new[] { "LightningSeq", "Ice2" }) Prefab("Particals/" + name, () => FireEffect(name, 1f));
             RegisterFruit();
             RegisterMonster();
             RegisterFire();
