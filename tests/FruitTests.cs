@@ -263,7 +263,7 @@ namespace Tests
             Assert.True(Game.GetScore() >= 1800);
             Run("click GuoguanHomeButton");
             Assert.Equal(Game.GetScore(), Saved().bestScore1);
-            Assert.Equal(Game.GetScore().ToString(), Shown("ResultPanel/Best"));
+            Assert.Equal(Game.GetScore().ToString(), Text("ResultPanel/Best"));
         }
 
         [Fact]
