@@ -102,8 +102,9 @@ namespace Tests
         [Fact]
         public void BluetoothViewOpenedAgainKeepsTheGunConnected()
         {
-            Run("click BluetoothButton", "gun appear odev-1", "wait 1", "click BL_View/List/Device0", "wait 1", "click BL_View/Back", "click BluetoothButton", "wait 2.5");
-            Assert.Equal("Connected", Find<Text>("BL_View/List/Device0/State").text);
+            ConnectGun();
+            Run("click BL_View/Back", "click BluetoothButton", "wait 2.5");
+            Assert.Equal("Connected", Text("BL_View/List/Device0/State"));
             Assert.True(BluetothHelp.instance.IsCoonect);
         }
 
