@@ -49,7 +49,6 @@ public class FruitScript : MonoBehaviour
             if (transform.GetChild(i).tag.Equals("Untagged"))
             {
                 transform.GetChild(i).gameObject.AddComponent<Rigidbody>();
-                transform.GetChild(i).gameObject.AddComponent<BoxCollider>();
                 transform.GetChild(i).gameObject.AddComponent<BoxCollider>().size = Vector3.one * 2;
             }
         }
@@ -94,6 +93,7 @@ public class FruitScript : MonoBehaviour
 
     public void SetDataNew(FruitData pData, FruitEntercontroller.FruitName mName)
     {
+        this.mName = mName;
         mData = pData;
         effect.SetFruitDataNew(pData);
         
@@ -126,7 +126,6 @@ public class FruitScript : MonoBehaviour
                     if (transform.GetChild(i).tag.Equals("Untagged"))
                     {
                         transform.GetChild(i).gameObject.AddComponent<Rigidbody>();
-                        transform.GetChild(i).gameObject.AddComponent<BoxCollider>();
                         transform.GetChild(i).gameObject.AddComponent<BoxCollider>().size = Vector3.one * 2;
                     }
                 }
@@ -143,7 +142,6 @@ public class FruitScript : MonoBehaviour
                     if (t.tag.Equals("Untagged"))
                     {
                         t.gameObject.AddComponent<Rigidbody>();
-                        t.gameObject.AddComponent<BoxCollider>();
                         t.gameObject.AddComponent<BoxCollider>().size = Vector3.one;
 
                         t.DOScale(0, 1);
@@ -159,7 +157,6 @@ public class FruitScript : MonoBehaviour
                 if (transform.GetChild(i).tag.Equals("Untagged"))
                 {
                     transform.GetChild(i).gameObject.AddComponent<Rigidbody>();
-                    transform.GetChild(i).gameObject.AddComponent<BoxCollider>();
                     transform.GetChild(i).gameObject.AddComponent<BoxCollider>().size = Vector3.one * 2;
                 }
             }
