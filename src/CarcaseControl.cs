@@ -302,6 +302,7 @@ public class CarcaseControl : MonoBehaviour {
         {
             agent.enabled = true;
         }
+        agent.stoppingDistance = 2.5f;
         agent.SetDestination(persnTransform.position);
         // When no sound is playing, each chase poll has a 1-in-20 chance of playing one of five
         // numbered clips.
@@ -312,7 +313,7 @@ public class CarcaseControl : MonoBehaviour {
     {
         float rangeM = 6;
         // A stopping distance of zero makes the wander end at the point itself; checkDistance
-        // restores 2.5 on arrival.
+        // restores 2.5 on arrival, and move does for a chase.
         agent.stoppingDistance = 0f;
         // The target is uniform in a 12-by-12 square centred on initPoint at its height. For
         // example, initPoint (10, 0, 10) gives x and z each between 4 and 16.

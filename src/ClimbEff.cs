@@ -31,7 +31,7 @@ public class ClimbEff : MonoBehaviour {
                 startTime = 0;
             }
         }
-        else
+        else if (!IsInvoking("setHandsActionFalse"))
         {
             Invoke("setHandsActionFalse", 2.5f);
         }

@@ -26,7 +26,7 @@ public class Footstep : MonoBehaviour {
         {           
             if (isPlay)
             {
-                audioSource.clip = clips[0];
+                audioSource.clip = clips[clipIndex++];
 
                 if (clipIndex == 2)
                     clipIndex = 0;

@@ -307,7 +307,7 @@ public class PersonPlayControl : MonoBehaviour {
                     {
                         myAgent.enabled = false;
                     }
-                    cc.Move(v * mySpeed);
+                    cc.Move(v * mySpeed * Time.deltaTime);
                 }
                 else
                 {
@@ -315,7 +315,7 @@ public class PersonPlayControl : MonoBehaviour {
                     {
                         myAgent.enabled = true;
                     }
-                    myAgent.Move(v * mySpeed);
+                    myAgent.Move(v * mySpeed * Time.deltaTime);
                 }
             }
             else
@@ -328,7 +328,7 @@ public class PersonPlayControl : MonoBehaviour {
                     {
                         myAgent.enabled = false;
                     }
-                    cc.Move(v * mySpeed);
+                    cc.Move(v * mySpeed * Time.deltaTime);
                 }
                 else
                 {
@@ -336,7 +336,7 @@ public class PersonPlayControl : MonoBehaviour {
                     {
                         myAgent.enabled = true;
                     }
-                    myAgent.Move(v * mySpeed);
+                    myAgent.Move(v * mySpeed * Time.deltaTime);
                 }
 
             }

@@ -224,6 +224,35 @@ namespace Tests
         }
 
         [Fact]
+        public void AWanderingEnemyThatGivesChaseStopsShortOfThePlayer()
+        {
+            Enter(1);
+            Transform person = Person.transform;
+            person.position = new Vector3(0, 0, -40);
+            var zombie = Spawn("Zombie", person.position + new Vector3(20, 0, 0)).GetComponent<CarcaseControl>();
+            for (int i = 0; i < 40 && zombie.carcaseStat != 5; i++) Run("wait 0.5");
+            Assert.Equal(5, zombie.carcaseStat);
+            person.position = zombie.transform.position + new Vector3(10, 0, 0);
+            Run("wait 0.3");
+            Assert.Equal(2.5f, zombie.GetComponent<NavMeshAgent>().stoppingDistance);
+        }
+
+        [Fact]
+        public void ClimbingHandsShowOneByOneHideOnceAndCanShowAgainAtOnce()
+        {
+            Enter(1);
+            GameObject climb = Carcase_Manager.getClimbEff();
+            climb.SetActive(true);
+            Run("wait 1");
+            Assert.All(climb.GetComponent<ClimbEff>().hands, h => Assert.True(h.activeSelf));
+            Run("wait 2.6");
+            Assert.False(climb.activeSelf);
+            climb.SetActive(true);
+            Run("wait 0.5");
+            Assert.True(climb.activeSelf);
+        }
+
+        [Fact]
         public void EachLevelMakesEnemiesTougherAndFaster()
         {
             Enter(3);

@@ -141,7 +141,7 @@ namespace PhonePlayer
             map.womanTransform = woman.transform;
 
             var control = person.GetComponent<PersonPlayControl>();
-            control.mySpeed = 0.1f;
+            control.mySpeed = 3f;
             control.cTransform = rig.transform;
             control.pTransform = arms.transform;
             control.vulcan = vulcan.GetComponent<VulcanContorl>();

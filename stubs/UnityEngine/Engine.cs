@@ -415,6 +415,10 @@ namespace UnityEngine
         {
             s_Invokes.RemoveAll(i => i.Owner == (object)owner && (method == null || i.Method == method));
         }
+        internal static bool IsInvoking(MonoBehaviour owner, string method)
+        {
+            return s_Invokes.Exists(i => i.Owner == (object)owner && i.Method == method);
+        }
         static void ProcessInvokes()
         {
             foreach (var i in s_Invokes.ToList())
