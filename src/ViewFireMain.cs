@@ -100,6 +100,8 @@ public class ViewFireMain : MonoBehaviour
         UGUIEventListener.Get(ReallyBack.transform.FindChild("Back").gameObject).onClick = delegate(GameObject g)
         {
             Time.timeScale = 1;
+            FireGun.Score = 0;
+            FireGun.HP = FireGun.HPMax = 2000;
             SceneController.Instance.BackScene();
         };
 
