@@ -66,5 +66,6 @@ public class ViewCameraBlood : MonoBehaviour
     {
         MessageCenter.instance.RemoveEvtListener(MsgType.Blood, OnBloodRefesh);
         MessageCenter.instance.RemoveEvtListener(MsgType.ImDead, PlayerDeath);
+        Destroy(material);
     }
 }

@@ -217,6 +217,7 @@ public class ViewMain : MonoBehaviour
     {
         zoomin = scoreImage.rectTransform.DOScale(3f, 0.2f);
         zoomout = scoreImage.rectTransform.DOScale(1f, 0.3f);
+        DOTween.Sequence().Append(zoomin).Append(zoomout);
         currentScore = currentScore + (int)m["score"];
         scoreText.text = currentScore.ToString();
     }
@@ -234,6 +235,8 @@ public class ViewMain : MonoBehaviour
 
         BTtoBottom = BCH.rectTransform.DOLocalMoveY(-150, 0.3f);
         BTtoTop = BCH.rectTransform.DOLocalMoveY(-24, 0.4f);
+        DOTween.Sequence().Insert(0, LTtoLeft).Insert(0, RTtoRight).Insert(0, TTtoTop).Insert(0, BTtoBottom)
+            .Insert(0.3f, LTtoRight).Insert(0.3f, RTtoLeft).Insert(0.3f, TTtoBottom).Insert(0.3f, BTtoTop);
     }
     #endregion
     #region roundView
@@ -370,6 +373,7 @@ public class ViewMain : MonoBehaviour
     {
         zoomin = ammoImg.rectTransform.DOScale(3f, 0.2f);
         zoomout = ammoImg.rectTransform.DOScale(1f, 0.3f);
+        DOTween.Sequence().Append(zoomin).Append(zoomout);
         ammoNum.color = color;
     }
     #endregion

@@ -56,6 +56,7 @@ public class ViewScore : MonoBehaviour
     {
         zoomin = scoreImage.rectTransform.DOScale(3f, 0.2f);
         zoomout = scoreImage.rectTransform.DOScale(1f, 0.3f);
+        mySequenceForScore = DOTween.Sequence().Append(zoomin).Append(zoomout);
         currentScore = currentScore + (int)m["score"];
         scoreText.text = currentScore.ToString();
 
@@ -73,6 +74,8 @@ public class ViewScore : MonoBehaviour
 
         BTtoBottom = BCH.rectTransform.DOLocalMoveY(-150, 0.3f);
         BTtoTop = BCH.rectTransform.DOLocalMoveY(-18, 0.4f);
+        mySequenceForCrossHair = DOTween.Sequence().Insert(0, LTtoLeft).Insert(0, RTtoRight).Insert(0, TTtoTop).Insert(0, BTtoBottom)
+            .Insert(0.3f, LTtoRight).Insert(0.3f, RTtoLeft).Insert(0.3f, TTtoBottom).Insert(0.3f, BTtoTop);
 
 
     }
