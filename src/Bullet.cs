@@ -77,8 +77,7 @@ public class Bullet : MonoBehaviour {
         }
         else
         {
-            // Only colliders that are neither Agent nor DropItem get an impact effect and a reset
-            // of the flight timer.
+            // Only colliders that are neither Agent nor DropItem get an impact effect.
             GameObject impact = EffectManager.instance.Get("Impact_Fire");
             impact.transform.position = this.gameObject.transform.position;
             Effect ts = impact.gameObject.GetComponent<Effect>();
@@ -93,6 +92,7 @@ public class Bullet : MonoBehaviour {
 
     void SetEnable()
     {
+        survivalTime = 0;
         EffectManager.instance.PutInCache(this.gameObject);
     }
 }

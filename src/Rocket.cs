@@ -1,8 +1,8 @@
 /*
  * Flies a rocket along its local forward while isEnable is set. If it times out, it plays its
- * sound and shows a SeekerHit effect, then returns to EffectManager's cache after half a second.
- * On a trigger hit it does the same, damages every Agent that is not Firend and kills every
- * DropItem within explodeRadius, then returns to BulletManager's cache after half a second.
+ * sound and shows a SeekerHit effect, then returns to BulletManager's cache after half a second.
+ * On a trigger hit while it flies it does the same, damages every Agent that is not Firend and kills
+ * every DropItem within explodeRadius, then returns to BulletManager's cache after half a second.
  */
 using UnityEngine;
 
@@ -36,6 +36,9 @@ public class Rocket : MonoBehaviour {
 	}
 
 	void OnTriggerEnter(Collider other){
+		if(!isEnable){
+			return;
+		}
 		transform.GetComponent<AudioSource>().Play();
 		GameObject effect =EffectManager.instance.Get("SeekerHit");
 		effect.transform.position=gameObject.transform.position;
@@ -71,7 +74,7 @@ public class Rocket : MonoBehaviour {
 		survivalTime = 0f;
 		gameObject.SetActive (false);
 		isEnable = false;
-		EffectManager.instance.PutInCache (this.gameObject);
+		BulletManager.instance.PutInCache (this.gameObject);
 	}
 	void SetActiveFalse2(){
 		survivalTime = 0f;

@@ -212,9 +212,11 @@ namespace Tests
             agent.GetInjured(boss.transform.position);
             Assert.Equal("StateRunawayAndDie", State(boss));
             Assert.Equal(StringEN.starCropBossRun, HudText("Message/Text"));
-            float before = boss.transform.position.magnitude;
+            Vector3 from = boss.transform.position;
             Run("wait 1");
-            Assert.True(boss.transform.position.magnitude > before + 20);
+            Assert.True(boss.transform.position.magnitude > from.magnitude + 20);
+            Assert.True(Vector3.Angle(boss.transform.position - from, from) < 1);
+            Assert.True(Vector3.Angle(boss.transform.forward, from) < 1);
             Run("wait 5");
             Assert.False(boss.activeSelf);
             Assert.Equal("0", HudText("Score/ScoreText"));
@@ -311,11 +313,27 @@ namespace Tests
             Vector3 at = rocket.transform.position;
             Run("wait 0.2");
             Assert.Equal(at, rocket.transform.position);
+            Spawn(EnemyType.Bug, at);
+            Assert.Equal(100000 - 1600, bug.GetComponent<Agent>().HP);
 
-            Run("wait 1", "look 0 180 0", "gun trigger", "wait 3.3");
+            Run("wait 1", "look 0 180 0", "gun trigger", "wait 2.9");
+            Assert.DoesNotContain(Object.FindObjectsOfType<Effect>(), e => e.gameObject.name.StartsWith("SeekerHit"));
+            Run("wait 0.4");
             Assert.Single(Object.FindObjectsOfType<Effect>(), e => e.gameObject.name.StartsWith("SeekerHit"));
             Run("wait 1", "look 0 180 0", "gun trigger", "wait 2.7");
             Assert.DoesNotContain(Object.FindObjectsOfType<Effect>(), e => e.gameObject.name.StartsWith("SeekerHit"));
+        }
+
+        [Fact]
+        public void APistolBulletReusedAfterAHitFliesItsFullTime()
+        {
+            Enter(true);
+            GameObject bug = Spawn(EnemyType.Bug, new Vector3(0, 0, 200));
+            bug.GetComponent<Agent>().HP = 100000;
+            Run("look " + bug.name, "gun trigger");
+            WaitFor(() => bug.GetComponent<Agent>().HP < 100000, 2);
+            Run("wait 0.5", "look 0 180 0", "gun trigger", "wait 1");
+            Assert.Single(Object.FindObjectsOfType<Bullet>());
         }
 
         [Fact]
