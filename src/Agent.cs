@@ -543,7 +543,7 @@ public class Agent : MonoBehaviour {
     public void RemoveFinalBossDefense()
     {
         finalBossDefenseCount--;
-        if (finalBossDefenseCount <= 0 && transform.FindChild("HolyDefenseRot").gameObject != null)
+        if (finalBossDefenseCount <= 0 && transform.FindChild("HolyDefenseRot") != null)
         {
             transform.FindChild("HolyDefenseRot").gameObject.SetActive(false);
             finalBossDefense = false;

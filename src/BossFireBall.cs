@@ -18,10 +18,14 @@ public class BossFireBall : MonoBehaviour {
 	void Start () {
         mBlood = new Message(MsgType.Blood);
         mHurt = new Message(MsgType.Hurt);
-        // Start runs once per component, so a pooled fireball that is reused keeps aiming at the
-        // first position captured here.
-        target = BattleManager.instance.Player.transform.position;
 	}
+
+    // Runs each time the pool hands the fireball out, so each launch aims at the player's current
+    // position.
+    void OnEnable()
+    {
+        target = BattleManager.instance.Player.transform.position;
+    }
 	
 	// Update is called once per frame
 	void Update () {

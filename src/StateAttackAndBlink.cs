@@ -48,8 +48,10 @@ public class StateAttackAndBlink: BaseState
     public override void OnActive()
     {
         blinkDelta = 0f;
+        attackDelta = 0f;
         currentState = BossQueenBlinkState.attack;
         hasAttack = false;
+        hasblink = false;
         base.OnActive();
     }
 

@@ -93,6 +93,7 @@ public class StateAttackAndSommon : BaseState
             else
             {
                 agent.transform.LookAt(BattleManager.instance.Player.transform.position);
+                moveDirToTarget = (BattleManager.instance.Player.transform.position - agent.transform.position).normalized;
                 agent.transform.Translate(moveDirToTarget * Time.deltaTime * agent.speed, Space.World);
 
                 agent.anim.CrossFade("run", 0.2f);

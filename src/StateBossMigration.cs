@@ -93,8 +93,12 @@ public class StateBossMigration : BaseState
             if (moveDeltaTime >= moveTime)
             {
                 positionOK = true;
+                agent.transform.position = finalPosition;
             }
-            agent.transform.Translate(dirToTarget * Time.deltaTime * 30f, Space.World);
+            else
+            {
+                agent.transform.Translate(dirToTarget * Time.deltaTime * 30f, Space.World);
+            }
         }
     }
 

@@ -53,7 +53,7 @@ public class StateDead:BaseState
             }
             eff.gameObject.transform.position = agent.transform.position + new Vector3(0, 2, 0);
 
-            if (isBig)
+            if (isBig && agent.enemyType != EnemyType.Mutalisk)
             {
                 Vector3 p = new Vector3(eff.transform.position.x, -13, eff.transform.position.z);
                 eff.transform.position = p;
