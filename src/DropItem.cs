@@ -126,6 +126,7 @@ public class DropItem : MonoBehaviour {
                 mFireRefreshHP.send();
                 break;
         }
+        showTime = 20.0f;
         DropManager.instance.PutInCache(this.gameObject);
     }
 }

@@ -37,14 +37,14 @@ public class LittleBullet : MonoBehaviour {
 		deltaTime += Time.deltaTime;
 		if(hp<1){
 			hp = 5;
-			speed=50f;
+			speed=isFireGame?30f:50f;
 			deltaTime=0;
 			BulletManager.instance.PutInCache (this.gameObject);
 			return;
 		}
 		if(deltaTime > 4f){
 			hp = 5;
-			speed=50f;
+			speed=isFireGame?30f:50f;
 			deltaTime=0;
 			BulletManager.instance.PutInCache (this.gameObject);
 			return;
@@ -73,6 +73,7 @@ public class LittleBullet : MonoBehaviour {
 			mHurt["attack"]=attack;
 			mHurt.send();
 			hp = 5;
+			speed=isFireGame?30f:50f;
 			deltaTime=0;
 			BulletManager.instance.PutInCache(this.gameObject);
 			return;
