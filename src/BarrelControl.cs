@@ -24,7 +24,7 @@ public class BarrelControl : MonoBehaviour {
     {
         Debug.Log(">>>>>>>>>>>>>>>>>>:" + collision.gameObject.name);
         GameObject bombObj = GameObject.Instantiate(bomb1, gameObject.transform.position + Vector3.up * 2, Quaternion.identity);
-         bombObj.transform.localScale.Set(10, 10, 10);
+         bombObj.transform.localScale = new Vector3(10, 10, 10);
         GameObject.Destroy(this.gameObject);
         // The timed destroy is scheduled on the spawned copy, so destroying this barrel on the
         // line above does not cancel it.
@@ -35,7 +35,7 @@ public class BarrelControl : MonoBehaviour {
     {
         Debug.Log(">>>>>>>>>>>>>>>>>>:" + other.gameObject.name);
         GameObject bombObj = GameObject.Instantiate(bomb1, gameObject.transform.position + Vector3.up * 2, Quaternion.identity);
-        bombObj.transform.localScale.Set(10, 10, 10);
+        bombObj.transform.localScale = new Vector3(10, 10, 10);
         GameObject.Destroy(this.gameObject);
         GameObject.Destroy(bombObj, 0.5f);
     }

@@ -29,12 +29,12 @@ public class ScaleParticles : MonoBehaviour
         var particleSystems = gameObject.GetComponentsInChildren<ParticleSystem>();
         foreach (var particleSystem in particleSystems)
         {
-            particleSystem.startSize = initialSizes[i++] * gameObject.transform.localScale.magnitude;
+            particleSystem.startSize = initialSizes[i++] * ScaleSize;
             ParticleSystemRenderer renderer = particleSystem.GetComponent<ParticleSystemRenderer>();
             if ((bool)renderer)
             {
-                renderer.lengthScale = initialSizes[i++] * gameObject.transform.localScale.magnitude;
-                renderer.velocityScale = initialSizes[i++] * gameObject.transform.localScale.magnitude;
+                renderer.lengthScale = initialSizes[i++] * ScaleSize;
+                renderer.velocityScale = initialSizes[i++] * ScaleSize;
             }
         }
     }
