@@ -1,4 +1,4 @@
-// The start and the shared jobs, through the player: the home page and its games, the loading
+// The start and what every game shares, through the player: the home page and its games, the loading
 // screen, the exit dialog, the language, the Bluetooth gun and the saved profile.
 using System;
 using System.Collections.Generic;
