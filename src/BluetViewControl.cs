@@ -41,7 +41,7 @@ public class BluetViewControl : MonoBehaviour
             {
                 BLFail.SetActive(false);
             }
-            if (uuidContains(uuid) && name.ToLower().Contains("odev")
+            if (isNewUuid(uuid) && name.ToLower().Contains("odev")
                 && BluetothHelp.instance.p_uuidList.Count < 7)
             {
                 if (SearchLoad.gameObject.activeSelf)
@@ -205,7 +205,7 @@ public class BluetViewControl : MonoBehaviour
         Destroy(gameObject.transform.parent.gameObject);
     }
 
-    bool uuidContains(string uuid)
+    bool isNewUuid(string uuid)
     {
         foreach (string str in BluetothHelp.instance.p_uuidList)
         {

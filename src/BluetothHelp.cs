@@ -12,7 +12,7 @@ public class BluetothHelp
     public List<string> p_nameList = new List<string>();             //蓝牙设备名字列表
     public List<string> p_uuidList = new List<string>();             //蓝牙uuid列表
     public Action<bool> shootAction;                                 //前枪口按钮回调
-    public Action<bool> antitanActionk;                              //反坦克上的按钮回调
+    public Action<bool> antitanAction;                               //反坦克上的按钮回调
     public Action sunandsteelAction;                                 //钢枪上白色按钮回调
     public Action<bool> forwardAction;                               //前端手柄按钮回调
     public Action<bool> retreatAction;                               //后端手柄按钮回调
@@ -81,13 +81,13 @@ public class BluetothHelp
         {
             IsCoonect = true;
             CoonectUUID = currUUID;
-        }, (ID, SERSERVERV) =>
+        }, (ID, SERVICE) =>
         {
-        }, (ID, SERSERVERV, ChARACTER) =>
+        }, (ID, SERVICE, CHARACTERISTIC) =>
         {
-            if (ChARACTER == mReadCharacterUUID)
+            if (CHARACTERISTIC == mReadCharacterUUID)
             {
-                Subscribe(ID, SERSERVERV, ChARACTER, (str) =>
+                Subscribe(ID, SERVICE, CHARACTERISTIC, (str) =>
                 {
                     if (connectSucceedAction != null)
                     {
@@ -183,13 +183,13 @@ public class BluetothHelp
                 sunandsteelAction();
             }
         }
-        if (GUN_State[5] == 1 && antitanActionk != null)
+        if (GUN_State[5] == 1 && antitanAction != null)
         {
-            antitanActionk(true);
+            antitanAction(true);
         }
-        else if (GUN_State[5] == 0 && antitanActionk != null)
+        else if (GUN_State[5] == 0 && antitanAction != null)
         {
-            antitanActionk(false);
+            antitanAction(false);
         }
         if (GUN_State[6] != GUN_State[7])
         {

@@ -45,7 +45,7 @@ public class FruitController : MonoBehaviour
     {
 			  isTest = false;
         PlayBGMusic();
-        BluetothHelp.instance.antitanActionk = delegate (bool isShoot) {
+        BluetothHelp.instance.antitanAction = delegate (bool isShoot) {
             if (isShoot) {
                 UseJieduji();
             }

@@ -170,7 +170,7 @@ public class GunController : MonoBehaviour
         {
             blueToothShoot = isShoot;
         };
-        BluetothHelp.instance.antitanActionk = (bool isDown) =>
+        BluetothHelp.instance.antitanAction = (bool isDown) =>
         {
             if (isDown && currentBomb > 0 && bbb <= 0)
             {
@@ -999,7 +999,7 @@ public class GunController : MonoBehaviour
     void OnDestroy()
     {
         BluetothHelp.instance.shootAction = null;
-        BluetothHelp.instance.antitanActionk = null;
+        BluetothHelp.instance.antitanAction = null;
         BluetothHelp.instance.sunandsteelAction = null;
         BluetothHelp.instance.forwardAction = null;
         BluetothHelp.instance.retreatAction = null;

@@ -204,7 +204,7 @@ public class PersonPlayControl : MonoBehaviour {
             isShoot = isS;
             playAnimation.Play("demo_combat_shoot");
         });
-        BluetothHelp.instance.antitanActionk = new Action<bool>((bool isS) => 
+        BluetothHelp.instance.antitanAction = new Action<bool>((bool isS) => 
         {
             if (!isS)
                 return;

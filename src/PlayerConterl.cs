@@ -100,7 +100,7 @@ public class PlayerConterl : NetworkBehaviour
             //按住白色按钮开狙击镜, 只有蓝方的狙击枪
             cameRotation.FindChild("Main Camera").GetComponent<TelecopicView>().IsZoom = sunandsteel && currentShowGun != null && currentShowGun.type == GunType.blue_sniperRifle;
         };
-        BluetothHelp.instance.antitanActionk = (bool isDown) =>
+        BluetothHelp.instance.antitanAction = (bool isDown) =>
         {
             //按下时换枪
             if (isDown && !isAntitanDown)
@@ -478,7 +478,7 @@ public class PlayerConterl : NetworkBehaviour
         BluetothHelp.instance.shootAction = null;
         BluetothHelp.instance.sunandsteelAction = null;
         BluetothHelp.instance.buttonStateAction = null;
-        BluetothHelp.instance.antitanActionk = null;
+        BluetothHelp.instance.antitanAction = null;
         BluetothHelp.instance.forwardAction = null;
         BluetothHelp.instance.retreatAction = null;
         RotationControl1.Move_LR = null;

@@ -116,7 +116,7 @@ namespace Tests
             var help = BluetothHelp.instance;
             help.shootAction = b => { if (b) seen.Add("shoot"); };
             help.sunandsteelAction = () => seen.Add("white");
-            help.antitanActionk = b => { if (b) seen.Add("red"); };
+            help.antitanAction = b => { if (b) seen.Add("red"); };
             help.forwardAction = b => { if (b) seen.Add("forward"); };
             help.retreatAction = b => { if (b) seen.Add("back"); };
 
