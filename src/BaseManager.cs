@@ -2,21 +2,21 @@ using System.Collections.Generic;
 using UnityEngine;
 //对象池
 public class BaseManager  {
-    private string objPaht;
+    private string objPath;
     private List<string> nameList;
     //对象池   键 --预制体名 值--预制体
     protected Dictionary<string, Object> objectDictionary = new Dictionary<string, Object>();
     protected Dictionary<string, List<GameObject>> gameObjectDictionary = new Dictionary<string, List<GameObject>>();
     
     public BaseManager(string path, List<string> nameList) {
-        objPaht = path;
+        objPath = path;
         this.nameList = nameList;
         Init();
     }
 
     public void Init() {
         for (int i = 0; i < nameList.Count; i++) {
-            objectDictionary.Add(nameList[i], Resources.Load(objPaht+"/"+ nameList[i]));
+            objectDictionary.Add(nameList[i], Resources.Load(objPath+"/"+ nameList[i]));
             gameObjectDictionary.Add(nameList[i], new List<GameObject>());
         }
     }
