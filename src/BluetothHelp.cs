@@ -137,8 +137,8 @@ public class BluetothHelp
     {
         if (data[0] == 234 && data[3] != BL_Flag)
         {
-            BL_Flag = (int)data[3];
-            int st = (int)data[1];
+            BL_Flag = data[3];
+            int st = data[1];
             for (int i = 0; i < Gun_Index.Length; i++)
             {
                 GUN_State[i] = (st & Gun_Index[i]) == Gun_Index[i] ? 1 : 0;

@@ -13,7 +13,7 @@ public class ScaleParticles : MonoBehaviour
         {
             initialSizes.Add(particleSystem.startSize);
             ParticleSystemRenderer renderer = particleSystem.GetComponent<ParticleSystemRenderer>();
-            if ((bool)renderer)
+            if (renderer)
             {
                 initialSizes.Add(renderer.lengthScale);
                 initialSizes.Add(renderer.velocityScale);
@@ -31,7 +31,7 @@ public class ScaleParticles : MonoBehaviour
         {
             particleSystem.startSize = initialSizes[i++] * ScaleSize;
             ParticleSystemRenderer renderer = particleSystem.GetComponent<ParticleSystemRenderer>();
-            if ((bool)renderer)
+            if (renderer)
             {
                 renderer.lengthScale = initialSizes[i++] * ScaleSize;
                 renderer.velocityScale = initialSizes[i++] * ScaleSize;
