@@ -1,4 +1,4 @@
-// The start and the shared jobs, through the player: the home page and its games, the loading
+// The start and what every game shares, through the player: the home page and its games, the loading
 // screen, the exit dialog, the language, the Bluetooth gun and the saved profile.
 using System;
 using System.Collections.Generic;
@@ -116,7 +116,7 @@ namespace Tests
             var help = BluetothHelp.instance;
             help.shootAction = b => { if (b) seen.Add("shoot"); };
             help.sunandsteelAction = () => seen.Add("white");
-            help.antitanActionk = b => { if (b) seen.Add("red"); };
+            help.antitanAction = b => { if (b) seen.Add("red"); };
             help.forwardAction = b => { if (b) seen.Add("forward"); };
             help.retreatAction = b => { if (b) seen.Add("back"); };
 
