@@ -8,7 +8,7 @@ public class BulletHoleWall : MonoBehaviour {
 	
 	public GameObject oh;
 	public void ShowHole(Vector3 position){
-		GameObject bulletHoleHit = (GameObject)Object.Instantiate (oh);
+		GameObject bulletHoleHit = Object.Instantiate (oh);
 		bulletHoleHit.transform.SetParent (transform);
 		bulletHoleHit.transform.position = position;
 		// Copying the camera's rotation makes the hole face along the view direction.

@@ -194,7 +194,6 @@ public class FruitEntercontroller : MonoBehaviour
     private FruitScript CreateBottleNew(FruitData data, int position)
     {
         GameObject newObj = null;
-        int index = 0;
         switch (data.newBottleType)
         {
             case 0:

@@ -105,8 +105,7 @@ public class FruitFireController : MonoBehaviour
         fAudio.PlayShoot();
         GameObject tempBullet = Instantiate(bullet.gameObject);
         tempBullet.transform.SetParent(bullet.transform.parent);
-        Vector3 pos = Vector3.zero;
-        tempBullet.transform.localPosition = pos;
+        tempBullet.transform.localPosition = Vector3.zero;
         tempBullet.GetComponent<FruitBullet>().Fire();
     }
 }
