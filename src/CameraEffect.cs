@@ -12,7 +12,7 @@ public class CameraEffect : MonoBehaviour {
 	public ParticleSystem explorePS;
 	public ParticleSystem miwu;
 
-	public void PlayCameraForzen(){
+	public void PlayCameraFrozen(){
 		iceHitPS.Play ();
 	}
 

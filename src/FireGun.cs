@@ -132,7 +132,7 @@ public class FireGun : MonoBehaviour
     void ShootMagic()
     {
     PlayAudio();
-	  fruitCross.PalyFireAnimation();
+	  fruitCross.PlayFireAnimation();
 
 
 

@@ -220,46 +220,46 @@ public class FruitController : MonoBehaviour
         }
     }
     }
-    int cunrrentCreateLevel = 0;
+    int currentCreateLevel = 0;
     void InitSpeed() {
         float currentSecond = initAddTime + timePassed;
         float addSpeed = 1.5f;
         if (currentSecond <= 5)
         {
             speed = 1.5f;
-            cunrrentCreateLevel = 0;
+            currentCreateLevel = 0;
         }
         else if (currentSecond <= 10)
         {
-            cunrrentCreateLevel = 1;
+            currentCreateLevel = 1;
             speed = 1.5f;
         }
         else if (currentSecond <= 15)
         {
-            cunrrentCreateLevel = 2;
+            currentCreateLevel = 2;
             speed = 1;
         }
         else if (currentSecond <= 20) {
-            cunrrentCreateLevel = 3;
+            currentCreateLevel = 3;
             speed = 1;
         }
         else if (currentSecond <= 30) {
-            cunrrentCreateLevel = 4;
+            currentCreateLevel = 4;
             speed = 1;
             addSpeed = 1;
         }
         else if (currentSecond <= 40) {
-            cunrrentCreateLevel = 5;
+            currentCreateLevel = 5;
             speed = 1;
             addSpeed = 1;
         }
         else if (currentSecond <= 50) {
-            cunrrentCreateLevel = 6;
+            currentCreateLevel = 6;
             speed = 1;
             addSpeed = 1;
         }
         else {
-            cunrrentCreateLevel = 7;
+            currentCreateLevel = 7;
             speed = 1;
             addSpeed = 1;
         }
@@ -630,7 +630,7 @@ public class FruitController : MonoBehaviour
     void Frozen()
     {
         fAudio.PlayFozen();
-        cameraEffect.PlayCameraForzen();
+        cameraEffect.PlayCameraFrozen();
         mStatus = Status.frozen;
 		uiController.ShowIceImage (true);
 		CheckFrozenAdd ();
@@ -753,39 +753,39 @@ public class FruitController : MonoBehaviour
         bool isFrequency2 = false;
         int value = 0;
         int value2 = 0;
-        if (cunrrentCreateLevel == 0)
+        if (currentCreateLevel == 0)
         {
             value = 1;
             value2 = 1;
         }
-        else if (cunrrentCreateLevel == 1)
+        else if (currentCreateLevel == 1)
         {
             isFrequency = true;
             value = UnityEngine.Random.Range(2, 4);
             isFrequency2 = true;
             value2 = UnityEngine.Random.Range(1, 3);
         }
-        else if (cunrrentCreateLevel == 2)
+        else if (currentCreateLevel == 2)
         {
             isFrequency = false;
             value = UnityEngine.Random.Range(2, 4);
             isFrequency2 = true;
             value2 = UnityEngine.Random.Range(2, 4);
         }
-        else if (cunrrentCreateLevel == 3)
+        else if (currentCreateLevel == 3)
         {
             isFrequency = true;
             value = UnityEngine.Random.Range(2, 4);
             isFrequency2 = false;
             value2 = UnityEngine.Random.Range(3, 6);
         }
-        else if (cunrrentCreateLevel == 4) {
+        else if (currentCreateLevel == 4) {
             isFrequency = true;
             value = UnityEngine.Random.Range(3, 6);
             isFrequency2 = false;
             value2 = UnityEngine.Random.Range(2, 4);
         }
-        else if (cunrrentCreateLevel == 5) {
+        else if (currentCreateLevel == 5) {
             isFrequency = UnityEngine.Random.Range(0,2) == 0;
             isFrequency = false;
             value = UnityEngine.Random.Range(3, 6);
@@ -793,13 +793,13 @@ public class FruitController : MonoBehaviour
             isFrequency2 = true;
             value2 = UnityEngine.Random.Range(3, 6);
         }
-        else if (cunrrentCreateLevel == 6) {
+        else if (currentCreateLevel == 6) {
             isFrequency = true;
             value = UnityEngine.Random.Range(3, 6);
             isFrequency2 = false;
             value2 = UnityEngine.Random.Range(3, 6);
         }
-        else if (cunrrentCreateLevel == 7) {
+        else if (currentCreateLevel == 7) {
             isFrequency = UnityEngine.Random.Range(0, 2) == 0;
             isFrequency = false;
             value = UnityEngine.Random.Range(2, 5);
@@ -848,7 +848,7 @@ public class FruitController : MonoBehaviour
         {
             addSendTime = Mathf.Max(addSendTime, firstSpacingTime + value2 * 0.7f);
         }
-        if (cunrrentCreateLevel >= 5) {
+        if (currentCreateLevel >= 5) {
             addSendTime -= 0.2f;
         }
         for (int index = 0; index < value2; index++)

@@ -12,7 +12,7 @@ public class FruitCrose : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	}
-	public void PalyFireAnimation(){
+	public void PlayFireAnimation(){
 		GetComponent<Animator> ().SetTrigger ("Fire");
 	}
 }

@@ -10,7 +10,7 @@ public class FruitTimeCircleEffect : MonoBehaviour {
 	{
 		mName = fName;
 
-		UpDateSize2();
+		UpDateSize();
 	}
 
 	public void SetTypeNew()
@@ -18,7 +18,7 @@ public class FruitTimeCircleEffect : MonoBehaviour {
 		ps.startSize = 2f;
 	}
 
-	private void UpDateSize2()
+	private void UpDateSize()
 	{
 		switch(mName)
 		{

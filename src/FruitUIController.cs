@@ -97,7 +97,7 @@ public class FruitUIController : MonoBehaviour
 
     public void PlayFireAnimation()
     {
-        crose.PalyFireAnimation();
+        crose.PlayFireAnimation();
     }
 
     public void ShowDoubleImage(bool show)

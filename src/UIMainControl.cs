@@ -91,7 +91,7 @@ public class UIMainControl : MonoBehaviour
     /// </summary>
     public void shoot()
     {
-        zhunxinView.GetComponent<FruitCrose>().PalyFireAnimation();
+        zhunxinView.GetComponent<FruitCrose>().PlayFireAnimation();
     }
 
     IEnumerator GameTimeUpdate()
