@@ -751,71 +751,71 @@ public class FruitController : MonoBehaviour
     {
         bool isFrequency = false;
         bool isFrequency2 = false;
-        int value = 0;
-        int value2 = 0;
+        int leftCount = 0;
+        int rightCount = 0;
         if (currentCreateLevel == 0)
         {
-            value = 1;
-            value2 = 1;
+            leftCount = 1;
+            rightCount = 1;
         }
         else if (currentCreateLevel == 1)
         {
             isFrequency = true;
-            value = UnityEngine.Random.Range(2, 4);
+            leftCount = UnityEngine.Random.Range(2, 4);
             isFrequency2 = true;
-            value2 = UnityEngine.Random.Range(1, 3);
+            rightCount = UnityEngine.Random.Range(1, 3);
         }
         else if (currentCreateLevel == 2)
         {
             isFrequency = false;
-            value = UnityEngine.Random.Range(2, 4);
+            leftCount = UnityEngine.Random.Range(2, 4);
             isFrequency2 = true;
-            value2 = UnityEngine.Random.Range(2, 4);
+            rightCount = UnityEngine.Random.Range(2, 4);
         }
         else if (currentCreateLevel == 3)
         {
             isFrequency = true;
-            value = UnityEngine.Random.Range(2, 4);
+            leftCount = UnityEngine.Random.Range(2, 4);
             isFrequency2 = false;
-            value2 = UnityEngine.Random.Range(3, 6);
+            rightCount = UnityEngine.Random.Range(3, 6);
         }
         else if (currentCreateLevel == 4) {
             isFrequency = true;
-            value = UnityEngine.Random.Range(3, 6);
+            leftCount = UnityEngine.Random.Range(3, 6);
             isFrequency2 = false;
-            value2 = UnityEngine.Random.Range(2, 4);
+            rightCount = UnityEngine.Random.Range(2, 4);
         }
         else if (currentCreateLevel == 5) {
             isFrequency = UnityEngine.Random.Range(0,2) == 0;
             isFrequency = false;
-            value = UnityEngine.Random.Range(3, 6);
+            leftCount = UnityEngine.Random.Range(3, 6);
             isFrequency2 = UnityEngine.Random.Range(0, 2) == 0;
             isFrequency2 = true;
-            value2 = UnityEngine.Random.Range(3, 6);
+            rightCount = UnityEngine.Random.Range(3, 6);
         }
         else if (currentCreateLevel == 6) {
             isFrequency = true;
-            value = UnityEngine.Random.Range(3, 6);
+            leftCount = UnityEngine.Random.Range(3, 6);
             isFrequency2 = false;
-            value2 = UnityEngine.Random.Range(3, 6);
+            rightCount = UnityEngine.Random.Range(3, 6);
         }
         else if (currentCreateLevel == 7) {
             isFrequency = UnityEngine.Random.Range(0, 2) == 0;
             isFrequency = false;
-            value = UnityEngine.Random.Range(2, 5);
+            leftCount = UnityEngine.Random.Range(2, 5);
             isFrequency2 = true;
-            value2 = UnityEngine.Random.Range(2, 4);
+            rightCount = UnityEngine.Random.Range(2, 4);
         }
 
          if (isFrequency)
         {
-            addSendTime = value * 0.7f; 
+            addSendTime = leftCount * 0.7f; 
         }
         else
         {
             addSendTime = 0;
         }
-        for (int index = 0; index < value; index++)
+        for (int index = 0; index < leftCount; index++)
         {
             FruitData data;
             if (gameFrom == GameFrom.fruit)
@@ -846,12 +846,12 @@ public class FruitController : MonoBehaviour
         float firstSpacingTime = UnityEngine.Random.Range(0.0f, 1.2f);
         if (isFrequency2)
         {
-            addSendTime = Mathf.Max(addSendTime, firstSpacingTime + value2 * 0.7f);
+            addSendTime = Mathf.Max(addSendTime, firstSpacingTime + rightCount * 0.7f);
         }
         if (currentCreateLevel >= 5) {
             addSendTime -= 0.2f;
         }
-        for (int index = 0; index < value2; index++)
+        for (int index = 0; index < rightCount; index++)
         {
             FruitData data;
             if (gameFrom == GameFrom.fruit) {
@@ -1573,9 +1573,9 @@ public class FruitController : MonoBehaviour
                         break;
                     case 6:
                         jizhongCount++;
-                        int vib = 5;
-                        AddTime(vib);
-                        uiController.uiPanel.AddTime(vib);
+                        int addTime = 5;
+                        AddTime(addTime);
+                        uiController.uiPanel.AddTime(addTime);
                         PlayEffectNew(fruit);
                         break;
                     case 7:
@@ -1598,11 +1598,11 @@ public class FruitController : MonoBehaviour
         FruitData data = fruit.GetData();
             shootInCount++;
         DateTime currentTime = DateTime.Now;
-        var minPre = new System.TimeSpan(preTime.Ticks);
-        var minNow = new System.TimeSpan(currentTime.Ticks);
-        var tsSub = minPre.Subtract(minNow).Duration();
-        Debug.Log("tsSub.Minutes" + tsSub.Seconds);
-        if (tsSub.TotalSeconds >= 3) {
+        var preSpan = new System.TimeSpan(preTime.Ticks);
+        var nowSpan = new System.TimeSpan(currentTime.Ticks);
+        var sinceLastHit = preSpan.Subtract(nowSpan).Duration();
+        Debug.Log("tsSub.Minutes" + sinceLastHit.Seconds);
+        if (sinceLastHit.TotalSeconds >= 3) {
             shootInCount = 1;
             fireCount = 1;
             preTime = DateTime.Now;
@@ -2315,8 +2315,8 @@ public class FruitController : MonoBehaviour
 
     void InitLevelBottle()
     {
-        string 骗子 = string.Empty;
-        string 不打 = string.Empty;
+        string numberPrefix = string.Empty;
+        string numberSuffix = string.Empty;
         List<string> imagePaths = new List<string>();
         List<string> texts = new List<string>();
         string scoreText = string.Empty;
@@ -2363,12 +2363,12 @@ public class FruitController : MonoBehaviour
                         texts.Add(StringCN.fruitStr10);
                         string currentStr = StringCN.fruitStr12.Replace("number", "" + fireLimit);
                         currentStr = currentStr.Replace("count", "" + needJizhong);
-                        scoreText = StringCN.fruitStr16 + 骗子 + (needScore + mScore) + 不打 + "\n\n" + currentStr;
+                        scoreText = StringCN.fruitStr16 + numberPrefix + (needScore + mScore) + numberSuffix + "\n\n" + currentStr;
                     } else {
                         texts.Add(StringEN.fruitStr10);
                         string currentStr = StringEN.fruitStr12.Replace("number", "" + fireLimit);
                         currentStr = currentStr.Replace("count", "" + needJizhong);
-                        scoreText = StringEN.fruitStr16 + 骗子 + (needScore + mScore) + 不打 + "\n\n" + currentStr;
+                        scoreText = StringEN.fruitStr16 + numberPrefix + (needScore + mScore) + numberSuffix + "\n\n" + currentStr;
                     }
                 break;
             case 3:
@@ -2381,13 +2381,13 @@ public class FruitController : MonoBehaviour
                 fireLimit = 24;
                 needLianji = 5;
                 if (Util.isChinese()) {
-                    string currentStr = StringCN.fruitStr11.Replace("number", "" + 骗子 + fireLimit + 不打);
+                    string currentStr = StringCN.fruitStr11.Replace("number", "" + numberPrefix + fireLimit + numberSuffix);
                     currentStr = currentStr.Replace("count", "" + needLianji);
-                    scoreText = StringCN.fruitStr16 + 骗子 + (needScore + mScore) + 不打 + "\n\n" + currentStr;
+                    scoreText = StringCN.fruitStr16 + numberPrefix + (needScore + mScore) + numberSuffix + "\n\n" + currentStr;
                 } else {
                     string currentStr = StringEN.fruitStr11.Replace("number", "" + fireLimit);
                     currentStr = currentStr.Replace("count", "" + needLianji);
-                    scoreText = StringEN.fruitStr16 + 骗子 + (needScore + mScore) + 不打 + "\n\n" + currentStr;
+                    scoreText = StringEN.fruitStr16 + numberPrefix + (needScore + mScore) + numberSuffix + "\n\n" + currentStr;
                 }
 
                 break;
@@ -2531,7 +2531,7 @@ public class FruitController : MonoBehaviour
         uiController.levelUI.gameObject.SetActive(true);
         uiController.SetTongguanCount(mScore + needScore);
         uiController.uiPanel.SetRightLevel(currentLevel);
-        Action @do = delegate()
+        Action onStartClick = delegate()
         {
             Action action =  delegate ()
             {
@@ -2563,14 +2563,14 @@ public class FruitController : MonoBehaviour
         };
         if(scoreText.Equals(string.Empty))
         {
-            uiController.levelUI.SetScoreData(currentLevel, mScore + needScore,@do);
+            uiController.levelUI.SetScoreData(currentLevel, mScore + needScore,onStartClick);
         }
         else if (currentLevel == 4)
         {
-            uiController.levelUI.SetBottleData(currentLevel, scoreText, @do, true);
+            uiController.levelUI.SetBottleData(currentLevel, scoreText, onStartClick, true);
         }
         else {
-            uiController.levelUI.SetBottleData(currentLevel, scoreText, @do, false);
+            uiController.levelUI.SetBottleData(currentLevel, scoreText, onStartClick, false);
         }
     }
 

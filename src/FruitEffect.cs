@@ -49,88 +49,88 @@ public class FruitEffect : MonoBehaviour {
 		mName = name;
 		mType = type;
 
-		float y1 = 0.0f,y2 = 0.0f,y3 = 0.0f;
+		float iceCircleY = 0.0f,poisonCircleY = 0.0f,timeCircleY = 0.0f;
 		switch (mName) {
 		case FruitEntercontroller.FruitName.Apple_01:
-			y1 = -1.53f;
-			y2 = 0.94f;
-			y3 = -0.89f;
+			iceCircleY = -1.53f;
+			poisonCircleY = 0.94f;
+			timeCircleY = -0.89f;
 			break;
 		case FruitEntercontroller.FruitName.Apple_02:
-			y1 = -1.53f;
-			y2 = 0.94f;
-			y3 = -0.89f;
+			iceCircleY = -1.53f;
+			poisonCircleY = 0.94f;
+			timeCircleY = -0.89f;
 			break;
 		case FruitEntercontroller.FruitName.coconut_01:
-			y1 = -2.24f;
-			y2 = 0.56f;
-			y3 = -1.13f;
+			iceCircleY = -2.24f;
+			poisonCircleY = 0.56f;
+			timeCircleY = -1.13f;
 			break;
 		case FruitEntercontroller.FruitName.Kiwi:
-			y1 = -1.7f;
-			y2 = 1.16f;
-			y3 = -1.13f;
+			iceCircleY = -1.7f;
+			poisonCircleY = 1.16f;
+			timeCircleY = -1.13f;
 			break;
 		case FruitEntercontroller.FruitName.Lemon_01:
-			y1 = -1.78f;
-			y2 = 0.88f;
-			y3 = -1.08f;
+			iceCircleY = -1.78f;
+			poisonCircleY = 0.88f;
+			timeCircleY = -1.08f;
 			break;
 		case FruitEntercontroller.FruitName.Lemon_02:
-			y1 = -1.78f;
-			y2 = 0.88f;
-			y3 = -1.08f;
+			iceCircleY = -1.78f;
+			poisonCircleY = 0.88f;
+			timeCircleY = -1.08f;
 			break;
 		case FruitEntercontroller.FruitName.Orange_01:
-			y1 = -1.78f;
-			y2 = 0.88f;
-			y3 = -1.00f;
+			iceCircleY = -1.78f;
+			poisonCircleY = 0.88f;
+			timeCircleY = -1.00f;
 			break;
 		case FruitEntercontroller.FruitName.Pear:
-			y1 = -1.4f;
-			y2 = 1.1f;
-			y3 = -1.0f;
+			iceCircleY = -1.4f;
+			poisonCircleY = 1.1f;
+			timeCircleY = -1.0f;
 			break;
 		case FruitEntercontroller.FruitName.Pineapple:
-			y1 = -2.0f;
-			y2 = 1.1f;
-			y3 = -1.0f;
+			iceCircleY = -2.0f;
+			poisonCircleY = 1.1f;
+			timeCircleY = -1.0f;
 			break;
 		case FruitEntercontroller.FruitName.Pomegranate:
-			y1 = -1.39f;
-			y2 = 0.52f;
-			y3 = -1.22f;
+			iceCircleY = -1.39f;
+			poisonCircleY = 0.52f;
+			timeCircleY = -1.22f;
 			break;
 		case FruitEntercontroller.FruitName.Strawberry:
-			y1 = -1.39f;
-			y2 = 0.58f;
-			y3 = -0.81f;
+			iceCircleY = -1.39f;
+			poisonCircleY = 0.58f;
+			timeCircleY = -0.81f;
 			break;
 		case FruitEntercontroller.FruitName.watermelon:
-			y1 = -2.83f;
-			y2 = 1.41f;
-			y3 = -0.8f;
+			iceCircleY = -2.83f;
+			poisonCircleY = 1.41f;
+			timeCircleY = -0.8f;
 			break;
 		}
 
-		Vector3 temp1 = iceCirclePosition.localPosition;
-		temp1.y = y1;
-		iceCirclePosition.localPosition = temp1;
+		Vector3 position = iceCirclePosition.localPosition;
+		position.y = iceCircleY;
+		iceCirclePosition.localPosition = position;
 
-		temp1 = poisionClirclePosition.localPosition;
-		temp1.y = y2;
-		poisionClirclePosition.localPosition = temp1;
+		position = poisionClirclePosition.localPosition;
+		position.y = poisonCircleY;
+		poisionClirclePosition.localPosition = position;
 
-		temp1 = timeClirclePosition.localPosition;
-		temp1.y = y3;
-		timeClirclePosition.localPosition = temp1;
+		position = timeClirclePosition.localPosition;
+		position.y = timeCircleY;
+		timeClirclePosition.localPosition = position;
 
 		//电瓶粒子特效
 		if(type == 10)
 		{
-			temp1 = electCirclePosition.localPosition;
-			temp1.y = 1.5f;
-			electCirclePosition.localPosition = temp1;
+			position = electCirclePosition.localPosition;
+			position.y = 1.5f;
+			electCirclePosition.localPosition = position;
 		}
 	}
 

@@ -345,14 +345,14 @@ public class FruitEntercontroller : MonoBehaviour
     private void SetPositionAndAddForce(FruitData data, GameObject newObj, int position)
     {
         float xSpeed=Random.Range(18,25);
-        float xSpeed1 = xSpeed;
+        float rightXSpeed = xSpeed;
         float ySpeed = Random.Range(20, 28);
         if (FruitController.gameFrom != FruitController.GameFrom.fruit)
         {
             ySpeed = Random.Range(23, 31);
         }
         float zSpeed = 0;
-        float zSpeed1 = 0;
+        float rightZSpeed = 0;
 
         #region 计算速度
 
@@ -360,186 +360,186 @@ public class FruitEntercontroller : MonoBehaviour
 
         if (ea < 10)
         {
-            zSpeed = 0; zSpeed1 = 0; xSpeed1 = xSpeed;
+            zSpeed = 0; rightZSpeed = 0; rightXSpeed = xSpeed;
         }
         else if (ea < 20)
         {
-            zSpeed = -3; zSpeed1 = 6; xSpeed--; xSpeed1 = xSpeed;
+            zSpeed = -3; rightZSpeed = 6; xSpeed--; rightXSpeed = xSpeed;
         }
         else if (ea < 30)
         {
-            zSpeed = -6; zSpeed1 = 9; xSpeed -= 2; xSpeed1 = xSpeed;
+            zSpeed = -6; rightZSpeed = 9; xSpeed -= 2; rightXSpeed = xSpeed;
         }
         else if (ea < 40)
         {
-            zSpeed = -10; zSpeed1 = 13; xSpeed -= 3.5f; xSpeed1 = xSpeed;
+            zSpeed = -10; rightZSpeed = 13; xSpeed -= 3.5f; rightXSpeed = xSpeed;
         }
         else if (ea < 50)
         {
-            zSpeed = -14; zSpeed1 = 16; xSpeed -= 5; xSpeed1 = xSpeed;
+            zSpeed = -14; rightZSpeed = 16; xSpeed -= 5; rightXSpeed = xSpeed;
         }
         else if(ea < 60)
         {
 
-            zSpeed = -15; zSpeed1 = 22; xSpeed -= 9; xSpeed1 = xSpeed;
+            zSpeed = -15; rightZSpeed = 22; xSpeed -= 9; rightXSpeed = xSpeed;
         }
         else if (ea < 70)
         {
-            zSpeed = -15; zSpeed1 = 22; xSpeed -= 12; xSpeed1 = xSpeed;
+            zSpeed = -15; rightZSpeed = 22; xSpeed -= 12; rightXSpeed = xSpeed;
         }
         else if (ea < 80)
         {
-            zSpeed = -15; zSpeed1 = 22; xSpeed -= 15; xSpeed1 = xSpeed;
+            zSpeed = -15; rightZSpeed = 22; xSpeed -= 15; rightXSpeed = xSpeed;
         }
         else if (ea < 85)
         {
-            zSpeed = -15; zSpeed1 = 27; xSpeed -= 17; xSpeed1 = xSpeed;
+            zSpeed = -15; rightZSpeed = 27; xSpeed -= 17; rightXSpeed = xSpeed;
         }
         else if (ea < 95)
         {
-            zSpeed = -17; zSpeed1 = 27; xSpeed = 0; xSpeed1 = xSpeed;
+            zSpeed = -17; rightZSpeed = 27; xSpeed = 0; rightXSpeed = xSpeed;
         }
         else if (ea < 100)
         {
 
             zSpeed = -xSpeed;
-            zSpeed1 = -zSpeed;
+            rightZSpeed = -zSpeed;
             xSpeed = 3;
-            xSpeed1 = -3;
+            rightXSpeed = -3;
         }
         else if (ea < 105)
         {
             zSpeed = -xSpeed;
-            zSpeed1 = -zSpeed;
+            rightZSpeed = -zSpeed;
             xSpeed = 0;
-            xSpeed1 = -5;
+            rightXSpeed = -5;
         }
         else if (ea < 110)
         {
             zSpeed = -xSpeed;
-            zSpeed1 = -zSpeed;
+            rightZSpeed = -zSpeed;
             xSpeed = -3;
-            xSpeed1 = -5;
+            rightXSpeed = -5;
         }
         else if (ea < 120)
         {
             zSpeed = -xSpeed;
-            zSpeed1 = -zSpeed;
+            rightZSpeed = -zSpeed;
             xSpeed = -6;
-            xSpeed1 = -8;
+            rightXSpeed = -8;
         }
         else if (ea < 130)
         {
             zSpeed = -xSpeed;
-            zSpeed1 = -zSpeed;
+            rightZSpeed = -zSpeed;
             xSpeed = -7;
-            xSpeed1 = -14;
+            rightXSpeed = -14;
         }
         else if (ea < 140)
         {
             zSpeed = -xSpeed;
-            zSpeed1 = -zSpeed;
+            rightZSpeed = -zSpeed;
             xSpeed = -8;
-            xSpeed1 = -19;
+            rightXSpeed = -19;
         }
         else if (ea < 150)
         {
             zSpeed = -xSpeed + 8;
-            zSpeed1 = -zSpeed;
+            rightZSpeed = -zSpeed;
             xSpeed = -11;
-            xSpeed1 = -20;
+            rightXSpeed = -20;
         }
         else if (ea < 160)
         {
             zSpeed = -xSpeed + 8;
-            zSpeed1 = -zSpeed;
+            rightZSpeed = -zSpeed;
             xSpeed = -15;
-            xSpeed1 = -25;
+            rightXSpeed = -25;
         }
         else if (ea < 170)
         {
-            zSpeed = -12; zSpeed1 = 6; xSpeed = -xSpeed; xSpeed1 = xSpeed;
+            zSpeed = -12; rightZSpeed = 6; xSpeed = -xSpeed; rightXSpeed = xSpeed;
         }
         else if (ea < 175)
         {
-            zSpeed = -8; zSpeed1 = 0; xSpeed = -xSpeed; xSpeed1 = xSpeed;
+            zSpeed = -8; rightZSpeed = 0; xSpeed = -xSpeed; rightXSpeed = xSpeed;
         }
         else if (ea < 185)
         {
-            zSpeed = 0; zSpeed1 = 0; xSpeed = -xSpeed; xSpeed1 = xSpeed;
+            zSpeed = 0; rightZSpeed = 0; xSpeed = -xSpeed; rightXSpeed = xSpeed;
         }
         else if (ea < 190)
         {
-            zSpeed = 0; zSpeed1 = -5; xSpeed = -xSpeed; xSpeed1 = xSpeed;
+            zSpeed = 0; rightZSpeed = -5; xSpeed = -xSpeed; rightXSpeed = xSpeed;
         }
         else if (ea < 200)
         {
-            zSpeed = 3; zSpeed1 = -8; xSpeed = -xSpeed; xSpeed1 = xSpeed;
+            zSpeed = 3; rightZSpeed = -8; xSpeed = -xSpeed; rightXSpeed = xSpeed;
         }
         else if (ea < 200)
         {
-            zSpeed = 6; zSpeed1 = -5; xSpeed = -xSpeed; xSpeed1 = xSpeed;
+            zSpeed = 6; rightZSpeed = -5; xSpeed = -xSpeed; rightXSpeed = xSpeed;
         }
         else if (ea < 210)
         {
-            zSpeed = 6; zSpeed1 = -12; xSpeed = -xSpeed; xSpeed1 = xSpeed;
+            zSpeed = 6; rightZSpeed = -12; xSpeed = -xSpeed; rightXSpeed = xSpeed;
         }
         else if (ea < 220)
         {
-            zSpeed = 8; zSpeed1 = -15; xSpeed = -xSpeed; xSpeed1 = xSpeed;
+            zSpeed = 8; rightZSpeed = -15; xSpeed = -xSpeed; rightXSpeed = xSpeed;
         }
         else if (ea < 230)
         {
-            zSpeed = 10; zSpeed1 = -16; xSpeed = -xSpeed + 5; xSpeed1 = xSpeed;
+            zSpeed = 10; rightZSpeed = -16; xSpeed = -xSpeed + 5; rightXSpeed = xSpeed;
         }
         else if (ea < 240)
         {
-            zSpeed = 13; zSpeed1 = -20; xSpeed = -xSpeed + 5; xSpeed1 = xSpeed;
+            zSpeed = 13; rightZSpeed = -20; xSpeed = -xSpeed + 5; rightXSpeed = xSpeed;
         }
         else if (ea < 250)
         {
-            zSpeed = 15; zSpeed1 = -29; xSpeed = -xSpeed + 7; xSpeed1 = xSpeed;
+            zSpeed = 15; rightZSpeed = -29; xSpeed = -xSpeed + 7; rightXSpeed = xSpeed;
         }
         else if (ea < 260)
         {
-            zSpeed = 17; zSpeed1 = -29; xSpeed = -xSpeed + 12; xSpeed1 = xSpeed;
+            zSpeed = 17; rightZSpeed = -29; xSpeed = -xSpeed + 12; rightXSpeed = xSpeed;
         }
         else if (ea < 270)
         {
-            zSpeed = xSpeed; zSpeed1 = -xSpeed; xSpeed = -5; xSpeed1 = 0;
+            zSpeed = xSpeed; rightZSpeed = -xSpeed; xSpeed = -5; rightXSpeed = 0;
         }
         else if (ea < 280)
         {
-            zSpeed = xSpeed; zSpeed1 = -xSpeed; xSpeed = 0; xSpeed1 = 0;
+            zSpeed = xSpeed; rightZSpeed = -xSpeed; xSpeed = 0; rightXSpeed = 0;
         }
         else if (ea < 290)
         {
-            zSpeed = xSpeed; zSpeed1 = -xSpeed; xSpeed = 0; xSpeed1 = 5;
+            zSpeed = xSpeed; rightZSpeed = -xSpeed; xSpeed = 0; rightXSpeed = 5;
         }
         else if (ea < 300)
         {
-            zSpeed = xSpeed; zSpeed1 = -xSpeed; xSpeed = 5; xSpeed1 = 10;
+            zSpeed = xSpeed; rightZSpeed = -xSpeed; xSpeed = 5; rightXSpeed = 10;
         }
         else if (ea < 310)
         {
-            zSpeed = xSpeed - 8; zSpeed1 = -xSpeed; xSpeed = 8; xSpeed1 = 17;
+            zSpeed = xSpeed - 8; rightZSpeed = -xSpeed; xSpeed = 8; rightXSpeed = 17;
         }
         else if(ea < 320)
         {
-            zSpeed = 20; zSpeed1 = -12; xSpeed -= 5; xSpeed1 = xSpeed;
+            zSpeed = 20; rightZSpeed = -12; xSpeed -= 5; rightXSpeed = xSpeed;
         }else if(ea < 330)
         {
-            zSpeed = 20; zSpeed1 = -12; xSpeed -= 3; xSpeed1 = xSpeed;
+            zSpeed = 20; rightZSpeed = -12; xSpeed -= 3; rightXSpeed = xSpeed;
         }else if(ea < 340)
         {
-            zSpeed = 17; zSpeed1 = -7; xSpeed -= 2; xSpeed1 = xSpeed;
+            zSpeed = 17; rightZSpeed = -7; xSpeed -= 2; rightXSpeed = xSpeed;
         }else if(ea < 350)
         {
-            zSpeed = 12; zSpeed1 = -3; xSpeed = xSpeed; xSpeed1 = xSpeed;
+            zSpeed = 12; rightZSpeed = -3; xSpeed = xSpeed; rightXSpeed = xSpeed;
         }
         else
         {
-            zSpeed = 5; zSpeed1 = 0; xSpeed = xSpeed; xSpeed1 = xSpeed;
+            zSpeed = 5; rightZSpeed = 0; xSpeed = xSpeed; rightXSpeed = xSpeed;
         }
         #endregion
 
@@ -566,22 +566,22 @@ public class FruitEntercontroller : MonoBehaviour
         else if (position == 3)
         {
             newObj.transform.position = enterPositionRight.position;
-            Vector3 speed1 = new Vector3(-xSpeed1 * 50, speed.y, zSpeed1 * 50);
+            Vector3 rightSpeed = new Vector3(-rightXSpeed * 50, speed.y, rightZSpeed * 50);
 
-            newObj.GetComponent<Rigidbody>().AddForce(speed1);
+            newObj.GetComponent<Rigidbody>().AddForce(rightSpeed);
         }
         else if (position == 4)
         {
             newObj.transform.position = enterPositionRight1.position;
-            Vector3 speed1 = new Vector3(-xSpeed1 * 50, speed.y, zSpeed1 * 50);
+            Vector3 rightSpeed = new Vector3(-rightXSpeed * 50, speed.y, rightZSpeed * 50);
 
-            newObj.GetComponent<Rigidbody>().AddForce(speed1);
+            newObj.GetComponent<Rigidbody>().AddForce(rightSpeed);
         }
         else
         {
             newObj.transform.position = enterPositionRight2.position;
-            Vector3 speed1 = new Vector3(-xSpeed1 * 50, speed.y, zSpeed1 * 50);
-            newObj.GetComponent<Rigidbody>().AddForce(speed1);
+            Vector3 rightSpeed = new Vector3(-rightXSpeed * 50, speed.y, rightZSpeed * 50);
+            newObj.GetComponent<Rigidbody>().AddForce(rightSpeed);
         }
         newObj.GetComponent<Transform>().DOLocalRotate(new Vector3(Random.Range(0, 360), Random.Range(0, 360), Random.Range(0, 360)), 1);
     }

@@ -91,13 +91,13 @@ public class FruitScript : MonoBehaviour
         return mName;
     }
 
-    public void SetDataNew(FruitData pData, FruitEntercontroller.FruitName mName)
+    public void SetDataNew(FruitData pData, FruitEntercontroller.FruitName name)
     {
-        this.mName = mName;
+        this.mName = name;
         mData = pData;
         effect.SetFruitDataNew(pData);
         
-        effect.SetFruitDataNameNew(mName);
+        effect.SetFruitDataNameNew(name);
         effect.AddCircleEffectNew();
     }
 
@@ -132,19 +132,19 @@ public class FruitScript : MonoBehaviour
             }
             else
             {
-                Transform t1 = transform.GetChild(0);
-                Destroy(t1.gameObject);
-                Transform t2 = transform.GetChild(1);
-                t2.gameObject.SetActive(true);
-                for (int i = 0; i < t2.childCount; i++)
+                Transform whole = transform.GetChild(0);
+                Destroy(whole.gameObject);
+                Transform pieces = transform.GetChild(1);
+                pieces.gameObject.SetActive(true);
+                for (int i = 0; i < pieces.childCount; i++)
                 {
-                    Transform t = transform.GetChild(1).GetChild(i);
-                    if (t.tag.Equals("Untagged"))
+                    Transform piece = transform.GetChild(1).GetChild(i);
+                    if (piece.tag.Equals("Untagged"))
                     {
-                        t.gameObject.AddComponent<Rigidbody>();
-                        t.gameObject.AddComponent<BoxCollider>().size = Vector3.one;
+                        piece.gameObject.AddComponent<Rigidbody>();
+                        piece.gameObject.AddComponent<BoxCollider>().size = Vector3.one;
 
-                        t.DOScale(0, 1);
+                        piece.DOScale(0, 1);
                     }
                 }
             }
