@@ -2626,7 +2626,7 @@ public class FruitController : MonoBehaviour
     }
 
     int lastCount = 0;
-    public void UploadBottleZidan(int addCount) {
+    public void ReloadBottleZidan(int addCount) {
         if (fireLimit == 0)
         {
             beforeCount = 8;

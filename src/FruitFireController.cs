@@ -44,7 +44,7 @@ public class FruitFireController : MonoBehaviour
             if (FruitController.gameFrom == FruitController.GameFrom.fruit)
                 controller.UpdateZidanUI(8 + "/∞");
             else
-                controller.UploadBottleZidan(8 - loadedZidan);
+                controller.ReloadBottleZidan(8 - loadedZidan);
 
             loadedZidan = 8;
             fAudio.PlayReload();
@@ -93,7 +93,7 @@ public class FruitFireController : MonoBehaviour
                 if (FruitController.gameFrom == FruitController.GameFrom.fruit)
                     controller.UpdateZidanUI(8 + "/∞");
                 else
-                    controller.UploadBottleZidan(8 - loadedZidan);
+                    controller.ReloadBottleZidan(8 - loadedZidan);
                 loadedZidan = 8;
                 fAudio.PlayReload();
             }
