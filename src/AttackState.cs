@@ -8,10 +8,10 @@ public class AttackState : BaseState1
 
 
     float shootRate =1.0f;      //射击间隔基本参数
-    float mTime = 4;
+    float moveTime = 4;
     public AttackState() : base()
     {
-        currentActinID = FSMActionID.Attacking;
+        currentActionID = FSMActionID.Attacking;
     }
 
     public override void Reason(Transform self)
@@ -123,8 +123,8 @@ public class AttackState : BaseState1
     void RandomMove(Transform self)
     {
         NPCControl npcControl = self.GetComponent<NPCControl>();
-        mTime -= Time.deltaTime;
-        if (mTime > 2f)
+        moveTime -= Time.deltaTime;
+        if (moveTime > 2f)
         {
             Vector3 pos = self.position + Vector3.up;
             Vector3 forward = self.right;
@@ -161,9 +161,9 @@ public class AttackState : BaseState1
             }
         }
 
-        if (mTime < 0)
+        if (moveTime < 0)
         {
-            mTime = 4;
+            moveTime = 4;
         }
     }
 }

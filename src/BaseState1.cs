@@ -4,11 +4,11 @@ using System.Collections.Generic;
 public abstract class BaseState1
 {
     public Dictionary<Transition, FSMActionID> map = new Dictionary<Transition, FSMActionID>();
-    protected FSMActionID currentActinID;
+    protected FSMActionID currentActionID;
     public Transform target;
     NPCManager playerManager;
 
-    public FSMActionID CurrentActionID { get { return currentActinID; } }
+    public FSMActionID CurrentActionID { get { return currentActionID; } }
     public int chasingDis = 20;
 
     public abstract void Reason(Transform self);
@@ -36,7 +36,7 @@ public abstract class BaseState1
     {
         if (map.ContainsKey(transition) == false)
         {
-            Debug.Log("  " + currentActinID.ToString() + "不包含" + transition.ToString());
+            Debug.Log("  " + currentActionID.ToString() + "不包含" + transition.ToString());
             Debug.Log("map.qty:" + map);
             return FSMActionID.Dead;
         }
@@ -74,7 +74,7 @@ public abstract class BaseState1
         npcControl.ChangeCurStat(Transition.SawPlayer, p);
     }
     #endregion
-    public Transform NewTargateCheck(Transform self)
+    public Transform NewTargetCheck(Transform self)
     {
         NPCControl npcControl = self.GetComponent<NPCControl>();
         if (playerManager == null)
@@ -92,12 +92,12 @@ public abstract class BaseState1
             float dis = Vector3.Distance(self.position, item.transform.position);
             npcControl.gunPoint.LookAt(item.transform.position);
 
-            float C = 0.16f;
-            Vector3 vector_r = npcControl.gunPoint.position + Vector3.right * C;
-            Vector3 vector_l = npcControl.gunPoint.position + Vector3.left * C;
+            float offset = 0.16f;
+            Vector3 vector_r = npcControl.gunPoint.position + Vector3.right * offset;
+            Vector3 vector_l = npcControl.gunPoint.position + Vector3.left * offset;
 
-            Vector3 vec2_r = npcControl.gunPoint.forward * dis + Vector3.right * C + Vector3.up;
-            Vector3 vec2_l = npcControl.gunPoint.forward * dis + Vector3.left * C + Vector3.up;
+            Vector3 vec2_r = npcControl.gunPoint.forward * dis + Vector3.right * offset + Vector3.up;
+            Vector3 vec2_l = npcControl.gunPoint.forward * dis + Vector3.left * offset + Vector3.up;
 
             Ray ray_r = new Ray(vector_r, vec2_r);
             Ray ray_l = new Ray(vector_l, vec2_l);

@@ -7,14 +7,14 @@ public class ChasingStat : BaseState1
 {
     public ChasingStat()
     {
-        currentActinID = FSMActionID.Chasing;
+        currentActionID = FSMActionID.Chasing;
     }
 
 	public override void Reason(Transform self)
     {
         NPCControl curselfScript = self.GetComponent<NPCControl>();
 
-        curselfScript.TestTxt.text = currentActinID.ToString();
+        curselfScript.TestTxt.text = currentActionID.ToString();
 
         if(!CheckTarget())
         {
@@ -28,15 +28,15 @@ public class ChasingStat : BaseState1
 
             if (distance < chasingDis)
             {
-                float anglse = 0.15f;
+                float offset = 0.15f;
 
-                Vector3 rayLeftPos = curselfScript.gunPoint.position + Vector3.right * anglse;
-                Vector3 rayRightPos = curselfScript.gunPoint.position + Vector3.left * anglse;
+                Vector3 rayLeftPos = curselfScript.gunPoint.position + Vector3.right * offset;
+                Vector3 rayRightPos = curselfScript.gunPoint.position + Vector3.left * offset;
 
-                Vector3 rayLefttDir = curselfScript.gunPoint.forward * distance + Vector3.right * anglse + Vector3.up;
-                Vector3 rayRightDir = curselfScript.gunPoint.forward * distance + Vector3.left * anglse + Vector3.up;
+                Vector3 rayLeftDir = curselfScript.gunPoint.forward * distance + Vector3.right * offset + Vector3.up;
+                Vector3 rayRightDir = curselfScript.gunPoint.forward * distance + Vector3.left * offset + Vector3.up;
 
-                Ray ray_Left = new Ray(rayLeftPos, rayLefttDir);
+                Ray ray_Left = new Ray(rayLeftPos, rayLeftDir);
                 Ray ray_Right = new Ray(rayRightPos, rayRightDir);
 
                 RaycastHit hit_Left;

@@ -6,13 +6,13 @@ using UnityEngine;
 public class DeadSState : BaseState1
 {
 
-    public bool isPlayer ;
+    public bool isPlayed ;
     public bool isReloadState;
 
     public DeadSState() 
     {
-        isPlayer = false;       
-        currentActinID = FSMActionID.Dead;
+        isPlayed = false;       
+        currentActionID = FSMActionID.Dead;
     }
 
 
@@ -24,9 +24,9 @@ public class DeadSState : BaseState1
 
     public override void Act(Transform self)
     {
-        if (!isPlayer)
+        if (!isPlayed)
         {
-            isPlayer = true;
+            isPlayed = true;
 
             //ę­ę¾ę­»äŗ”čåØē»
             NPCControl curselfScript = self.GetComponent<NPCControl>();

@@ -7,7 +7,7 @@ public class EscapeState : BaseState1
 {
     public EscapeState()
     {
-        currentActinID = FSMActionID.Escape;
+        currentActionID = FSMActionID.Escape;
     }
 
     public override void Reason(Transform self)

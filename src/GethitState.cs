@@ -11,7 +11,7 @@ public class GethitState : BaseState1
 
     public GethitState()
     {
-        currentActinID = FSMActionID.Gethit;
+        currentActionID = FSMActionID.Gethit;
         gethitTime = 0;
     }
 

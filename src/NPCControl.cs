@@ -118,11 +118,11 @@ public class NPCControl : FSMManage
 
         if (isServer)
         {
-            var Ra = (npcFaction == Factions.Red ? 0 : 5);
-            var RSpawmindex = Random.Range(0, 6 + Ra);
-            var enemyspawn = npcFaction == Factions.Red ? "RedSpawnPosition" : "BlueSpawnPosition";
-            var myEnemyspawnPoint = "SpawnPosition" + Random.Range(1, 11);
-            transform.position = GameObject.Find(enemyspawn).transform.FindChild(myEnemyspawnPoint).position;
+            var indexOffset = (npcFaction == Factions.Red ? 0 : 5);
+            var spawnIndex = Random.Range(0, 6 + indexOffset);
+            var spawn = npcFaction == Factions.Red ? "RedSpawnPosition" : "BlueSpawnPosition";
+            var spawnPoint = "SpawnPosition" + Random.Range(1, 11);
+            transform.position = GameObject.Find(spawn).transform.FindChild(spawnPoint).position;
             npcCC.enabled = true;
             CmdSetHP(makHP);
             agentFlag = true;
@@ -133,7 +133,7 @@ public class NPCControl : FSMManage
         #endregion
 
         #region 重置Npc状态机
-        ((DeadSState)ListStat[FSMActionID.Dead]).isPlayer = false;  //重置死亡状态
+        ((DeadSState)ListStat[FSMActionID.Dead]).isPlayed = false;  //重置死亡状态
         #endregion
     }
 
@@ -203,8 +203,8 @@ public class NPCControl : FSMManage
         {
             return;
         }
-        GameObject n = GameObject.Find("NPCManager");
-        if (n == null)
+        GameObject managerObj = GameObject.Find("NPCManager");
+        if (managerObj == null)
         {
             return;
         }
@@ -401,11 +401,11 @@ public class NPCControl : FSMManage
 
 
         AudioSource _audioSource = null;
-        foreach (AudioSource lp in audioSources)
+        foreach (AudioSource source in audioSources)
         {
-            if (!lp.isPlaying)
+            if (!source.isPlaying)
             {
-                _audioSource = lp;
+                _audioSource = source;
                 break;
             }
         }

@@ -99,11 +99,11 @@ public class NPCManager : NetworkBehaviour {
 			for (int i = 0; i < 5; i++) {
 				int npcLv = LobbyPanel._instance.redComputers [i];
 				if(npcLv != 3 && npcLv != 4){
-					Transform mTransform = GameObject.Find ("SpawnPosition").transform.GetChild (i).transform;
-					GameObject npcOBj = Instantiate (npcPerfab, mTransform.position, Quaternion.identity)as GameObject;
-					npcOBj.GetComponent<NPCControl> ().npcFaction = Factions.Red;
-					npcOBj.GetComponent<NPCControl> ().npcLV = npcLv;
-					NetworkServer.Spawn (npcOBj);
+					Transform spawnPoint = GameObject.Find ("SpawnPosition").transform.GetChild (i).transform;
+					GameObject npcObj = Instantiate (npcPerfab, spawnPoint.position, Quaternion.identity)as GameObject;
+					npcObj.GetComponent<NPCControl> ().npcFaction = Factions.Red;
+					npcObj.GetComponent<NPCControl> ().npcLV = npcLv;
+					NetworkServer.Spawn (npcObj);
 				}
 			}
 		}
@@ -112,11 +112,11 @@ public class NPCManager : NetworkBehaviour {
 			for (int i = 0; i < 5; i++) {
 				int npcLv = LobbyPanel._instance.blueComputers [i];
 				if(npcLv != 3 && npcLv != 4){
-					Transform mTransform = GameObject.Find ("SpawnPosition").transform.GetChild (i+5).transform;
-					GameObject npcOBj = Instantiate (npcPerfab, mTransform.position, Quaternion.identity)as GameObject;
-					npcOBj.GetComponent<NPCControl> ().npcFaction = Factions.Blue;
-					npcOBj.GetComponent<NPCControl> ().npcLV = npcLv;
-					NetworkServer.Spawn (npcOBj);
+					Transform spawnPoint = GameObject.Find ("SpawnPosition").transform.GetChild (i+5).transform;
+					GameObject npcObj = Instantiate (npcPerfab, spawnPoint.position, Quaternion.identity)as GameObject;
+					npcObj.GetComponent<NPCControl> ().npcFaction = Factions.Blue;
+					npcObj.GetComponent<NPCControl> ().npcLV = npcLv;
+					NetworkServer.Spawn (npcObj);
 				}
 			}
 		}
@@ -124,7 +124,7 @@ public class NPCManager : NetworkBehaviour {
 	///当前游戏状态
 	[Command]
 	public void CmdGameStatSet(GameStatus stat){
-		if (flag) {
+		if (isSettingResult) {
 			return;
 		}
 		if (stat == GameStatus.redWin && !IsWipedOut (BlueList)) {
@@ -133,11 +133,11 @@ public class NPCManager : NetworkBehaviour {
 		if (stat == GameStatus.blueWin && !IsWipedOut (RedList)) {
 			return;
 		}
-		flag = true;
-		bool flagEr=false;
+		isSettingResult = true;
+		bool hasNextRound=false;
 		if (currJishu < jishu - 1) {
 			currJishu += 1;
-			flagEr = true;
+			hasNextRound = true;
 		}
 		if (stat == GameStatus.redWin) {
 			redWin+=1;
@@ -145,7 +145,7 @@ public class NPCManager : NetworkBehaviour {
 			blueWin+=1;
 		} 
 
-		if (currJishu < jishu && flagEr) {
+		if (currJishu < jishu && hasNextRound) {
 			Invoke("ResetGame",5f);
 			Invoke ("Show2",0.5f);
 			Invoke ("SetFlag", 0.5f);
@@ -157,7 +157,7 @@ public class NPCManager : NetworkBehaviour {
 		}
 	}
 
-	private bool flag;
+	private bool isSettingResult;
 	private bool IsWipedOut(List<GameObject> list){
 		foreach (GameObject obj in list) {
 			if (obj == null) {
@@ -171,7 +171,7 @@ public class NPCManager : NetworkBehaviour {
 		return true;
 	}
 	private void SetFlag(){
-		flag = false;
+		isSettingResult = false;
 	}
 	private void Show2(){
 		RpcGameTileShow (GameDataStatus.smallEnd);
@@ -196,14 +196,14 @@ public class NPCManager : NetworkBehaviour {
 	///重置名单上角色的状态
 	void ResetList(List<GameObject> list){
 		GameObject.Find ("Canvas").GetComponent<GameSceneUIController> ().ShouldFastReload (false); 
-		foreach (GameObject pG in list) {
-			NPCControl ns = pG.GetComponent<NPCControl> ();
-			if (ns != null) {
+		foreach (GameObject member in list) {
+			NPCControl npc = member.GetComponent<NPCControl> ();
+			if (npc != null) {
 				if (isServer) {
-					ns.RpcNPCReset();
+					npc.RpcNPCReset();
 				}
 			} else {
-				PlayerConterl p=pG.GetComponent<PlayerConterl> ();
+				PlayerConterl p=member.GetComponent<PlayerConterl> ();
 				if (p != null) {
 					if (isServer) {
 						p.RpcPlayerReset();

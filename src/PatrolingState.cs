@@ -5,7 +5,7 @@ public class PatrolingState : BaseState1 {
 	public Transform[] patrolingpoints;
 
 	public PatrolingState(){
-		currentActinID = FSMActionID.Patroling;
+		currentActionID = FSMActionID.Patroling;
 		//巡逻点，写死
 		patrolingpoints = new Transform[]{ GameObject.Find ("Patrolings").transform.FindChild ("Point1"),
 			GameObject.Find ("Patrolings").transform.FindChild ("Point2"),
@@ -18,7 +18,7 @@ public class PatrolingState : BaseState1 {
 	}
 	public override void Reason (Transform self)
 	{
-		NPCControl n=self.GetComponent<NPCControl>();
+		NPCControl npcControl=self.GetComponent<NPCControl>();
 
 		if (target == null) {
 			target = patrolingpoints [Random.Range (0, patrolingpoints.Length)];
@@ -29,26 +29,26 @@ public class PatrolingState : BaseState1 {
 			target = patrolingpoints [Random.Range (0, patrolingpoints.Length)];
 		}
 		//检查
-		Transform temp = NewTargateCheck (self);
-		if (temp!=null) {
-			n.agentFlag=false;
-			n.npcAgent.enabled=false;
-			n.npcObs.enabled=true;
-			n.ChangeCurStat (Transition.ReachPlayer, temp);
+		Transform newTarget = NewTargetCheck (self);
+		if (newTarget!=null) {
+			npcControl.agentFlag=false;
+			npcControl.npcAgent.enabled=false;
+			npcControl.npcObs.enabled=true;
+			npcControl.ChangeCurStat (Transition.ReachPlayer, newTarget);
 		}
 	}
 	public override void Act (Transform self)
 	{
-		NPCControl n=self.GetComponent<NPCControl>();
-		if (n.isServer) {
+		NPCControl npcControl=self.GetComponent<NPCControl>();
+		if (npcControl.isServer) {
 			if (target == null) {
 				target = patrolingpoints [Random.Range (0, patrolingpoints.Length)];
 			}
-			if(n.npcAgent.enabled){
-				n.npcAgent.SetDestination (target.position);
+			if(npcControl.npcAgent.enabled){
+				npcControl.npcAgent.SetDestination (target.position);
 			}
 		}
-		n.npcAnimation.Play (PlayerAnimation.PlayerAnimationStatus.a_forward_run);
+		npcControl.npcAnimation.Play (PlayerAnimation.PlayerAnimationStatus.a_forward_run);
 	}
 	///检测玩家自己有无符合距离的玩家
 	private Transform CheckPlayerDis(Transform self,System.Collections.Generic.List<GameObject> ps){
