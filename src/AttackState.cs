@@ -32,8 +32,6 @@ public class AttackState : BaseState1
         RaycastHit hit;
         if (Physics.Raycast(ray, out hit, dis))
         {
-            HitCollis colli = hit.collider.gameObject.GetComponent<HitCollis>();
-
             if (hit.collider.tag == "Head" || hit.collider.tag == "Body")
             {
                 if (hit.collider.gameObject == target.gameObject)
@@ -146,7 +144,6 @@ public class AttackState : BaseState1
         {
             Vector3 pos = self.position + Vector3.up;
             Vector3 forward = -self.right;
-            Ray ray = new Ray(pos, forward);
             RaycastHit hit;
             if (Physics.Raycast(pos, forward, out hit, 1.5f))
             {

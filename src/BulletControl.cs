@@ -190,7 +190,7 @@ public class BulletControl : NetworkBehaviour
             return;
         }
 
-        GameObject impactEffect = Instantiate(holes[UnityEngine.Random.Range(0, 2)], point, Quaternion.identity) as GameObject;
+        GameObject impactEffect = Instantiate(holes[UnityEngine.Random.Range(0, 2)], point, Quaternion.identity);
         impactEffect.transform.LookAt(look);
         impactEffect.transform.Translate(-Vector3.forward * 0.01f);
 
@@ -205,7 +205,7 @@ public class BulletControl : NetworkBehaviour
             return;
         }
 
-        GameObject bloodEffect = Instantiate(bloodEffects[index], point, Quaternion.identity) as GameObject;
+        GameObject bloodEffect = Instantiate(bloodEffects[index], point, Quaternion.identity);
         bloodEffect.transform.LookAt(look);
         bloodEffect.transform.Translate(-Vector3.forward * 0.01f);
         if (index == 0)
@@ -258,7 +258,7 @@ public class BulletControl : NetworkBehaviour
             return;
         }
 
-        GameObject impactEffect = Instantiate(impactEffects[index], point, Quaternion.identity) as GameObject;
+        GameObject impactEffect = Instantiate(impactEffects[index], point, Quaternion.identity);
         if (impactEffect == null)
         {
             return;

@@ -18,7 +18,6 @@ public class DeadSState : BaseState1
 
     public override void Reason(Transform self)
     {
-        NPCControl curselfScript = self.GetComponent<NPCControl>();
 
     }
 

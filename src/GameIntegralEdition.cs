@@ -182,8 +182,8 @@ public class GameIntegralEdition : MonoBehaviour {
 		// for bigEnd.
 		this.lastStatus = status;
 
-		string redStr = SetUIInfo (Factions.Red, redList).ToString();
-		string blueStr = SetUIInfo (Factions.Blue, blueList).ToString();
+		SetUIInfo (Factions.Red, redList);
+		SetUIInfo (Factions.Blue, blueList);
 	}
 	 
 

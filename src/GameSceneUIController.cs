@@ -156,7 +156,6 @@ public class GameSceneUIController : MonoBehaviour {
 			fastReloadBut.SetActive(false);
 		}else if(localPlayer != null)
 		{
-			Transform playerCameRotation = GameObject.Find("CameRotaion").transform;
 			if(playerManager == null)
 			{
 				playerManager = GameObject.Find("NPCManager").GetComponent<NPCManager>();

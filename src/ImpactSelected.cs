@@ -30,7 +30,7 @@ public class ImpactSelected : MonoBehaviour {
 		if(impactEffects.Length <= i) {
 			return;
 		}
-		GameObject obj = (GameObject)Instantiate(impactEffects[i], point, Quaternion.identity);
+		GameObject obj = Instantiate(impactEffects[i], point, Quaternion.identity);
 		obj.transform.LookAt(look);
 		// Moves the effect 0.01 units along its own facing axis, away from the look target.
 		obj.transform.Translate(-Vector3.forward * 0.01f);

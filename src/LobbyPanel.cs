@@ -380,12 +380,10 @@ public class LobbyPanel : MonoBehaviour
 
     public void SetComputerCellType(bool isRed, int index, int value)
     {
-        LobbyMyPlayer red = null;
         for (int i = 0; i < _players.Count; i++)
         {
             if (_players[i].isServer)
             {
-                red = _players[i];
                 if (isRed)
                 {
                     _players[i].SetRedCellType(index, value);

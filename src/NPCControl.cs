@@ -316,7 +316,7 @@ public class NPCControl : FSMManage
     [Command]
     public void CmdCreatBullet(Vector3 point)
     {
-        GameObject BulletObj = Instantiate(bulletPerfab, gunPoint.position, gunPoint.rotation) as GameObject;
+        GameObject BulletObj = Instantiate(bulletPerfab, gunPoint.position, gunPoint.rotation);
         BulletObj.GetComponent<BulletControl>().use = this.gameObject;
         BulletObj.GetComponent<BulletControl>().hitBlood = 30;//子弹伤害
         BulletObj.GetComponent<BulletControl>().bFaction = npcFaction;

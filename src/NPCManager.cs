@@ -100,7 +100,7 @@ public class NPCManager : NetworkBehaviour {
 				int npcLv = LobbyPanel._instance.redComputers [i];
 				if(npcLv != 3 && npcLv != 4){
 					Transform spawnPoint = GameObject.Find ("SpawnPosition").transform.GetChild (i).transform;
-					GameObject npcObj = Instantiate (npcPerfab, spawnPoint.position, Quaternion.identity)as GameObject;
+					GameObject npcObj = Instantiate (npcPerfab, spawnPoint.position, Quaternion.identity);
 					npcObj.GetComponent<NPCControl> ().npcFaction = Factions.Red;
 					npcObj.GetComponent<NPCControl> ().npcLV = npcLv;
 					NetworkServer.Spawn (npcObj);
@@ -113,7 +113,7 @@ public class NPCManager : NetworkBehaviour {
 				int npcLv = LobbyPanel._instance.blueComputers [i];
 				if(npcLv != 3 && npcLv != 4){
 					Transform spawnPoint = GameObject.Find ("SpawnPosition").transform.GetChild (i+5).transform;
-					GameObject npcObj = Instantiate (npcPerfab, spawnPoint.position, Quaternion.identity)as GameObject;
+					GameObject npcObj = Instantiate (npcPerfab, spawnPoint.position, Quaternion.identity);
 					npcObj.GetComponent<NPCControl> ().npcFaction = Factions.Blue;
 					npcObj.GetComponent<NPCControl> ().npcLV = npcLv;
 					NetworkServer.Spawn (npcObj);

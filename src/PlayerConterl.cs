@@ -286,7 +286,7 @@ public class PlayerConterl : NetworkBehaviour
     [Command]
     void CmdCreatBullet(Vector3 point, Quaternion rot, int hitBlood)
     {
-        GameObject BulletObj = Instantiate(bulletPerfab, point, rot) as GameObject;
+        GameObject BulletObj = Instantiate(bulletPerfab, point, rot);
         BulletObj.GetComponent<BulletControl>().use = this.gameObject;
         BulletObj.GetComponent<BulletControl>().hitBlood = hitBlood;
         BulletObj.GetComponent<BulletControl>().bFaction = pFaction;
