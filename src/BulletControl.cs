@@ -6,7 +6,7 @@ public class BulletControl : NetworkBehaviour
 {
     public InfoConterl info;
     int speed = 300;
-    float LTime;
+    float lifeTime;
 
     public bool isReloadDead = false;
 
@@ -37,16 +37,16 @@ public class BulletControl : NetworkBehaviour
             return;
         }
 
-        Vector3 lasPoint = transform.position;
+        Vector3 lastPoint = transform.position;
         transform.Translate(Vector3.forward * speed * Time.deltaTime);
 
-        float dis = Vector3.Distance(lasPoint, transform.position);
+        float dis = Vector3.Distance(lastPoint, transform.position);
 
-        LTime += Time.deltaTime;
+        lifeTime += Time.deltaTime;
 
         if (isServer)
         {
-            Ray ray = new Ray(lasPoint, transform.forward * 0.01f);
+            Ray ray = new Ray(lastPoint, transform.forward * 0.01f);
 
             RaycastHit hitInfo;
 
@@ -152,7 +152,7 @@ public class BulletControl : NetworkBehaviour
                 NetworkServer.Destroy(gameObject);
             }
 
-            if (LTime > 2)
+            if (lifeTime > 2)
             {
                 NetworkServer.Destroy(gameObject);
             }

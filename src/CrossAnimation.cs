@@ -1,5 +1,5 @@
 /*
- * Spreads four crosshair arms out from the centre by a base gap (op) plus a recoil amount
+ * Spreads four crosshair arms out from the centre by a base gap (gap) plus a recoil amount
  * (current). Each shot's Play widens the recoil, and Update shrinks it back every frame. The
  * Change methods set the gap per weapon and clear the recoil.
  */
@@ -20,7 +20,7 @@ public class CrossAnimation: MonoBehaviour{
 	float current = 0;
 
 	float subDx = 0;
-	float op = 40;
+	float gap = 40;
 	float max = 80;
 
 	float addDx = 20;
@@ -34,20 +34,20 @@ public class CrossAnimation: MonoBehaviour{
 
 	public void ChangeToSmallCross(){
 		ImageShow();
-		op = 30;
+		gap = 30;
 		current = 0;
 		UpdatePosition();
 	}
 
 	public void ChangeToBigCross(){
 		ImageShow();
-		op = 40;
+		gap = 40;
 		current = 0;
 		UpdatePosition();
 	}
 
 	public void changeToMaxCross(bool isHide){
-		op = 55;
+		gap = 55;
 		current = 0;
 		UpdatePosition();
 		if (isHide) {
@@ -95,16 +95,16 @@ public class CrossAnimation: MonoBehaviour{
 
 	void UpdatePosition(){
 		// Only one axis per arm is overwritten, so the other axis keeps the value cached in Start.
-		pos1.x = -op - current;
+		pos1.x = -gap - current;
 		imageL.localPosition = pos1;
 
-		pos2.y = op + current;
+		pos2.y = gap + current;
 		imageT.localPosition = pos2;
 
-		pos3.x = op + current;
+		pos3.x = gap + current;
 		imageR.localPosition = pos3;
 
-		pos4.y = -op - current;
+		pos4.y = -gap - current;
 		imageB.localPosition = pos4;
 	}
 

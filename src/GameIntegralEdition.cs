@@ -60,17 +60,17 @@ public class GameIntegralEdition : MonoBehaviour {
 	/// Guards SetLanguage so it runs once, even if show is called before Start, as happens while
 	/// the object is still inactive.
 	/// </summary>
-	private bool isStart = false;
+	private bool isLanguageSet = false;
 
 	void Start()
 	{
-		if(!isStart) {
+		if(!isLanguageSet) {
 			SetLanguage();
 		}	
 	}
 
 	void SetLanguage() {
-		isStart = true;
+		isLanguageSet = true;
 		if(Util.isChinese()) {
 			zh_gameNumberImage.SetActive(true);
 			en_gameNumberImage.SetActive(false);
@@ -110,7 +110,7 @@ public class GameIntegralEdition : MonoBehaviour {
 
 	public void show(GameDataStatus status)
 	{
-		if(!isStart) {
+		if(!isLanguageSet) {
 			SetLanguage();
 		}
 

@@ -11,7 +11,7 @@ using UnityEngine.UI;
 
 public class GameSceneUIController : MonoBehaviour {
 
-	public Factions f;
+	public Factions fastReloadFaction;
 	public int index;
 
 	public PlayerConterl localPlayer;
@@ -42,7 +42,7 @@ public class GameSceneUIController : MonoBehaviour {
 
 	public HonourPanel honourPanel;
 
-	bool isPlayingHPAniamtion;
+	bool isPlayingHPAnimation;
 
 	/// <summary>
 	/// Each frame while a target is tracked, the teammate list is scanned again, so the target
@@ -66,11 +66,11 @@ public class GameSceneUIController : MonoBehaviour {
 		// returns early. Reaching 0 or going above 40 stops it.
 		if (hp <= 40 && hp != 0) {
 			hpText.color = Color.red;
-			if(isPlayingHPAniamtion)
+			if(isPlayingHPAnimation)
 			{
 				return;
 			}
-			isPlayingHPAniamtion = true;
+			isPlayingHPAnimation = true;
 			hpText.GetComponent<Animator>().SetTrigger("Show");
 		} else {
 			if(hp == 0)
@@ -79,11 +79,11 @@ public class GameSceneUIController : MonoBehaviour {
 			}else{
 				hpText.color = Color.white;
 			}
-			if(!isPlayingHPAniamtion)
+			if(!isPlayingHPAnimation)
 			{
 				return;
 			}
-			isPlayingHPAniamtion = false;
+			isPlayingHPAnimation = false;
 			hpText.GetComponent<Animator>().SetTrigger("Stop");
 		}
 	}
@@ -146,13 +146,13 @@ public class GameSceneUIController : MonoBehaviour {
 		playerCameRotation.localRotation = Quaternion.Euler (10, 0, 0);
 	}
 	
-	public void ShouldFastReload(bool rec)
+	public void ShouldFastReload(bool enable)
 	{
 		// Clears the target first, so the button stays hidden unless the scan below finds a living
-		// teammate. f and index record that teammate's faction and position in the list for
-		// FastReload.
+		// teammate. fastReloadFaction and index record that teammate's faction and position in the
+		// list for FastReload.
 		fastReloadPlayer = null;
-		if (!rec) {
+		if (!enable) {
 			fastReloadBut.SetActive(false);
 		}else if(localPlayer != null)
 		{
@@ -160,13 +160,13 @@ public class GameSceneUIController : MonoBehaviour {
 			{
 				playerManager = GameObject.Find("NPCManager").GetComponent<NPCManager>();
 			}
-			List<GameObject> temp = localPlayer.pFaction == Factions.Blue ? playerManager.BlueList : playerManager.RedList;
-			for(int i = 0; i < temp.Count; i ++)
+			List<GameObject> teammates = localPlayer.pFaction == Factions.Blue ? playerManager.BlueList : playerManager.RedList;
+			for(int i = 0; i < teammates.Count; i ++)
 			{
-				if(temp[i].GetComponent<NPCControl>() != null && temp[i].GetComponent<NPCControl>().npcHP > 0)
+				if(teammates[i].GetComponent<NPCControl>() != null && teammates[i].GetComponent<NPCControl>().npcHP > 0)
 				{
-					fastReloadPlayer = temp[i].GetComponent<NPCControl>();
-					f = fastReloadPlayer.npcFaction;
+					fastReloadPlayer = teammates[i].GetComponent<NPCControl>();
+					fastReloadFaction = fastReloadPlayer.npcFaction;
 					index = i;
 					fastReloadBut.SetActive(true);
 					return;
@@ -181,7 +181,7 @@ public class GameSceneUIController : MonoBehaviour {
 		if (localPlayer.isLocalPlayer) {
 			// Sends the revive command with the teammate's health, position, list index and
 			// faction.
-			localPlayer.CmdPlayerReload(fastReloadPlayer.npcHP, fastReloadPlayer.transform.position, index, f);
+			localPlayer.CmdPlayerReload(fastReloadPlayer.npcHP, fastReloadPlayer.transform.position, index, fastReloadFaction);
 			fastReloadPlayer = null;
 			fastReloadBut.SetActive(false);
 		}
@@ -227,7 +227,7 @@ public class GameSceneUIController : MonoBehaviour {
 
 	public void PlayerHit(int level)
 	{
-		hitPlayerImage.PlayHitAimation (level);
+		hitPlayerImage.PlayHitAnimation (level);
 	}
 
 	public void SetFaction(Factions f)

@@ -33,7 +33,7 @@ public class GunController1 : MonoBehaviour {
 	bool isFirstChangeGun;
 	string[] normalImageNames = new string[]{"qiang8s","qiang4s","qiang6s","qiang7s","qiang2s","qiang1s"};
 
-	string[] hightImageNames = new string[]{"qiang8","qiang4","qiang6","qiang7","qiang2","qiang1"};
+	string[] highlightImageNames = new string[]{"qiang8","qiang4","qiang6","qiang7","qiang2","qiang1"};
 	public void SetFaction(Factions f)
 	{
 		pFaction = f;
@@ -220,7 +220,7 @@ public class GunController1 : MonoBehaviour {
 	{
 		// buttons and both name arrays hold the three blue slots first and then the three red
 		// ones, so t = 3 selects red. Example: a red machine gun gives t = 3 and j = 1, so
-		// buttons[4] gets hightImageNames[4] and the other two red buttons get their normal
+		// buttons[4] gets highlightImageNames[4] and the other two red buttons get their normal
 		// sprites.
 		int t = 0;
 		if(pFaction == Factions.Red)
@@ -237,7 +237,7 @@ public class GunController1 : MonoBehaviour {
 		} else if (type == GunType.blue_sniperRifle || type == GunType.red_sniperRifle) {
 			j = 2;
 		}
-		buttons [j + t].image.sprite = Resources.Load<Sprite> ("NetworkGame/Images/" + hightImageNames [j + t]);
+		buttons [j + t].image.sprite = Resources.Load<Sprite> ("NetworkGame/Images/" + highlightImageNames [j + t]);
 	}
 
 	public void Reset()

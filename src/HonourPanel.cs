@@ -11,19 +11,19 @@ public class HonourPanel : MonoBehaviour {
 
 	public Image image;
 
-	private List<HonourType> list = new List<HonourType> ();
+	private List<HonourType> honours = new List<HonourType> ();
 
 	public void SetHonour(HonourType type) {
-		list.Add (type);
+		honours.Add (type);
 	}
 
 	public void Show() {
-		if (list.Count == 0) {
+		if (honours.Count == 0) {
 			image.gameObject.SetActive(false);
 			return;
 		}
 		image.gameObject.SetActive (true);
-		HonourType type = list [0];
+		HonourType type = honours [0];
 		string path = string.Empty;
 		switch (type) {
 		case HonourType.FirstKill:
@@ -51,7 +51,7 @@ public class HonourPanel : MonoBehaviour {
 		}
 
 		image.GetComponent<Animator> ().SetTrigger ("Show");
-		list.RemoveAt (0);
+		honours.RemoveAt (0);
 
 		Invoke ("Show", 1);
 	}

@@ -30,12 +30,12 @@ public class ImpactSelected : MonoBehaviour {
 		if(impactEffects.Length <= i) {
 			return;
 		}
-		GameObject obj = Instantiate(impactEffects[i], point, Quaternion.identity);
-		obj.transform.LookAt(look);
+		GameObject impactEffect = Instantiate(impactEffects[i], point, Quaternion.identity);
+		impactEffect.transform.LookAt(look);
 		// Moves the effect 0.01 units along its own facing axis, away from the look target.
-		obj.transform.Translate(-Vector3.forward * 0.01f);
-		NetworkServer.Spawn(obj);
-		Destroy(obj, 10.0f);
+		impactEffect.transform.Translate(-Vector3.forward * 0.01f);
+		NetworkServer.Spawn(impactEffect);
+		Destroy(impactEffect, 10.0f);
 	}
 
 	public enum ImpactEffectType {

@@ -20,7 +20,7 @@ public class PlayerAnimation : MonoBehaviour {
         a_death,
         a_reset
     }
-    PlayerAnimationStatus p;
+    PlayerAnimationStatus currentStatus;
 
     public BoxCollider headCollider;
     public BoxCollider bodyCollider;
@@ -38,11 +38,11 @@ public class PlayerAnimation : MonoBehaviour {
 
     public void Play(PlayerAnimationStatus status)
     {     
-        if (p == status)
+        if (currentStatus == status)
         {
             return;
         }
-        p = status;
+        currentStatus = status;
 
         if (isPlaydie)
             return;

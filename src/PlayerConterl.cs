@@ -87,9 +87,9 @@ public class PlayerConterl : NetworkBehaviour
     #region 蓝牙
     void BLTest()
     {
-        BluetothHelp.instance.shootAction = (bool isS) =>
+        BluetothHelp.instance.shootAction = (bool isDown) =>
         {
-            isShoot = isS;
+            isShoot = isDown;
         };
         BluetothHelp.instance.sunandsteelAction = () =>
         {
@@ -109,13 +109,13 @@ public class PlayerConterl : NetworkBehaviour
             }
             isAntitanDown = isDown;
         };
-        BluetothHelp.instance.forwardAction = (bool b) =>
+        BluetothHelp.instance.forwardAction = (bool isDown) =>
         {
-            isForward = b;
+            isForward = isDown;
         };
-        BluetothHelp.instance.retreatAction = (bool b) =>
+        BluetothHelp.instance.retreatAction = (bool isDown) =>
         {
-            isRetreat = b;
+            isRetreat = isDown;
         };
         RotationControl1.Move_LR = (float speed) =>
         {
@@ -160,12 +160,12 @@ public class PlayerConterl : NetworkBehaviour
         {
             return;
         }
-        GameObject n = GameObject.Find("NPCManager");
-        if (n == null)
+        GameObject managerObj = GameObject.Find("NPCManager");
+        if (managerObj == null)
         {
             return;
         }
-        n.GetComponent<NPCManager>().AddGameObj(this.gameObject);
+        managerObj.GetComponent<NPCManager>().AddGameObj(this.gameObject);
         isSave = true;
     }
 
@@ -195,10 +195,10 @@ public class PlayerConterl : NetworkBehaviour
         {
             uiController.zdQTY.text = currentShowGun.leftBulletCount + "/" + currentShowGun.allBulletCount;
         }
-        GameObject n = GameObject.Find("NPCManager");
-        if (uiController.JushuText != null && n != null)
+        GameObject managerObj = GameObject.Find("NPCManager");
+        if (uiController.JushuText != null && managerObj != null)
         {
-            uiController.JushuText.text = (n.GetComponent<NPCManager>().currJishu + 1) + "/" + LobbyManager.s_Singleton.jushu;
+            uiController.JushuText.text = (managerObj.GetComponent<NPCManager>().currJishu + 1) + "/" + LobbyManager.s_Singleton.jushu;
         }
     }
 
@@ -435,13 +435,13 @@ public class PlayerConterl : NetworkBehaviour
     //本场第一个击杀
     bool IsFirstKill()
     {
-        GameObject n = GameObject.Find("NPCManager");
-        if (n == null)
+        GameObject managerObj = GameObject.Find("NPCManager");
+        if (managerObj == null)
         {
             return false;
         }
         int allKill = 0;
-        NPCManager manager = n.GetComponent<NPCManager>();
+        NPCManager manager = managerObj.GetComponent<NPCManager>();
         foreach (GameObject obj in manager.RedList)
         {
             allKill += KillOf(obj);

@@ -1,5 +1,5 @@
 /*
- * Each frame, lowers the Image's alpha by subValue, never below zero. PlayHitAimation sets the
+ * Each frame, lowers the Image's alpha by subValue, never below zero. PlayHitAnimation sets the
  * start alpha and fade rate from level: level 1 gives 0.6 alpha, fading by 0.009 per frame.
  */
 using UnityEngine;
@@ -22,7 +22,7 @@ public class PlayerHitImage : MonoBehaviour {
 		GetComponent<Image>().color = color;
 	}
 
-	public void PlayHitAimation (int level) {
+	public void PlayHitAnimation (int level) {
 		color.a = 0.4f + level * 0.2f;
 		subValue = 0.005f + level * 0.004f;
 		if(level == 0) {

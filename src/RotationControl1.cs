@@ -96,10 +96,10 @@ public class RotationControl1 : MonoBehaviour {
 		//记录设备左右倾斜角度 0~90 左  270~360 右
 		float angle = deviceRotate.z;
 		// Strafing is allowed only while pitch is within 40 degrees of level.
-		bool enanled = deviceRotate.x < 40 || deviceRotate.x > 320;
+		bool canStrafe = deviceRotate.x < 40 || deviceRotate.x > 320;
 		float move_LR = 0;
 		float move_Speed = 0;
-		if (angle > 8 && angle < 60 && enanled) {
+		if (angle > 8 && angle < 60 && canStrafe) {
 			if (angle > 25) {
 				angle = 25;
 			}
@@ -112,7 +112,7 @@ public class RotationControl1 : MonoBehaviour {
 			if (Move_LR != null) {
 				Move_LR (move_Speed);
 			}
-		} else if (angle > 300 && angle < 352 && enanled) {
+		} else if (angle > 300 && angle < 352 && canStrafe) {
 			if (angle < 335) {
 				angle = 335;
 			}
