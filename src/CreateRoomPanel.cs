@@ -43,12 +43,12 @@ public class CreateRoomPanel : MonoBehaviour
 
     public string GetRoomName()
     {
-        string s = LobbyManager.s_Singleton.GetComponent<LobbyUIController>().roomNameInput.text;
-        if (s == null || s.Trim() == string.Empty)
+        string roomName = LobbyManager.s_Singleton.GetComponent<LobbyUIController>().roomNameInput.text;
+        if (roomName == null || roomName.Trim() == string.Empty)
         {
-            s = UserManager.GetUserData().userName;
+            roomName = UserManager.GetUserData().userName;
         }
-        return s;
+        return roomName;
     }
 
     public int GetLevel()

@@ -10,7 +10,7 @@ public class LobbyPanel : MonoBehaviour
     public Text nameText;
     public RoomCell[] redCells;
     public RoomCell[] blueCells;
-    bool isDesable;
+    bool isDisabled;
 
     public int[] redComputers;
     public int[] blueComputers;
@@ -50,9 +50,9 @@ public class LobbyPanel : MonoBehaviour
             text2.text = StringEN.networkStr12;
             roomText.text = StringEN.networkStr31;
         }
-        string s = Network.player.ipAddress;
-        string[] ss = s.Split('.');
-        room.text = ss[3];
+        string ip = Network.player.ipAddress;
+        string[] ipParts = ip.Split('.');
+        room.text = ipParts[3];
 
         if (LobbyManager.s_Singleton.isHost)
         {
@@ -78,13 +78,13 @@ public class LobbyPanel : MonoBehaviour
 
     void Update()
     {
-        LobbyMyPlayer red = null;
-        LobbyMyPlayer blue = null;
+        LobbyMyPlayer host = null;
+        LobbyMyPlayer localPlayer = null;
         for (int i = 0; i < _players.Count; i++)
         {
             if (_players[i].isServer)
             {
-                red = _players[i];
+                host = _players[i];
                 break;
             }
         }
@@ -93,43 +93,43 @@ public class LobbyPanel : MonoBehaviour
         {
             if (_players[i].isLocalPlayer)
             {
-                blue = _players[i];
+                localPlayer = _players[i];
                 break;
             }
         }
 
-        if (red != null)
+        if (host != null)
         {
             for (int i = 0; i < 5; i++)
             {
-                redComputers[i] = red.cellType.redCellType[i];
-                blueComputers[i] = red.cellType.blueCellType[i];
+                redComputers[i] = host.cellType.redCellType[i];
+                blueComputers[i] = host.cellType.blueCellType[i];
             }
 
-            int a = 0;
-            int b = 0;
+            int redIndex = 0;
+            int blueIndex = 0;
 
             for (int i = 0; i < _players.Count; i++)
             {
                 if (_players[i].side == 0)
                 {
-                    redComputers[a] = 4;
-                    a++;
+                    redComputers[redIndex] = 4;
+                    redIndex++;
 
                 }
                 else
                 {
-                    blueComputers[b] = 4;
-                    b++;
+                    blueComputers[blueIndex] = 4;
+                    blueIndex++;
                 }
             }
 
 
         }
 
-        if (blue != null)
+        if (localPlayer != null)
         {
-            if (blue.side == 0)
+            if (localPlayer.side == 0)
             {
                 if (Util.isChinese())
                 {
@@ -160,7 +160,7 @@ public class LobbyPanel : MonoBehaviour
 
     public void ResetPanel()
     {
-        isDesable = false;
+        isDisabled = false;
         computerChoose.gameObject.SetActive(false);
     }
 
@@ -193,17 +193,17 @@ public class LobbyPanel : MonoBehaviour
     public void OnRedClick()
     {
         computerChoose.Hide();
-        bool flag = false;
+        bool hasFreeCell = false;
         for (int i = 0; i < redCells.Length; i++)
         {
             if (redCells[i].gameObject.activeSelf)
             {
-                flag = true;
+                hasFreeCell = true;
                 break;
             }
         }
 
-        if (!flag)
+        if (!hasFreeCell)
         {
             return;
         }
@@ -222,17 +222,17 @@ public class LobbyPanel : MonoBehaviour
     public void OnBlueClick()
     {
         computerChoose.Hide();
-        bool flag = false;
+        bool hasFreeCell = false;
         for (int i = 0; i < blueCells.Length; i++)
         {
             if (blueCells[i].gameObject.activeSelf)
             {
-                flag = true;
+                hasFreeCell = true;
                 break;
             }
         }
 
-        if (!flag)
+        if (!hasFreeCell)
         {
             return;
         }
@@ -250,7 +250,7 @@ public class LobbyPanel : MonoBehaviour
 
     public void PlayerListModified()
     {
-        if (isDesable)
+        if (isDisabled)
         {
             return;
         }
@@ -298,7 +298,7 @@ public class LobbyPanel : MonoBehaviour
 
     public void ComputerListModified()
     {
-        if (isDesable)
+        if (isDisabled)
         {
             return;
         }
@@ -359,7 +359,7 @@ public class LobbyPanel : MonoBehaviour
 
     void OnDisable()
     {
-        isDesable = true;
+        isDisabled = true;
     }
 
     public void RefreshPlayerName()
@@ -400,32 +400,32 @@ public class LobbyPanel : MonoBehaviour
 
     public bool CheckEnter()
     {
-        LobbyMyPlayer red = null;
+        LobbyMyPlayer host = null;
         if (_players.Count == 1)
         {
             return true;
         }
 
-        bool flag = true;
+        bool redAllClosed = true;
         for (int i = 0; i < redComputers.Length; i++)
         {
             if (redComputers[i] != 3)
             {
-                flag = false;
+                redAllClosed = false;
                 break;
             }
         }
-        bool flag2 = true;
+        bool blueAllClosed = true;
         for (int i = 0; i < blueComputers.Length; i++)
         {
             if (blueComputers[i] != 3)
             {
-                flag2 = false;
+                blueAllClosed = false;
                 break;
             }
         }
 
-        if (flag == false && flag2 == false)
+        if (redAllClosed == false && blueAllClosed == false)
         {
             return true;
         }
@@ -435,11 +435,11 @@ public class LobbyPanel : MonoBehaviour
         {
             if (item.isServer)
             {
-                red = item;
+                host = item;
             }
         }
 
-        red.RpcShowInfo();
+        host.RpcShowInfo();
         return false;
     }
 }

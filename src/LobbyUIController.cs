@@ -59,9 +59,9 @@ public class LobbyUIController : MonoBehaviour
         }
     }
 
-    public void SetSearchingRoomResult(string name, string ip)
+    public void SetSearchingRoomResult(string data, string ip)
     {
-        roomPanel.AddItem(name,ip);
+        roomPanel.AddItem(data,ip);
     }
 
 

@@ -47,51 +47,51 @@ public class RoomPanel : MonoBehaviour
 
     public void OnInputRoomClick()
     {
-        string s = input.text;
-        if(s==string.Empty || s.Equals(string.Empty))
+        string roomNumber = input.text;
+        if(roomNumber==string.Empty || roomNumber.Equals(string.Empty))
         {
             return;
         }
-        string s2 = Network.player.ipAddress;
-        string[] ss = s2.Split('.');
-        s2 = ss[0] + "." + ss[1] + "." + ss[2] + "."+s;
-        LobbyManager.s_Singleton.ClientEnterRoom(string.Empty,s2);
+        string ip = Network.player.ipAddress;
+        string[] ipParts = ip.Split('.');
+        ip = ipParts[0] + "." + ipParts[1] + "." + ipParts[2] + "."+roomNumber;
+        LobbyManager.s_Singleton.ClientEnterRoom(string.Empty,ip);
     }
 
-    public void AddItem(string name, string ip)
+    public void AddItem(string data, string ip)
     {
-        string str = name.Split('|')[0];
-        string num = name.Split('|')[1];
-        string num2 = name.Split('|')[2];
-        int num3 = -1;
+        string roomName = data.Split('|')[0];
+        string playerCount = data.Split('|')[1];
+        string started = data.Split('|')[2];
+        int index = -1;
         if (ips.Contains(ip))
         {
             for (int i = 0; i < ips.Count; i++)
             {
                 if (ips[i]==ip)
                 {
-                    num3 = i;
+                    index = i;
                 }
             }
         }
-        if (num2=="1")
+        if (started=="1")
         {
             if (ips.Contains(ip))
             {
-                names.RemoveAt(num3);
-                numbers.RemoveAt(num3);
-                ips.RemoveAt(num3);
+                names.RemoveAt(index);
+                numbers.RemoveAt(index);
+                ips.RemoveAt(index);
             }
         }
         else if(ips.Contains(ip))
         {
-            numbers[num3] = num;
+            numbers[index] = playerCount;
         }
         else
         {
             ips.Add(ip);
-            names.Add(str);
-            numbers.Add(num);
+            names.Add(roomName);
+            numbers.Add(playerCount);
         }
     }
 
