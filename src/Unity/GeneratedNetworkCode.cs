@@ -17,7 +17,7 @@ namespace Unity
 		public static void _WriteCellType_LobbyMyPlayer(NetworkWriter writer, LobbyMyPlayer.CellType value)
 		{
 			_WriteArrayInt32_None(writer, value.redCellType);
-			mu(writer, value.blueCellType);
+			_WriteArrayInt32(writer, value.blueCellType);
 		}
 
 		public static int[] _ReadArrayInt32_None(NetworkReader reader)
@@ -50,7 +50,7 @@ namespace Unity
 			}
 		}
 
-        public static void mu(NetworkWriter writer, int[] value)
+        public static void _WriteArrayInt32(NetworkWriter writer, int[] value)
         {
             if (value == null)
             {
