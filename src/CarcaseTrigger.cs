@@ -28,7 +28,7 @@ public class CarcaseTrigger : MonoBehaviour {
 
             if (obj.GetComponent<CarcaseControl>().carcaseType == 0)
             {
-                GameObject carcase01 = Carcase_Manager.getCarcas01();
+                GameObject carcase01 = Carcase_Manager.getCarcase01();
                 carcase01.transform.position = obj.transform.position;
                 carcase01.GetComponent<Carcase01>().carcase01Obj = obj;
                 if (!carcase01.activeSelf)

@@ -45,7 +45,7 @@ public class Carcase_Manager : MonoBehaviour {
             CancelInvoke();
         }
 
-        GameObject.Find("woman").GetComponent<HostageCntrol>().setHsatagePoint();      
+        GameObject.Find("woman").GetComponent<HostageCntrol>().setHostagePoint();      
     }
     
     public IEnumerator StarUpdateCarcase()
@@ -90,7 +90,7 @@ public class Carcase_Manager : MonoBehaviour {
 
                 if (obj.GetComponent<CarcaseControl>().carcaseType == 0)//老虎
                 {
-                    GameObject carcase01 = getCarcas01();
+                    GameObject carcase01 = getCarcase01();
                     carcase01.transform.position = obj.transform.position;
                     carcase01.GetComponent<Carcase01>().carcase01Obj = obj;
                     if (!carcase01.activeSelf)
@@ -182,7 +182,7 @@ public class Carcase_Manager : MonoBehaviour {
 
         return obj;
     }
-    public static GameObject getCarcas01()
+    public static GameObject getCarcase01()
     {
         foreach (GameObject o in carcase01List)
         {

@@ -47,7 +47,7 @@ public class HostageCntrol : MonoBehaviour {
 
         InvokeRepeating("checkDistance", 1f, 0.3f);
 
-        setHsatagePoint();
+        setHostagePoint();
     }
 	
 	// Update is called once per frame
@@ -88,7 +88,7 @@ public class HostageCntrol : MonoBehaviour {
         audioSource.Play();
     }
     
-    public void setHsatagePoint()
+    public void setHostagePoint()
     {
         isGethit = false;
         agent.enabled = false;

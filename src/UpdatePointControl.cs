@@ -55,7 +55,7 @@ public class UpdatePointControl : MonoBehaviour
             carcase.GetComponent<CarcaseControl>().carcaseStat = 0;//重生设定
             if (carcase.GetComponent<CarcaseControl>().carcaseType == 0)
             {
-                GameObject carcase01 = Carcase_Manager.getCarcas01();
+                GameObject carcase01 = Carcase_Manager.getCarcase01();
                 carcase01.transform.position = carcase.transform.position;
                 carcase01.GetComponent<Carcase01>().carcase01Obj = carcase;
                 if (!carcase01.activeSelf)
@@ -104,7 +104,7 @@ public class UpdatePointControl : MonoBehaviour
         carcase.GetComponent<CarcaseControl>().carcaseStat = 0;//重生设定
         if (carcase.GetComponent<CarcaseControl>().carcaseType == 0)
         {
-            GameObject carcase01 = Carcase_Manager.getCarcas01();
+            GameObject carcase01 = Carcase_Manager.getCarcase01();
             carcase01.transform.position = carcase.transform.position;
             carcase01.GetComponent<Carcase01>().carcase01Obj = carcase;
             if (!carcase01.activeSelf)
