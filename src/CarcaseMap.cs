@@ -38,8 +38,8 @@ public class CarcaseMap : MonoBehaviour {
             {
                 if (qty < bugIcns.Length)
                 {
-                    float L = Vector3.Distance(bugObj.transform.position, gunTransfor.transform.position);
-                    if (L < 50)
+                    float distance = Vector3.Distance(bugObj.transform.position, gunTransfor.transform.position);
+                    if (distance < 50)
                     {
                         Vector3 p = Vector3.zero;
                         // Both offsets are scaled by 2, as the companion's; an enemy 5 units
@@ -58,11 +58,11 @@ public class CarcaseMap : MonoBehaviour {
         }
         yield return new WaitForSeconds(0.2f);
 
-        float L1 = Vector3.Distance(womanTransform.position, gunTransfor.parent.transform.position);
-        float L_H = Mathf.Abs(womanTransform.position.y - gunTransfor.parent.transform.position.y);
+        float womanDistance = Vector3.Distance(womanTransform.position, gunTransfor.parent.transform.position);
+        float womanHeightGap = Mathf.Abs(womanTransform.position.y - gunTransfor.parent.transform.position.y);
         // The companion icon shows only within 15 units of gunTransfor's parent and with less than
         // half a unit of height difference; otherwise the icon goes back to its local origin.
-        if (L1 < 15 && L_H < 0.5f)
+        if (womanDistance < 15 && womanHeightGap < 0.5f)
         {
             Vector3 p = new Vector3(gunTransfor.transform.position.x - womanTransform.position.x, gunTransfor.transform.position.z - womanTransform.position.z, 0) * 2;
             womanImageTransform.localPosition = p;

@@ -15,22 +15,22 @@ public class CarcaseTrigger : MonoBehaviour {
     {
         if (other.gameObject.name.Equals("MyFirstPerson"))
         {
-            GameObject obj = Carcase_Manager.getCarcase();
-            if (obj.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled)
+            GameObject carcase = Carcase_Manager.getCarcase();
+            if (carcase.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled)
             {
-                obj.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = false;
+                carcase.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = false;
             }
             
-            obj.GetComponent<CarcaseControl>().carcaseStat = 0;
-            obj.transform.position = gameObject.transform.position;
+            carcase.GetComponent<CarcaseControl>().carcaseStat = 0;
+            carcase.transform.position = gameObject.transform.position;
             GameObject climbEffobj = Carcase_Manager.getClimbEff();
-            climbEffobj.transform.position = obj.transform.position;
+            climbEffobj.transform.position = carcase.transform.position;
 
-            if (obj.GetComponent<CarcaseControl>().carcaseType == 0)
+            if (carcase.GetComponent<CarcaseControl>().carcaseType == 0)
             {
                 GameObject carcase01 = Carcase_Manager.getCarcase01();
-                carcase01.transform.position = obj.transform.position;
-                carcase01.GetComponent<Carcase01>().carcase01Obj = obj;
+                carcase01.transform.position = carcase.transform.position;
+                carcase01.GetComponent<Carcase01>().carcase01Obj = carcase;
                 if (!carcase01.activeSelf)
                 {
                     carcase01.SetActive(true);
@@ -38,9 +38,9 @@ public class CarcaseTrigger : MonoBehaviour {
             }
             else
             {
-                obj.SetActive(true);
-                obj.GetComponent<Animation>().Play("climb");
-                obj.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = false;
+                carcase.SetActive(true);
+                carcase.GetComponent<Animation>().Play("climb");
+                carcase.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = false;
             }
             climbEffobj.SetActive(true);
         }

@@ -78,21 +78,21 @@ public class Carcase_Manager : MonoBehaviour {
         {
             for (int i = 0; i < Random.Range(1, 3); i++)
             {
-                GameObject obj = getCarcase();               
-                obj.GetComponent<CarcaseControl>().carcaseStat = 0;
+                GameObject carcase = getCarcase();               
+                carcase.GetComponent<CarcaseControl>().carcaseStat = 0;
                 int b = 8;
-                obj.transform.position = personPosition;
-                obj.transform.rotation = personTransform.FindChild("PersnPlay").rotation;                
-                obj.transform.Translate(Vector3.forward * b);
-                obj.transform.Translate(Vector3.left * i);
-                obj.transform.position = checkPoint(obj.transform.position);
-                obj.transform.LookAt(personTransform);
+                carcase.transform.position = personPosition;
+                carcase.transform.rotation = personTransform.FindChild("PersnPlay").rotation;                
+                carcase.transform.Translate(Vector3.forward * b);
+                carcase.transform.Translate(Vector3.left * i);
+                carcase.transform.position = checkPoint(carcase.transform.position);
+                carcase.transform.LookAt(personTransform);
 
-                if (obj.GetComponent<CarcaseControl>().carcaseType == 0)//老虎
+                if (carcase.GetComponent<CarcaseControl>().carcaseType == 0)//老虎
                 {
                     GameObject carcase01 = getCarcase01();
-                    carcase01.transform.position = obj.transform.position;
-                    carcase01.GetComponent<Carcase01>().carcase01Obj = obj;
+                    carcase01.transform.position = carcase.transform.position;
+                    carcase01.GetComponent<Carcase01>().carcase01Obj = carcase;
                     if (!carcase01.activeSelf)
                     {
                         carcase01.SetActive(true);
@@ -100,13 +100,13 @@ public class Carcase_Manager : MonoBehaviour {
                 }
                 else//人
                 {
-                    obj.GetComponent<Animation>().Play("climb");
-                    obj.SetActive(true);
-                    obj.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = true;
+                    carcase.GetComponent<Animation>().Play("climb");
+                    carcase.SetActive(true);
+                    carcase.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = true;
                 }
                 
                 GameObject climbEffobj = getClimbEff();
-                climbEffobj.transform.position = obj.transform.position;
+                climbEffobj.transform.position = carcase.transform.position;
                 climbEffobj.SetActive(true);
             }
         }
@@ -136,33 +136,33 @@ public class Carcase_Manager : MonoBehaviour {
         }
 
         actionQTY ++;
-        GameObject obj = null;
+        GameObject carcase = null;
         foreach (GameObject o in carcaseList)
         {
             if (o.activeSelf == false && o.GetComponent<CarcaseControl>()._enabled == false)
             {   
                 o.GetComponent<CarcaseControl>()._enabled = true;
-                obj = o;
+                carcase = o;
                 break;
             }
         }
-        if (obj == null)
+        if (carcase == null)
         {
-            obj = Instantiate(instance.carcasePrefbs[Random.Range(0, instance.carcasePrefbs.Length)]);
-            obj.SetActive(false);
-            obj.GetComponent<CarcaseControl>()._enabled = true;
-            carcaseList.Add(obj);
+            carcase = Instantiate(instance.carcasePrefbs[Random.Range(0, instance.carcasePrefbs.Length)]);
+            carcase.SetActive(false);
+            carcase.GetComponent<CarcaseControl>()._enabled = true;
+            carcaseList.Add(carcase);
         }
 
-        CarcaseControl conotrol = obj.GetComponent<CarcaseControl>();
-        conotrol.hp += 10 * (LV - 1);
-        conotrol.trackDis = 10 + LV * 5;
-        obj.GetComponent<UnityEngine.AI.NavMeshAgent>().speed = 1 + 0.25f * LV;
-        if (obj.GetComponent<CarcaseControl>().carcaseType == 0)
+        CarcaseControl control = carcase.GetComponent<CarcaseControl>();
+        control.hp += 10 * (LV - 1);
+        control.trackDis = 10 + LV * 5;
+        carcase.GetComponent<UnityEngine.AI.NavMeshAgent>().speed = 1 + 0.25f * LV;
+        if (carcase.GetComponent<CarcaseControl>().carcaseType == 0)
         {
-            obj.GetComponent<UnityEngine.AI.NavMeshAgent>().speed = 2 + 0.25f * LV;
+            carcase.GetComponent<UnityEngine.AI.NavMeshAgent>().speed = 2 + 0.25f * LV;
         }
-        return obj;
+        return carcase;
 
     }
 
@@ -176,11 +176,11 @@ public class Carcase_Manager : MonoBehaviour {
             }
         }
         
-        GameObject obj = Instantiate(instance.climbPrefbs);
-        obj.SetActive(false);
-        climbEffList.Add(obj);
+        GameObject climbEff = Instantiate(instance.climbPrefbs);
+        climbEff.SetActive(false);
+        climbEffList.Add(climbEff);
 
-        return obj;
+        return climbEff;
     }
     public static GameObject getCarcase01()
     {
@@ -192,9 +192,9 @@ public class Carcase_Manager : MonoBehaviour {
             }
         }
 
-        GameObject obj = Instantiate(instance.carcase01prefbs);
-        carcase01List.Add(obj);
-        return obj;
+        GameObject carcase01 = Instantiate(instance.carcase01prefbs);
+        carcase01List.Add(carcase01);
+        return carcase01;
     }
 
     void OnDestroy()

@@ -12,22 +12,22 @@ public class ClimbEff : MonoBehaviour {
     /// <summary>
     /// Index of the next hand to show; it equals hands.Length once every hand is visible.
     /// </summary>
-    private int sort = 0;
+    private int nextHand = 0;
     // Use this for initialization
     void Start () {
         startTime = 0;
-        sort = 0;
+        nextHand = 0;
     }
 	
 	// Update is called once per frame
 	void Update () {
-        if (sort < hands.Length)
+        if (nextHand < hands.Length)
         {
             startTime += Time.deltaTime;
             if(startTime >= 0.3f)
             {
-                hands[sort].SetActive(true);
-                sort++;
+                hands[nextHand].SetActive(true);
+                nextHand++;
                 startTime = 0;
             }
         }
@@ -42,7 +42,7 @@ public class ClimbEff : MonoBehaviour {
         {
             item.SetActive(false);
         }
-        sort = 0;
+        nextHand = 0;
         startTime = 0;
         this.gameObject.SetActive(false);
     }

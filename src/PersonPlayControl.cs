@@ -85,7 +85,7 @@ public class PersonPlayControl : MonoBehaviour {
         uiControl.setScore(myScore);
     }
 
-    void audioPlay(string audioName, float v)
+    void audioPlay(string audioName, float volume)
     {
         GameObject audioObj = null;
         foreach (GameObject o in audioObjList)
@@ -105,7 +105,7 @@ public class PersonPlayControl : MonoBehaviour {
         AudioClip clip = Resources.Load<AudioClip>("Auido/" + audioName);
 
         audioObj.GetComponent<AudioSource>().clip = clip;
-        audioObj.GetComponent<AudioSource>().volume = v;
+        audioObj.GetComponent<AudioSource>().volume = volume;
         audioObj.GetComponent<AudioSource>().Play();
     }
     void hostageDeath()
@@ -118,14 +118,14 @@ public class PersonPlayControl : MonoBehaviour {
     void hitEffects(RaycastHit hit)
     {
         string effectsName = null;
-        float yy = 0;
-        float zz = 0;
+        float pitch = 0;
+        float yaw = 0;
         if (hit.collider.gameObject.tag.Equals("CARCASE") || hit.collider.gameObject.tag.Equals("CARCASE_Person"))
         {//打到怪物，播放效果
             audioPlay("击中1", 0.3f);
             audioPlay("肉体裂开", 0.4f);
             effectsName = "Blood7_4SSSSS";
-            zz = cTransform.eulerAngles.y + 90;
+            yaw = cTransform.eulerAngles.y + 90;
             if (hit.collider.gameObject.tag.Equals("CARCASE"))
             {
                 hit.collider.gameObject.GetComponent<CarcaseControl>().gethit(10);
@@ -141,7 +141,7 @@ public class PersonPlayControl : MonoBehaviour {
         {//泥土
             audioPlay("击中1", 0.5f);
             effectsName = "DirtImpact";
-            yy = -90;
+            pitch = -90;
         }
         else if (hit.collider.gameObject.tag.Equals("CARCASE2"))
         {//砖头墙
@@ -149,14 +149,14 @@ public class PersonPlayControl : MonoBehaviour {
             audioPlay("击中墙", 0.8f);
             effectsName = "BrickImpact";
 
-            zz = cTransform.eulerAngles.y - 180;
+            yaw = cTransform.eulerAngles.y - 180;
         }
         else if (hit.collider.gameObject.tag.Equals("CARCASE3"))
         {//木头
             audioPlay("击中1", 0.5f);
             effectsName = "WoodImpact";
      
-            zz = cTransform.eulerAngles.y - 180;
+            yaw = cTransform.eulerAngles.y - 180;
         }
         else
         {
@@ -164,11 +164,11 @@ public class PersonPlayControl : MonoBehaviour {
             audioPlay("击中铁", 0.35f);
             effectsName = "MetalImpact";
       
-            zz = cTransform.eulerAngles.y - 180;
+            yaw = cTransform.eulerAngles.y - 180;
         }
         GameObject effects = CarcaseManager.instance.Get(effectsName);
         effects.transform.position = hit.point;
-        effects.transform.localRotation = Quaternion.Euler(yy, zz, 0);
+        effects.transform.localRotation = Quaternion.Euler(pitch, yaw, 0);
         effects.GetComponent<CarcaseEffect>().isEnable = true;
     }
 
@@ -185,12 +185,12 @@ public class PersonPlayControl : MonoBehaviour {
                 break;
             case GameSTAT.Success:
                 uiControl.taskSuccessViewShow();
-                float tempValue = 0;
+                float timeBonus = 0;
                 if (runTime < 600)
                 {
-                    tempValue = (10000 * (1 - runTime / 600)) * Carcase_Manager.LV;
+                    timeBonus = (10000 * (1 - runTime / 600)) * Carcase_Manager.LV;
                 }
-                uiControl.setLastScore((int)tempValue + 5000 + Carcase_Manager.LV * 5000);
+                uiControl.setLastScore((int)timeBonus + 5000 + Carcase_Manager.LV * 5000);
                 break;
         }
     }
@@ -198,15 +198,15 @@ public class PersonPlayControl : MonoBehaviour {
     #region 蓝牙
     void BLTest()
     {
-        BluetothHelp.instance.shootAction = new Action<bool>((bool isS) => 
+        BluetothHelp.instance.shootAction = new Action<bool>((bool isDown) => 
         {
             t_shoot = 1;
-            isShoot = isS;
+            isShoot = isDown;
             playAnimation.Play("demo_combat_shoot");
         });
-        BluetothHelp.instance.antitanActionk = new Action<bool>((bool isS) => 
+        BluetothHelp.instance.antitanActionk = new Action<bool>((bool isDown) => 
         {
-            if (!isS)
+            if (!isDown)
                 return;
             changePerspective();
         });
@@ -214,13 +214,13 @@ public class PersonPlayControl : MonoBehaviour {
         {
             
         });
-        BluetothHelp.instance.forwardAction = new Action<bool>((bool flag) => 
+        BluetothHelp.instance.forwardAction = new Action<bool>((bool isDown) => 
         {
-            isMove1 = flag;
+            isMoveForward = isDown;
         });
-        BluetothHelp.instance.retreatAction = new Action<bool>((bool flag) => 
+        BluetothHelp.instance.retreatAction = new Action<bool>((bool isDown) => 
         {
-            isMove2 = flag;
+            isMoveBack = isDown;
         });
         BluetothHelp.instance.sunandsteelAction = new Action(() => 
         {
@@ -248,8 +248,8 @@ public class PersonPlayControl : MonoBehaviour {
         }
     }
     #endregion
-    bool isMove1 = false;
-    bool isMove2 = false;
+    bool isMoveForward = false;
+    bool isMoveBack = false;
 
     
     private float p_Y = 0;
@@ -295,9 +295,9 @@ public class PersonPlayControl : MonoBehaviour {
        
         pTransform.rotation = cTransform.transform.rotation;
       
-        if(isMove1 != isMove2)
+        if(isMoveForward != isMoveBack)
         {
-            if (isMove1)
+            if (isMoveForward)
             {
                 playAnimation.Play("demo_combat_run");
                 Vector3 v = pTransform.forward;
@@ -342,7 +342,7 @@ public class PersonPlayControl : MonoBehaviour {
             }
         }
 
-        if (isMove1 || isMove2)
+        if (isMoveForward || isMoveBack)
         {
             footstep.isPlay = true;
         }

@@ -6,10 +6,10 @@ public class Security : MonoBehaviour {
     public Transform hostage;
     void OnTriggerEnter(Collider other)
     {
-        bool _isHostage = Vector3.Distance(player.position, hostage.position) < 10;
+        bool isHostageNear = Vector3.Distance(player.position, hostage.position) < 10;
         if (other.gameObject.name.Equals("MyFirstPerson"))
         {
-            if (!isStar || _isHostage)
+            if (!isStar || isHostageNear)
             {
                 other.gameObject.GetComponent<PersonPlayControl>().isUseCC = true;
             }

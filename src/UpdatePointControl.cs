@@ -81,12 +81,12 @@ public class UpdatePointControl : MonoBehaviour
     /// </summary>
     private void delayedExecutionUpdate()
     {
-        float temp = updateTime;
+        float delay = updateTime;
         if (Carcase_Manager.LV == 2)
         {
-            temp = 30;
+            delay = 30;
         }
-        Invoke("updateCarcase", temp);
+        Invoke("updateCarcase", delay);
     }
 
     /// <summary>

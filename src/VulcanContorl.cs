@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class VulcanContorl : MonoBehaviour {
 	public float showTime;
-	private float T=0.15f;
+	private float showDuration=0.15f;
 	// Use this for initialization
 	void Start () {
 	
@@ -15,7 +15,7 @@ public class VulcanContorl : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		showTime+=Time.deltaTime;
-		if(showTime>T){
+		if(showTime>showDuration){
 			transform.localScale=new Vector3(0.5f,0.5f,Random.Range(0.6f,1f));
 			showTime=0f;
 			gameObject.SetActive(false);
