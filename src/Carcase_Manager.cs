@@ -80,10 +80,9 @@ public class Carcase_Manager : MonoBehaviour {
             {
                 GameObject carcase = getCarcase();               
                 carcase.GetComponent<CarcaseControl>().carcaseStat = 0;
-                int b = 8;
                 carcase.transform.position = personPosition;
                 carcase.transform.rotation = personTransform.FindChild("PersnPlay").rotation;                
-                carcase.transform.Translate(Vector3.forward * b);
+                carcase.transform.Translate(Vector3.forward * 8);
                 carcase.transform.Translate(Vector3.left * i);
                 carcase.transform.position = checkPoint(carcase.transform.position);
                 carcase.transform.LookAt(personTransform);

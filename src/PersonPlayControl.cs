@@ -355,7 +355,6 @@ public class PersonPlayControl : MonoBehaviour {
 
     void changePerspective()
     {
-        float y = transform.rotation.eulerAngles.y + 180;
         cTransform.GetComponent<RotationControl>().isCarcase = !cTransform.GetComponent<RotationControl>().isCarcase;
     }
 
