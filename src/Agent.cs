@@ -455,7 +455,7 @@ public class Agent : MonoBehaviour {
         HP = HPMax;
     }
 
-    public void GetInjured(Vector3 ppp)
+    public void GetInjured(Vector3 hitPosition)
     {
         if (enemyType == EnemyType.YanShiGuaiFinalBoss && finalBossDefense)
         {
@@ -498,23 +498,23 @@ public class Agent : MonoBehaviour {
             {
                 GameObject e;
                 e = EffectManager.instance.Get("Blood_My");
-                e.gameObject.transform.position = ppp;
-                Effect t = e.gameObject.GetComponent<Effect>();
-                t.isEnable = true;
+                e.gameObject.transform.position = hitPosition;
+                Effect bloodEffect = e.gameObject.GetComponent<Effect>();
+                bloodEffect.isEnable = true;
             }
             else
             {
-                if (ppp.y < 5f)
+                if (hitPosition.y < 5f)
                 {
                     bool randomblood = UnityEngine.Random.Range(0, 100) < 61;
                     GameObject effect = randomblood ? EffectManager.instance.Get("Blood_Ex") : EffectManager.instance.Get("Blood_My");
                     if (randomblood)
                     {
-                        ppp.y = -13f;
+                        hitPosition.y = -13f;
                     }
-                    effect.gameObject.transform.position = ppp;
-                    Effect temp = effect.gameObject.GetComponent<Effect>();
-                    temp.isEnable = true;
+                    effect.gameObject.transform.position = hitPosition;
+                    Effect bloodEffect = effect.gameObject.GetComponent<Effect>();
+                    bloodEffect.isEnable = true;
                 }
             }
         }
@@ -574,9 +574,9 @@ public class Agent : MonoBehaviour {
     //总亡兵的攻击方式 0710
     public void MutaliskAttack()
     {
-        var monsteBlood = (GameObject)Instantiate(Resources.Load("CarcasePrefabs/Blood7_4SMMMM"));
-        monsteBlood.transform.position = transform.position;
-        monsteBlood.transform.rotation = transform.rotation;
-        Destroy(monsteBlood, 1);
+        var monsterBlood = (GameObject)Instantiate(Resources.Load("CarcasePrefabs/Blood7_4SMMMM"));
+        monsterBlood.transform.position = transform.position;
+        monsterBlood.transform.rotation = transform.rotation;
+        Destroy(monsterBlood, 1);
     }
 }

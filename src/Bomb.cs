@@ -36,20 +36,20 @@ public class Bomb : MonoBehaviour {
 	}
     void OnTriggerEnter(Collider other)
     {
-        GameObject tt = EffectManager.instance.Get("WFX_ExplosiveSmokeBig");
-        tt.transform.position = this.gameObject.transform.position;
-        Effect tt_e = tt.gameObject.GetComponent<Effect>();
-        tt_e.isEnable = true;
+        GameObject smoke = EffectManager.instance.Get("WFX_ExplosiveSmokeBig");
+        smoke.transform.position = this.gameObject.transform.position;
+        Effect smokeEffect = smoke.gameObject.GetComponent<Effect>();
+        smokeEffect.isEnable = true;
         Collider[] objsInRange = Physics.OverlapSphere(transform.position, explodeRadius);
         foreach (var entity in objsInRange)
         {
-            Agent enti = entity.gameObject.GetComponent<Agent>();
-            if (enti != null)
+            Agent agent = entity.gameObject.GetComponent<Agent>();
+            if (agent != null)
             {
-                if (enti.enemyType != EnemyType.Firend)
+                if (agent.enemyType != EnemyType.Firend)
                 {
-                    enti.Hurt = 1000;
-                    enti.GetInjured(transform.position);
+                    agent.Hurt = 1000;
+                    agent.GetInjured(transform.position);
                 }
             }
         }

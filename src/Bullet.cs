@@ -70,8 +70,8 @@ public class Bullet : MonoBehaviour {
         }
         else if (other.gameObject.GetComponent<DropItem>() != null)
         {
-            DropItem go = other.GetComponent<DropItem>();
-            go.Killed();
+            DropItem dropItem = other.GetComponent<DropItem>();
+            dropItem.Killed();
             this.gameObject.SetActive(false);
             Invoke("SetEnable", 0.3f);
         }
@@ -80,8 +80,8 @@ public class Bullet : MonoBehaviour {
             // Only colliders that are neither Agent nor DropItem get an impact effect.
             GameObject impact = EffectManager.instance.Get("Impact_Fire");
             impact.transform.position = this.gameObject.transform.position;
-            Effect ts = impact.gameObject.GetComponent<Effect>();
-            ts.isEnable = true;
+            Effect impactEffect = impact.gameObject.GetComponent<Effect>();
+            impactEffect.isEnable = true;
 
             survivalTime = 0;
             isEnable = false;

@@ -13,21 +13,21 @@ public class Cache {
     public int max;
     public void init()
     { 
-         Object tmp = null;
+         Object prefab = null;
         GameObject obj = null;
         switch (type)
         {
             case EnemyType.Hydralisk:
-                tmp = Resources.Load("ArtPrefab/Hydralisk");
+                prefab = Resources.Load("ArtPrefab/Hydralisk");
                 break;
             case EnemyType.Bug:
-                tmp = Resources.Load("ArtPrefab/Bug");
+                prefab = Resources.Load("ArtPrefab/Bug");
                 break;
             case EnemyType.Mutalisk:
-                tmp = Resources.Load("ArtPrefab/Mutalisk");
+                prefab = Resources.Load("ArtPrefab/Mutalisk");
                 break;
             case EnemyType.LittleBoss:
-                tmp = Resources.Load("ArtPrefab/LittleBoss");
+                prefab = Resources.Load("ArtPrefab/LittleBoss");
                 break;
             default:
                 break;
@@ -38,7 +38,7 @@ public class Cache {
         // prefab.
         for (int i = 0; i < max; ++i)
         {
-            obj = GameObject.Instantiate(tmp) as GameObject;
+            obj = GameObject.Instantiate(prefab) as GameObject;
 
             obj.SetActive(false);
             obj.layer = 10;

@@ -32,18 +32,18 @@ public class ElecBullet : MonoBehaviour {
             survivalTime += Time.deltaTime;
             if (survivalTime > destroyMyselfTime)
             {
-                GameObject ice = null;
+                GameObject impact = null;
                 if (isElec)
                 {
-                    ice = EffectManager.instance.Get("LightningDust");
+                    impact = EffectManager.instance.Get("LightningDust");
                 }
                 else
                 {
-                    ice = EffectManager.instance.Get("Ice3");
+                    impact = EffectManager.instance.Get("Ice3");
                 }
-                ice.transform.position = this.gameObject.transform.position + Vector3.up;
-                Effect ti = ice.gameObject.GetComponent<Effect>();
-                ti.isEnable = true;
+                impact.transform.position = this.gameObject.transform.position + Vector3.up;
+                Effect impactEffect = impact.gameObject.GetComponent<Effect>();
+                impactEffect.isEnable = true;
                 survivalTime = 0;
                 this.gameObject.SetActive(false);
                 isEnable = false;
@@ -55,17 +55,17 @@ public class ElecBullet : MonoBehaviour {
     void OnTriggerEnter(Collider other)
     {
         
-        GameObject ice = null;
+        GameObject impact = null;
         if(isElec){
-           ice = EffectManager.instance.Get("LightningDust");
+           impact = EffectManager.instance.Get("LightningDust");
         }
         else
         {
-            ice = EffectManager.instance.Get("Ice3");
+            impact = EffectManager.instance.Get("Ice3");
         }
-        ice.transform.position = this.gameObject.transform.position + Vector3.up;
-        Effect ti = ice.gameObject.GetComponent<Effect>();
-        ti.isEnable = true;
+        impact.transform.position = this.gameObject.transform.position + Vector3.up;
+        Effect impactEffect = impact.gameObject.GetComponent<Effect>();
+        impactEffect.isEnable = true;
         survivalTime = 0; 
         // Unlike Bullet, one contact hits every collider inside a 15-unit sphere, not just the one
         // touched.
@@ -74,23 +74,23 @@ public class ElecBullet : MonoBehaviour {
         {
             if (entity.gameObject.GetComponent<Agent>() != null)
             {
-                Agent enti = entity.gameObject.GetComponent<Agent>();
-                if (enti.enemyType != EnemyType.Firend)
+                Agent agent = entity.gameObject.GetComponent<Agent>();
+                if (agent.enemyType != EnemyType.Firend)
                 {
                     // Electric shots stun for 2 s and ice shots for 6.5 s; isElecBlock tells the
                     // Agent which kind hit it.
-                    enti.isElecBlock = isElec ? true : false;   //控制冰枪和电枪的眩晕时间
-                    enti.elecBlockTime = isElec ? 2.0f : 6.5f;
-                    enti.Hurt = attack;
-                    enti.GetInjured(transform.position);
-                    enti.HandleAction(ActionFactory.CreateAction(ActionType.elecBlock));
+                    agent.isElecBlock = isElec ? true : false;   //控制冰枪和电枪的眩晕时间
+                    agent.elecBlockTime = isElec ? 2.0f : 6.5f;
+                    agent.Hurt = attack;
+                    agent.GetInjured(transform.position);
+                    agent.HandleAction(ActionFactory.CreateAction(ActionType.elecBlock));
                 }
             }
             else if (entity.gameObject.GetComponent<DropItem>() != null)
             {
                 // DropItems caught in the blast are collected as if picked up.
-                DropItem go = entity.GetComponent<DropItem>();
-                go.Killed();
+                DropItem dropItem = entity.GetComponent<DropItem>();
+                dropItem.Killed();
             }
         }
         this.gameObject.SetActive(false);

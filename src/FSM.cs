@@ -24,9 +24,9 @@ public class FSM : MonoBehaviour, IHandler
     StateBossMigration stateBossMigration;
     StateRunAndFire stateRunAndFireball;
     StateFireRain stateFireRain;
-    StateAttackAndSommon stateAandS;
-    StateAttackAndBlink stateAandB;
-    StateRunawayAndDie stateRandD;
+    StateAttackAndSommon stateAttackAndSummon;
+    StateAttackAndBlink stateAttackAndBlink;
+    StateRunawayAndDie stateRunawayAndDie;
 
     // Use this for initialization
     void Start()
@@ -41,9 +41,9 @@ public class FSM : MonoBehaviour, IHandler
         stateDead = new StateDead(this);
         stateMigration = new StateMigration(this);
         stateFireRain = new StateFireRain(this);
-        stateAandS = new StateAttackAndSommon(this);
-        stateAandB = new StateAttackAndBlink(this);
-        stateRandD = new StateRunawayAndDie(this);
+        stateAttackAndSummon = new StateAttackAndSommon(this);
+        stateAttackAndBlink = new StateAttackAndBlink(this);
+        stateRunawayAndDie = new StateRunawayAndDie(this);
         if(agent.enemyType != EnemyType.Firend)
         {
             stateAttack = new StateAttack(this);
@@ -148,17 +148,17 @@ public class FSM : MonoBehaviour, IHandler
             }
             if (a.type == ActionType.ultraliskAction)
             {
-                nextState = stateAandS;
+                nextState = stateAttackAndSummon;
                 nextState.action = a;
             }
             if (a.type == ActionType.queenAction)
             {
-                nextState = stateAandB;
+                nextState = stateAttackAndBlink;
                 nextState.action = a;
             }
             if(a.type == ActionType.runawayAndDie)
             {
-                nextState = stateRandD;
+                nextState = stateRunawayAndDie;
                 nextState.action = a;
             }
 

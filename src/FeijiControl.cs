@@ -12,7 +12,7 @@ public class FeijiControl : MonoBehaviour
 {
 
     public GameObject N_weaponPerfab;
-    private GameObject n;
+    private GameObject weapon;
     public GameObject bangPerfab;
     public GameObject bangPerfab2;
     public AudioClip clip2;
@@ -39,10 +39,10 @@ public class FeijiControl : MonoBehaviour
             isShoot = true;
           
             Invoke("missile", 1f);
-           n = Instantiate(N_weaponPerfab, transform.position, Quaternion.identity) as GameObject;
-           n.transform.localScale = new Vector3(3, 3, 3);
-           n.transform.Rotate(-90, 0, 0);
-           n.transform.DOLocalMoveY(-12, 1.6f);
+           weapon = Instantiate(N_weaponPerfab, transform.position, Quaternion.identity) as GameObject;
+           weapon.transform.localScale = new Vector3(3, 3, 3);
+           weapon.transform.Rotate(-90, 0, 0);
+           weapon.transform.DOLocalMoveY(-12, 1.6f);
 
         }
 
@@ -61,7 +61,7 @@ public class FeijiControl : MonoBehaviour
 	}
     void missile()
     {
-        Destroy(n); 
+        Destroy(weapon); 
         GameObject bang = Instantiate(bangPerfab, new Vector3(0,-12,20), Quaternion.identity) as GameObject;
         AudioSource audio = gameObject.GetComponent<AudioSource>();
         audio.Stop();

@@ -37,8 +37,8 @@ public class FileManager
 
     private void DealAsset<T> (string path, List<T> dataBaseList) where T : IDataBase, new()
     {
-        TextAsset temp = Resources.Load("StreamAssest/" + path) as TextAsset;
-        StringReader sr = new StringReader(temp.text);
+        TextAsset asset = Resources.Load("StreamAssest/" + path) as TextAsset;
+        StringReader sr = new StringReader(asset.text);
         string value = string.Empty;
         int index = 0;
         bool istitle = true;
@@ -67,7 +67,7 @@ public class FileManager
 
         sr.Close();
 
-        Resources.UnloadAsset(temp);
+        Resources.UnloadAsset(asset);
     }
 
     /// <summary>
@@ -79,20 +79,20 @@ public class FileManager
         {
             StageDic.Add(i + 1, new Dictionary<int, StageConfig>());
         }
-        int temp = 0;
-        int tempKey = 1;
+        int round = 0;
+        int stage = 1;
         for (int i = 0; i < Stages.Count; i++)
         {
-            if (Stages[i].stageID == tempKey)
+            if (Stages[i].stageID == stage)
             {
-                temp++;
-                StageDic[tempKey].Add(temp, Stages[i]);
+                round++;
+                StageDic[stage].Add(round, Stages[i]);
             }
             else
             {
-                temp = 1;
-                tempKey++;
-                StageDic[tempKey].Add(temp, Stages[i]);
+                round = 1;
+                stage++;
+                StageDic[stage].Add(round, Stages[i]);
             }
         }
     }

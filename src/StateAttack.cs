@@ -78,29 +78,29 @@ public class StateAttack : BaseState {
             if (agent.enemyType == EnemyType.Hydralisk)
             {
                 GameObject e = BulletManager.instance.Get("poisonBall");
-                LittleBullet temp = e.GetComponent<LittleBullet>();
-                temp.attack = agent.Attack;
+                LittleBullet bullet = e.GetComponent<LittleBullet>();
+                bullet.attack = agent.Attack;
                 e.transform.position = agent.transform.position + Vector3.up * 8.5f;
                 hasAttack = true;
             }
             else if (agent.enemyType == EnemyType.HuoQiLin || agent.enemyType == EnemyType.YanShiGuai || agent.enemyType == EnemyType.YanShiGuaiFinalBoss)
             {
                 GameObject e = BulletManager.instance.Get("BossFireBall2");
-                LittleBullet temp = e.GetComponent<LittleBullet>();
+                LittleBullet bullet = e.GetComponent<LittleBullet>();
                 e.transform.position = agent.transform.position + new Vector3(0, 2, 1);
-                temp.attack = agent.Attack + 5;
-                temp.isFireGame = true;
-                temp.target = FireManager.instance.player.transform.position;
+                bullet.attack = agent.Attack + 5;
+                bullet.isFireGame = true;
+                bullet.target = FireManager.instance.player.transform.position;
                 hasAttack = true;
             }
             else if (agent.enemyType == EnemyType.XuanFeng || agent.enemyType == EnemyType.TieJiaFu)
             {
                 GameObject e = BulletManager.instance.Get("poisonBall");
-                LittleBullet temp = e.GetComponent<LittleBullet>();
+                LittleBullet bullet = e.GetComponent<LittleBullet>();
                 e.transform.position = agent.transform.position + new Vector3(0, 2, 1);
-                temp.attack = agent.Attack + 5;
-                temp.isFireGame = true;
-                temp.target = FireManager.instance.player.transform.position;
+                bullet.attack = agent.Attack + 5;
+                bullet.isFireGame = true;
+                bullet.target = FireManager.instance.player.transform.position;
                 hasAttack = true;
             }
             

@@ -29,7 +29,7 @@ public class StateAttackAndBlink: BaseState
     private int lastIndex;
     private int index;
 
-    public StateAttackAndBlink(FSM _fms) : base(_fms)
+    public StateAttackAndBlink(FSM _fsm) : base(_fsm)
     {
         attackSum = agent.AttackAnimTime;
         mBlood = new Message(MsgType.Blood);
@@ -67,8 +67,8 @@ public class StateAttackAndBlink: BaseState
                 if (attackDelta > attackSum / 1.2 && !hasAttack)
                 {
                     GameObject e = BulletManager.instance.Get("poisonBall");
-                    LittleBullet temp = e.GetComponent<LittleBullet>();
-                    temp.attack = agent.Attack;
+                    LittleBullet bullet = e.GetComponent<LittleBullet>();
+                    bullet.attack = agent.Attack;
                     e.transform.position = agent.transform.position + Vector3.up * 8.5f;
                     hasAttack = true;
                 }

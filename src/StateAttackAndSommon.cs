@@ -27,8 +27,8 @@ public class StateAttackAndSommon : BaseState
 
     private BossUAttackState currentState;
 
-    public StateAttackAndSommon(FSM _fms)
-        : base(_fms)
+    public StateAttackAndSommon(FSM _fsm)
+        : base(_fsm)
     {
         attackSum = agent.AttackAnimTime;
         mBlood = new Message(MsgType.Blood);

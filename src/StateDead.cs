@@ -61,8 +61,8 @@ public class StateDead:BaseState
             Effect e = eff.GetComponent<Effect>();
             e.isEnable = true;
 
-            ParticleSystem p2 = eff.GetComponent<ParticleSystem>();
-            p2.Play();
+            ParticleSystem particle = eff.GetComponent<ParticleSystem>();
+            particle.Play();
         }
 
         if (agent.enemyType != EnemyType.Firend && agent.enemyType!=EnemyType.Mutalisk)

@@ -7,8 +7,8 @@ public class StateMigration:BaseState
     Vector3 target;
     Vector3 targetDir;
 
-    private int i;
-    private int lasti;
+    private int pointIndex;
+    private int lastPointIndex;
     public StateMigration(FSM _FSM)
         :base(_FSM)
     {
@@ -47,17 +47,17 @@ public class StateMigration:BaseState
     {
         if (agent.currentGame == CurrentGame.InitMonster)
         {
-            i = Random.Range(0, BattleManager.instance.bossMigrationPoints.Count);
-            target = BattleManager.instance.bossMigrationPoints[i].position;
+            pointIndex = Random.Range(0, BattleManager.instance.bossMigrationPoints.Count);
+            target = BattleManager.instance.bossMigrationPoints[pointIndex].position;
         }
         else if (agent.currentGame == CurrentGame.Fire)
         {
-            while (i == lasti)
+            while (pointIndex == lastPointIndex)
             {
-                 i = Random.Range(0, FireManager.instance.currentZone.bornPoints.Count);
+                 pointIndex = Random.Range(0, FireManager.instance.currentZone.bornPoints.Count);
             }
-            lasti = i;
-            target = FireManager.instance.currentZone.bornPoints[i].position;
+            lastPointIndex = pointIndex;
+            target = FireManager.instance.currentZone.bornPoints[pointIndex].position;
         }
         targetDir = (target - agent.transform.position).normalized;
 

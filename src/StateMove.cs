@@ -27,9 +27,9 @@ public class StateMove:BaseState
     {
         base.OnActive();
 
-        Vector3 p2 = new Vector3(agent.target.transform.position.x, 0, agent.target.transform.position.z);
-        Vector3 p3 = new Vector3(agent.transform.position.x, 0, agent.transform.position.z);
-        dir = (p2 - p3).normalized;
+        Vector3 targetFlat = new Vector3(agent.target.transform.position.x, 0, agent.target.transform.position.z);
+        Vector3 agentFlat = new Vector3(agent.transform.position.x, 0, agent.transform.position.z);
+        dir = (targetFlat - agentFlat).normalized;
 
         agent.hasAddMove = true;
 
@@ -72,9 +72,9 @@ public class StateMove:BaseState
                 {
                     agent.characterController.Move(-Vector3.up);
                 }
-                Vector3 p2 = new Vector3(agent.target.transform.position.x, 0, agent.target.transform.position.z);
-                Vector3 p3 = new Vector3(agent.transform.position.x, 0, agent.transform.position.z);
-                dir = (p2 - p3).normalized;
+                Vector3 targetFlat = new Vector3(agent.target.transform.position.x, 0, agent.target.transform.position.z);
+                Vector3 agentFlat = new Vector3(agent.transform.position.x, 0, agent.transform.position.z);
+                dir = (targetFlat - agentFlat).normalized;
 
                 agent.transform.rotation = Quaternion.LookRotation(dir);
                 agent.transform.Translate(dir * Time.deltaTime*speed, Space.World);

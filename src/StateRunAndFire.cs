@@ -17,8 +17,8 @@ public class StateRunAndFire : BaseState
     Message mBlood;
     Message mHurt;
 
-    public StateRunAndFire(FSM _fms)
-        : base(_fms)
+    public StateRunAndFire(FSM _fsm)
+        : base(_fsm)
     {
         mBlood = new Message(MsgType.Blood);
         mHurt = new Message(MsgType.Hurt);
