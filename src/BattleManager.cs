@@ -190,10 +190,10 @@ public class BattleManager : MonoBehaviour
 	{
 		dropList.Clear ();
 		int currentDp = 0;
-		List<int> keys = new List<int> (currentSC.dorpItem.Keys);
+		List<int> keys = new List<int> (currentSC.dropItem.Keys);
 		for (int i = 0; i < keys.Count; i++) {
 			dropList.Add (keys [i], currentDp);
-			currentDp += currentSC.dorpItem [keys [i]];
+			currentDp += currentSC.dropItem [keys [i]];
 		}
 		maxDropProb = currentDp;
 	}
@@ -220,7 +220,7 @@ public class BattleManager : MonoBehaviour
     public void Drop(UnityEngine.Vector3 position)
     {
         int value = UnityEngine.Random.Range(0, maxDropProb);
-        List<int> keys = new List<int>(currentSC.dorpItem.Keys);
+        List<int> keys = new List<int>(currentSC.dropItem.Keys);
         for (int index = dropList.Count - 1; index >= 0; index--)
         {
             if (value >= dropList[keys[index]])

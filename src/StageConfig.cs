@@ -9,7 +9,7 @@ public class StageConfig:IDataBase {
 	public int sumNum;//本波总怪物数*
 	public Dictionary<int,int>enemys = new Dictionary<int, int>();//小怪种类和权重
 	public int lv;//等级
-	public Dictionary<int,int>dorpItem = new Dictionary<int, int>();//小怪可掉落的种类和它的权重
+	public Dictionary<int,int>dropItem = new Dictionary<int, int>();//小怪可掉落的种类和它的权重
 	public int dropProb;//小怪掉落道具概率
 	public void setTable(string[] strings)
 	{
@@ -32,7 +32,7 @@ public class StageConfig:IDataBase {
 			string[] temps = strings [8].Split ('-');
 			for (int i = 0; i < temps.Length; i++) {
 				string[] items = temps [i].Split (':');
-				this.dorpItem.Add (int.Parse (items [0]), int.Parse (items [1]));
+				this.dropItem.Add (int.Parse (items [0]), int.Parse (items [1]));
 			}
 		}
 			
