@@ -39,7 +39,7 @@ public class FeijiControl : MonoBehaviour
             isShoot = true;
           
             Invoke("missile", 1f);
-           weapon = Instantiate(N_weaponPerfab, transform.position, Quaternion.identity) as GameObject;
+           weapon = Instantiate(N_weaponPerfab, transform.position, Quaternion.identity);
            weapon.transform.localScale = new Vector3(3, 3, 3);
            weapon.transform.Rotate(-90, 0, 0);
            weapon.transform.DOLocalMoveY(-12, 1.6f);
@@ -62,7 +62,7 @@ public class FeijiControl : MonoBehaviour
     void missile()
     {
         Destroy(weapon); 
-        GameObject bang = Instantiate(bangPerfab, new Vector3(0,-12,20), Quaternion.identity) as GameObject;
+        GameObject bang = Instantiate(bangPerfab, new Vector3(0,-12,20), Quaternion.identity);
         AudioSource audio = gameObject.GetComponent<AudioSource>();
         audio.Stop();
         audio.clip = clip2;
