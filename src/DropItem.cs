@@ -43,27 +43,27 @@ public class DropItem : MonoBehaviour {
                 break;
             case DropItemEnum.elecGun:
                 mGetElec = new Message(MsgType.GetNewGun);
-                mGetElec["type"] = 2;
+                mGetElec["type"] = (int)DropItemEnum.elecGun;
                 break;
             case DropItemEnum.laserGun1:
                 mGetLaser1 = new Message(MsgType.GetNewGun);
-                mGetLaser1["type"] = 3;
+                mGetLaser1["type"] = (int)DropItemEnum.laserGun1;
                 break;
             case DropItemEnum.iceGun:
                 mGetIce = new Message(MsgType.GetNewGun);
-                mGetIce["type"] = 4;
+                mGetIce["type"] = (int)DropItemEnum.iceGun;
                 break;
             case DropItemEnum.laserGun2:
                 mGetLaser2 = new Message(MsgType.GetNewGun);
-                mGetLaser2["type"] = 5;
+                mGetLaser2["type"] = (int)DropItemEnum.laserGun2;
                 break;
             case DropItemEnum.rocketGun:
                 mGetRocket = new Message(MsgType.GetNewGun);
-                mGetRocket["type"] = 6;
+                mGetRocket["type"] = (int)DropItemEnum.rocketGun;
                 break;
             case DropItemEnum.rockAmmo:
                 mGetNuclear = new Message(MsgType.GetNewGun);
-                mGetNuclear["type"] = 7;
+                mGetNuclear["type"] = (int)DropItemEnum.rockAmmo;
                 break;
             case DropItemEnum.dropFuckingHP:
                 mFireBloodAdd = new Message(MsgType.fireBloodAdd);
