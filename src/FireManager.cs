@@ -157,8 +157,8 @@ public class FireManager : MonoBehaviour {
     IEnumerator PlayPaticles(List<ParticleSystem> ps) {
         int current = 0;
         int next = 0;
-        int a = 0;
-        while (a < 1000) {
+        int shownCount = 0;
+        while (shownCount < 1000) {
             while (next == current) {
                 next = Random.Range(0,ps.Count);
             }
@@ -168,7 +168,7 @@ public class FireManager : MonoBehaviour {
             ps[next].gameObject.SetActive(true);
             ps[next].Play(); audioZone.Play();
             current = next;
-            a++;
+            shownCount++;
         }
     }
 
@@ -186,8 +186,8 @@ public class FireManager : MonoBehaviour {
 
     IEnumerator InitMonster() {
         yield return new WaitForSeconds(0.5f);
-        int temppointIndex = Random.Range(0, currentZone.bornPoints.Count);//初始数个怪物
-        int temp = 0;
+        int pointIndex = Random.Range(0, currentZone.bornPoints.Count);//初始数个怪物
+        int lastPointIndex = 0;
         for (int index = 0; index <= zoneMonsterDic[currentZone.ID].sum; index++) {
 
             bool isBoss = false;
@@ -226,7 +226,7 @@ public class FireManager : MonoBehaviour {
 
                         if (currentZone.ID != 6)
                         {
-                            if (currentZone.sbsbs.Length>2)
+                            if (currentZone.stoneCopies.Length>2)
                             {
                                 arrow.SetActive(true);
                             }
@@ -255,10 +255,10 @@ public class FireManager : MonoBehaviour {
                 }
                 yield return new WaitForSeconds(0.1f);
             }
-            while (temppointIndex == temp) {
-                temppointIndex = Random.Range(0, currentZone.bornPoints.Count);
+            while (pointIndex == lastPointIndex) {
+                pointIndex = Random.Range(0, currentZone.bornPoints.Count);
             }
-            temp = temppointIndex;
+            lastPointIndex = pointIndex;
             //临时添加
             switch (currentZone.ID) {
                 case 4:
@@ -266,7 +266,7 @@ public class FireManager : MonoBehaviour {
                 default:
                     {
                         GameObject fireStorm = EffectManager.instance.Get("FireStorm");
-                        fireStorm.transform.position = currentZone.bornPoints[temppointIndex].position + new Vector3(0, 12.0f, 0);
+                        fireStorm.transform.position = currentZone.bornPoints[pointIndex].position + new Vector3(0, 12.0f, 0);
                         fireStorm.GetComponent<Effect>().isEnable = true;                       
                         
                     }
@@ -281,15 +281,15 @@ public class FireManager : MonoBehaviour {
             if (!isBoss) {
                 if (returnID == (int)EnemyType.Eagle)
                 {
-                    enemy = InitEnemy(returnID, currentZone.bornPoints[temppointIndex].position + Vector3.up*1.3f, zoneMonsterDic[currentZone.ID].lv, false);
+                    enemy = InitEnemy(returnID, currentZone.bornPoints[pointIndex].position + Vector3.up*1.3f, zoneMonsterDic[currentZone.ID].lv, false);
                 }
                 else
                 {
-                    enemy = InitEnemy(returnID, currentZone.bornPoints[temppointIndex].position, zoneMonsterDic[currentZone.ID].lv, false);
+                    enemy = InitEnemy(returnID, currentZone.bornPoints[pointIndex].position, zoneMonsterDic[currentZone.ID].lv, false);
                 }            
             } else {
                 TriggerAllStones();
-                enemy = InitEnemy(zoneMonsterDic[currentZone.ID].bossID, currentZone.bornPoints[temppointIndex].position, zoneMonsterDic[currentZone.ID].lv, true); ;
+                enemy = InitEnemy(zoneMonsterDic[currentZone.ID].bossID, currentZone.bornPoints[pointIndex].position, zoneMonsterDic[currentZone.ID].lv, true); ;
 
                 Message m = new Message(MsgType.showMessage);
                 m["case"] = 0;

@@ -17,7 +17,7 @@ public class FireZone : MonoBehaviour
     public GameObject[] zoneStones;
 
     //可以准确放在对象池中可以正确切出的石头
-    public GameObject[] sbsbs;
+    public GameObject[] stoneCopies;
 
     //要刷出的点
     public List<Transform> bornPoints=new List<Transform>();
@@ -30,17 +30,17 @@ public class FireZone : MonoBehaviour
     /************初始化转像和放置********************/
 
     Dictionary<GameObject, Vector3> stonesDicVec3 = new Dictionary<GameObject, Vector3>();
-    Dictionary<GameObject, Quaternion> stonesDicQuanion = new Dictionary<GameObject, Quaternion>();
+    Dictionary<GameObject, Quaternion> stonesDicQuaternion = new Dictionary<GameObject, Quaternion>();
 
 	void Start () {
         //初始化sbsbs
-        sbsbs = new GameObject[zoneStones.Length];
+        stoneCopies = new GameObject[zoneStones.Length];
         for (int i = 0; i < zoneStones.Length; i++)
         {
             GameObject stone = zoneStones[i];
-            sbsbs[i] = Instantiate(stone, stone.transform.position, stone.transform.rotation);
-            sbsbs[i].name = stone.name;
-            sbsbs[i].SetActive(false);
+            stoneCopies[i] = Instantiate(stone, stone.transform.position, stone.transform.rotation);
+            stoneCopies[i].name = stone.name;
+            stoneCopies[i].SetActive(false);
            
         }
 
@@ -49,23 +49,23 @@ public class FireZone : MonoBehaviour
         {
             GameObject stone = zoneStones[i];
             stonesDicVec3.Add(stone, new Vector3(stone.transform.position.x, stone.transform.position.y, stone.transform.position.z));
-            stonesDicQuanion.Add(stone, stone.transform.rotation);                
+            stonesDicQuaternion.Add(stone, stone.transform.rotation);                
         }
     }
 
 
-    void resetTest()
+    void resetStones()
     {
-        Debug.Log(">>>>>>>>>>>>>>>>>: 重置 "+ sbsbs.Length+"     "+ zoneStones.Length);
+        Debug.Log(">>>>>>>>>>>>>>>>>: 重置 "+ stoneCopies.Length+"     "+ zoneStones.Length);
 
 
 
         for (int i = 0; i < zoneStones.Length; i++)
         {
-            GameObject temp = sbsbs[i];
+            GameObject stoneCopy = stoneCopies[i];
                
-            GameObject item = Instantiate(temp, temp.transform.position, temp.transform.rotation);
-            item.name = temp.name;
+            GameObject item = Instantiate(stoneCopy, stoneCopy.transform.position, stoneCopy.transform.rotation);
+            item.name = stoneCopy.name;
             
             Destroy(zoneStones[i]);
 
@@ -84,28 +84,28 @@ public class FireZone : MonoBehaviour
 
 
     public void RefreshStones() {
-        resetTest();
+        resetStones();
     }
 
-    IEnumerator RefreshScriptObj(GameObject obj)
+    IEnumerator RefreshScriptObj(GameObject stone)
     {
         yield return null;
         yield return null;
         //粒子开启
-        obj.transform.FindChild("groundGlow").gameObject.SetActive(true);
+        stone.transform.FindChild("groundGlow").gameObject.SetActive(true);
 
         //将位置和朝向重置
-        obj.transform.position = stonesDicVec3[obj];
-        obj.transform.rotation = stonesDicQuanion[obj];
+        stone.transform.position = stonesDicVec3[stone];
+        stone.transform.rotation = stonesDicQuaternion[stone];
 
-        obj.GetComponent<Agent>().enabled = false;
-        obj.GetComponent<CharacterController>().enabled = false;
-        obj.GetComponent<FSM>().enabled = false;
+        stone.GetComponent<Agent>().enabled = false;
+        stone.GetComponent<CharacterController>().enabled = false;
+        stone.GetComponent<FSM>().enabled = false;
         
-        obj.GetComponent<BoxCollider>().enabled = true;
-        obj.GetComponent<StoneTrigger>().enabled = true;
+        stone.GetComponent<BoxCollider>().enabled = true;
+        stone.GetComponent<StoneTrigger>().enabled = true;
 
-        obj.GetComponent<StoneTrigger>().firstTrigger = true;
+        stone.GetComponent<StoneTrigger>().firstTrigger = true;
     }
     IEnumerator RefreshScript()
     {
@@ -119,7 +119,7 @@ public class FireZone : MonoBehaviour
 
             //将位置和朝向重置
             zoneStones[i].transform.position = stonesDicVec3[zoneStones[i]];
-            zoneStones[i].transform.rotation = stonesDicQuanion[zoneStones[i]];
+            zoneStones[i].transform.rotation = stonesDicQuaternion[zoneStones[i]];
 
             zoneStones[i].GetComponent<Agent>().enabled = false;
             zoneStones[i].GetComponent<CharacterController>().enabled = false;
