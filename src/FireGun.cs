@@ -143,21 +143,21 @@ public class FireGun : MonoBehaviour
             bullet = BulletManager.instance.Get("FireFire5");
             bulletScript = bullet.GetComponent<FiregameBullet>();
             bulletScript.FireFireNum = 1;
-            bulletScript.exploreName = "IceExplo";
+            bulletScript.explosionName = "IceExplo";
         }
         else if(WhichGun==CurrentGun.AttackXuanfeng)
         {
             bullet = BulletManager.instance.Get("FireFire4");
             bulletScript = bullet.GetComponent<FiregameBullet>();
             bulletScript.FireFireNum = 2;
-            bulletScript.exploreName = "EleExplo";
+            bulletScript.explosionName = "EleExplo";
         }
         else if (WhichGun == CurrentGun.AttackBoss)
         {
             bullet = BulletManager.instance.Get("FireFire");
             bulletScript = bullet.GetComponent<FiregameBullet>();
             bulletScript.FireFireNum = 3;
-            bulletScript.exploreName = "FireExplo";
+            bulletScript.explosionName = "FireExplo";
         }
 
         bullet.transform.parent = transform;

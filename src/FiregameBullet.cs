@@ -6,7 +6,7 @@ public class FiregameBullet : MonoBehaviour
     #region vars
 
     [System.NonSerialized]
-    public string exploreName;
+    public string explosionName;
     [System.NonSerialized]
     public bool isEnable;
     [System.NonSerialized]
@@ -37,7 +37,7 @@ public class FiregameBullet : MonoBehaviour
 	        survivalTime += Time.deltaTime;
 	        if (survivalTime > destroyMyselfTime)
 	        {
-	            GameObject explo = EffectManager.instance.Get(exploreName);
+	            GameObject explo = EffectManager.instance.Get(explosionName);
 	            explo.transform.position = gameObject.transform.position;
 	            Effect ef = explo.gameObject.GetComponent<Effect>();
 	            ef.isEnable = true;
@@ -52,7 +52,7 @@ public class FiregameBullet : MonoBehaviour
 
   void OnTriggerEnter(Collider other)
   {
-    GameObject explo = EffectManager.instance.Get(exploreName);
+    GameObject explo = EffectManager.instance.Get(explosionName);
     explo.transform.position = gameObject.transform.position;
     Effect ef = explo.gameObject.GetComponent<Effect>();
     ef.isEnable = true;

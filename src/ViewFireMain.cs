@@ -399,10 +399,10 @@ public class ViewFireMain : MonoBehaviour
                 }
                 break;
         }
-        StartCoroutine(IEnutorWarpTip());
+        StartCoroutine(FlashWarpTip());
     }
 
-    IEnumerator IEnutorWarpTip()
+    IEnumerator FlashWarpTip()
     {
         WarpTip.SetActive(true);
         yield return new WaitForSeconds(3.0f);
@@ -438,16 +438,16 @@ public class ViewFireMain : MonoBehaviour
         UserManager.UpdateScore2(FireGun.Score);
 
         //得分显示  FIREGAME  20150324
-        string str1 = ((Util.isChinese()) ? "本次得分 : " : "Score : ") + FireGun.Score;
-        string str2 = UserManager.GetUserData().bestScore2.ToString();
-        if (str2.Length < 2)
+        string scoreLine = ((Util.isChinese()) ? "本次得分 : " : "Score : ") + FireGun.Score;
+        string bestScore = UserManager.GetUserData().bestScore2.ToString();
+        if (bestScore.Length < 2)
         {
-            str2 = "50";
+            bestScore = "50";
         }
-        string str3 = ((Util.isChinese()) ? "历史最高得分 : " : "Best score : ") + (str2);
+        string bestScoreLine = ((Util.isChinese()) ? "历史最高得分 : " : "Best score : ") + (bestScore);
 
-        GameOver.transform.FindChild("Score").FindChild("Text1").GetComponent<Text>().text = str1;
-        GameOver.transform.FindChild("Score").FindChild("Text2").GetComponent<Text>().text = str3;
+        GameOver.transform.FindChild("Score").FindChild("Text1").GetComponent<Text>().text = scoreLine;
+        GameOver.transform.FindChild("Score").FindChild("Text2").GetComponent<Text>().text = bestScoreLine;
     }
 
     void ScoreAdd(Message m)

@@ -149,7 +149,7 @@ namespace Tests
             int before = target.HP;
             GameObject b = BulletManager.instance.Get(weapon == 1 ? "FireFire5" : weapon == 2 ? "FireFire4" : "FireFire");
             var bullet = b.GetComponent<FiregameBullet>();
-            bullet.FireFireNum = weapon; bullet.exploreName = "IceExplo"; bullet.hurt = 75; bullet.speed = 0; bullet.isEnable = true; bullet.destroyMyselfTime = 1;
+            bullet.FireFireNum = weapon; bullet.explosionName = "IceExplo"; bullet.hurt = 75; bullet.speed = 0; bullet.isEnable = true; bullet.destroyMyselfTime = 1;
             b.transform.position = target.GetComponent<Collider>().bounds.center;
             Run("wait 0.1");
             return before - target.HP;
