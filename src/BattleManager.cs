@@ -96,7 +96,7 @@ public class BattleManager : MonoBehaviour
             InitDropList();
             InitMonsterProbList();
 			int bornPointIndex = UnityEngine.Random.Range (0, bornPoints.Count);
-			int temp = 0;
+			int lastBornPointIndex = 0;
 			List<int> keys = new List<int> (currentSC.enemys.Keys);
 			for (int j = 0; j < currentSC.sumNum; j++) {
 				//首领来袭ui呼叫
@@ -121,11 +121,11 @@ public class BattleManager : MonoBehaviour
 					yield return new WaitForSeconds (0.5f);
 				}
 				if (j != currentSC.sumNum - 1 && j != currentSC.sumNum - 3) {
-					while (bornPointIndex == temp) {
+					while (bornPointIndex == lastBornPointIndex) {
 						bornPointIndex = UnityEngine.Random.Range (0, bornPoints.Count);
 					}
 					//instantiate monsters
-					temp = bornPointIndex;
+					lastBornPointIndex = bornPointIndex;
 					int value = UnityEngine.Random.Range (0, maxMonsterProb);
 					int monsterIndex = 1;
 					for (int index = monsterProbList.Count - 1; index >= 0; index--)
@@ -140,8 +140,8 @@ public class BattleManager : MonoBehaviour
 					if (!isBoss) {
 						if (UnityEngine.Random.Range (0, 100) < accidentProb) {
 							for (int index = 0; index < 4; index++) {
-								GameObject go2 = InitEnemy (1, accidentPoints [index].position, currentSC.lv);
-								enemiesList.Add (go2);
+								GameObject accidentEnemy = InitEnemy (1, accidentPoints [index].position, currentSC.lv);
+								enemiesList.Add (accidentEnemy);
 								enemiesAlive += 1;
 							}
 						}
@@ -250,21 +250,21 @@ public class BattleManager : MonoBehaviour
     //获取最近的敌人
     public UnityEngine.GameObject GetNearestEnemy(UnityEngine.Vector3 v3)
     {
-        float tempD = 0;
-        bool isC = false;
+        float nearestDistance = 0;
+        bool hasNearest = false;
         GameObject go = null;
         for (int index = 0; index < enemiesList.Count; index++)
         {
-            if (!isC)
+            if (!hasNearest)
             {
-                tempD = UnityEngine.Vector3.Distance(v3, enemiesList[index].transform.position);
+                nearestDistance = UnityEngine.Vector3.Distance(v3, enemiesList[index].transform.position);
                 go = enemiesList[index];
-                isC = true;
+                hasNearest = true;
                 continue;
             }
-            if (UnityEngine.Vector3.Distance(v3, enemiesList[index].transform.position) < tempD)
+            if (UnityEngine.Vector3.Distance(v3, enemiesList[index].transform.position) < nearestDistance)
             {
-                tempD = UnityEngine.Vector3.Distance(v3, enemiesList[index].transform.position);
+                nearestDistance = UnityEngine.Vector3.Distance(v3, enemiesList[index].transform.position);
                 go = enemiesList[index];
             }
         }

@@ -172,9 +172,9 @@ public class GunController : MonoBehaviour
         };
         BluetothHelp.instance.antitanActionk = (bool isDown) =>
         {
-            if (isDown && currentBomb > 0 && bbb <= 0)
+            if (isDown && currentBomb > 0 && planeCooldown <= 0)
             {
-                bbb = 3;
+                planeCooldown = 3;
                 Instantiate(planePrefab, new Vector3(0, -4f, -2), Quaternion.identity);
                 hasplane = true;
                 currentBomb -= 1;
@@ -247,8 +247,8 @@ public class GunController : MonoBehaviour
         #region test
         if (Time.timeScale == 0)
             return;
-        if (bbb > 0) {
-            bbb -= Time.deltaTime;
+        if (planeCooldown > 0) {
+            planeCooldown -= Time.deltaTime;
         }
         if (Input.GetMouseButtonDown(1) && currentBomb > 0) {
             Instantiate(planePrefab, new Vector3(0, -4f, -2), Quaternion.identity);
@@ -949,28 +949,28 @@ public class GunController : MonoBehaviour
 
     private void GetNewAmmo(Message m)
     {
-        int i = (int)m["type"];
-        switch (i)
+        int gunType = (int)m["type"];
+        switch (gunType)
         {
             case 2:
                 ElecBulletCount += 15;
-                GetNewAmmoToChange(i);
+                GetNewAmmoToChange(gunType);
                 break;
             case 3:
                 laser1Count += 80;
-                GetNewAmmoToChange(i);
+                GetNewAmmoToChange(gunType);
                 break;
             case 4:
                 iceCount += 15;
-                GetNewAmmoToChange(i);
+                GetNewAmmoToChange(gunType);
                 break;
             case 5:
                 laser2Count += 50;
-                GetNewAmmoToChange(i);
+                GetNewAmmoToChange(gunType);
                 break;
             case 6:
                 rocketCount += 3;
-                GetNewAmmoToChange(i);
+                GetNewAmmoToChange(gunType);
                 break;
             case 7:
                 currentBomb += 1;
@@ -980,18 +980,18 @@ public class GunController : MonoBehaviour
         }
     }
 
-    private void GetNewAmmoToChange(int i)
+    private void GetNewAmmoToChange(int gunType)
     {
 
-        if ((int)currentGun != i)
+        if ((int)currentGun != gunType)
         {
-            if (!gunOwnList.Contains((WhichGun)i))
+            if (!gunOwnList.Contains((WhichGun)gunType))
             {
-                gunOwnList.Add((WhichGun)i);
+                gunOwnList.Add((WhichGun)gunType);
             }
-            currentGun = (WhichGun)i;
+            currentGun = (WhichGun)gunType;
             currentState = GunState.changeGun;
-            change.ChangeGun(true, i - 1);
+            change.ChangeGun(true, gunType - 1);
             switchGunFinish = false;
             ammoAddFinish = true;
         }
@@ -1009,5 +1009,5 @@ public class GunController : MonoBehaviour
         StopAllCoroutines();
     }
 
-    private float bbb = 0;
+    private float planeCooldown = 0;
 }

@@ -247,16 +247,16 @@ public class ViewMain : MonoBehaviour
         int round = (int)m["round"];
         roundNum.sprite = R10s[round - 1];
 
-        Image round1 = this.round.GetComponent<Image>();
+        Image roundImage = this.round.GetComponent<Image>();
 
         UnityEngine.UI.Image fight = Fight.GetComponent<UnityEngine.UI.Image>();
 
         Sequence roundShow = DOTween.Sequence();
 
         roundShow
-            .Append(round1.material.DOColor(new Color(1, 1, 1, 1), 0.2f))
+            .Append(roundImage.material.DOColor(new Color(1, 1, 1, 1), 0.2f))
             .AppendInterval(2f)
-            .Append(round1.material.DOColor(new Color(1, 1, 1, 0f), 0.5f))
+            .Append(roundImage.material.DOColor(new Color(1, 1, 1, 0f), 0.5f))
             .AppendInterval(1)
 
             .Append(Fight.rectTransform.DOScale(1.3f, 0.02f))
