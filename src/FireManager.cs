@@ -59,7 +59,7 @@ public class FireManager : MonoBehaviour {
 #endregion
 
 #region 区域2
-                    { 2 ,new ZoneConfig(10,2,new List<int>() { (int)EnemyType.EnemyFire, (int)EnemyType.HuoHuoQiu, }, 9, 2) },
+                    { 2 ,new ZoneConfig(10,2,new List<int>() { (int)EnemyType.EnemyFire, (int)EnemyType.HuoHuoQiu, }, (int)EnemyType.YanShiGuai, 2) },
 #endregion
 
 #region 区域3
@@ -71,7 +71,7 @@ public class FireManager : MonoBehaviour {
 #endregion
 
 #region 区域5
-                    { 5 ,new ZoneConfig(23,2,new List<int>() { (int)EnemyType.EnemyFire, (int)EnemyType.HuoHuoQiu,(int)EnemyType.RedSatan,(int)EnemyType.Eagle},10,5) },                   
+                    { 5 ,new ZoneConfig(23,2,new List<int>() { (int)EnemyType.EnemyFire, (int)EnemyType.HuoHuoQiu,(int)EnemyType.RedSatan,(int)EnemyType.Eagle},(int)EnemyType.YanShiGuaiFinalBoss,5) },                   
 #endregion
 
                     { 6 ,new ZoneConfig(9,3,new List<int>() {(int)EnemyType.YanShiGuaiFinalBoss, (int)EnemyType.HuoYan, },0,5) },

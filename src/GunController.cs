@@ -361,7 +361,7 @@ public class GunController : MonoBehaviour
     }
     public void ResetGame()
     {
-        currentBomb = 2;
+        currentBomb = maxBomb;
 
         CancelInvoke();
         StopAllCoroutines();
@@ -370,7 +370,7 @@ public class GunController : MonoBehaviour
         laser2Count = 0;
         iceCount = 0;
         rocketCount = 0;
-        currentHP = 1000;
+        currentHP = maxHealth;
     }
 
     private void SwitchState()
