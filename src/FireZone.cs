@@ -33,7 +33,7 @@ public class FireZone : MonoBehaviour
     Dictionary<GameObject, Quaternion> stonesDicQuaternion = new Dictionary<GameObject, Quaternion>();
 
 	void Start () {
-        //初始化sbsbs
+        //初始化stoneCopies
         stoneCopies = new GameObject[zoneStones.Length];
         for (int i = 0; i < zoneStones.Length; i++)
         {
