@@ -69,9 +69,9 @@ public class FireGun : MonoBehaviour
 
   void BLTest()
   {
-    BluetothHelp.instance.shootAction = (isS =>
+    BluetothHelp.instance.shootAction = (isDown =>
         {
-          isShoot = isS;
+          isShoot = isDown;
         });
   }
 

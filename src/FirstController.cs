@@ -16,8 +16,8 @@ public class FirstController : MonoBehaviour
     private Vector2 m_Input;
     private Vector3 m_MoveDir = Vector3.zero;
     private CollisionFlags m_CollisionFlags;
-    private bool isMove1;
-    private bool isMove2;
+    private bool isMoveForward;
+    private bool isMoveBack;
   private Transform cameraTransform;
 
   private float speed = 3;
@@ -49,13 +49,13 @@ public class FirstController : MonoBehaviour
 
   void BLTest()
   {
-    BluetothHelp.instance.forwardAction = ((flag) =>
+    BluetothHelp.instance.forwardAction = ((isDown) =>
     {
-      isMove1 = flag;
+      isMoveForward = isDown;
     });
-    BluetothHelp.instance.retreatAction = ((flag) =>
+    BluetothHelp.instance.retreatAction = ((isDown) =>
     {
-      isMove2 = flag;
+      isMoveBack = isDown;
     });
   }
 
@@ -66,23 +66,23 @@ public class FirstController : MonoBehaviour
         {
         if (Input.GetMouseButton(2))
         {
-            isMove1 = true;
+            isMoveForward = true;
         }
         else
         {
-            isMove1 = false;
+            isMoveForward = false;
         }
 
         if (Input.GetMouseButton(1))
         {
-            isMove2 = true;
+            isMoveBack = true;
         }
         else
         {
-            isMove2 = false;
+            isMoveBack = false;
         }
 
-        if (isMove1)
+        if (isMoveForward)
         {
             m_MoveDir = transform.forward * .08f;
             if (m_CharacterController.isGrounded)
@@ -95,7 +95,7 @@ public class FirstController : MonoBehaviour
             }
             m_CharacterController.Move(m_MoveDir);
         }
-        else if (isMove2)
+        else if (isMoveBack)
         {
             m_MoveDir = -transform.forward * .08f;
             if (m_CharacterController.isGrounded)
@@ -114,7 +114,7 @@ public class FirstController : MonoBehaviour
     Vector3 rot = new Vector3(0,cameraTransform.eulerAngles.y,0);
     transform.rotation = Quaternion.Euler(rot);
 
-    if (isMove1)
+    if (isMoveForward)
     {
       m_MoveDir = transform.forward * .08f;
       if (m_CharacterController.isGrounded)
@@ -127,7 +127,7 @@ public class FirstController : MonoBehaviour
       }
       m_CharacterController.Move(m_MoveDir);
     }
-    else if (isMove2)
+    else if (isMoveBack)
     {
       m_MoveDir = -transform.forward * .08f;
       if (m_CharacterController.isGrounded)

@@ -186,9 +186,9 @@ public class GunController : MonoBehaviour
         {
             Reload();
         };
-        BluetothHelp.instance.forwardAction = (bool b) =>
+        BluetothHelp.instance.forwardAction = (bool isDown) =>
         {
-            if (!b)
+            if (!isDown)
                 return;
             if (currentState != GunState.bomb && currentState != GunState.changeGun && hasThrow && currentState != GunState.ammoAdd && ammoAddFinish)
             {
@@ -211,9 +211,9 @@ public class GunController : MonoBehaviour
                 }
             }
         };
-        BluetothHelp.instance.retreatAction = (bool b) =>
+        BluetothHelp.instance.retreatAction = (bool isDown) =>
         {
-            if (!b)
+            if (!isDown)
                 return;
             if (currentState != GunState.bomb && currentState != GunState.changeGun && hasThrow && currentState != GunState.ammoAdd && ammoAddFinish)
             {
